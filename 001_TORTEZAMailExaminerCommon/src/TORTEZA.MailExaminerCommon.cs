@@ -1,5 +1,4 @@
 using TORTEZA.MailExaminerCommon;
-using MailBee.Mime;
 using System;
 using System.ComponentModel.Design;
 using System.Data.SqlClient;
