@@ -1,0 +1,25 @@
+using System.Globalization;
+using System.Resources;
+
+namespace SYSLocalLibrary
+{
+    /// <summary>
+    /// Looks up strings of a resource set by culture; null when the key is unknown.
+    /// </summary>
+    public class ClassResourceManager
+    {
+        private ResourceManager m_objResourceManager;
+
+        public ClassResourceManager(ResourceManager p_objResourceManager)
+        {
+            m_objResourceManager = p_objResourceManager;
+        }
+
+        public string GetString(string p_strKey, string p_strCultureName)
+        {
+            if (m_objResourceManager == null)
+                return null;
+            return m_objResourceManager.GetString(p_strKey, CultureInfo.GetCultureInfo(p_strCultureName));
+        }
+    }
+}
