@@ -1,6 +1,5 @@
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.Reader;
-using TORTEZA.Reader.DataProcessor;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
@@ -1882,13 +1881,13 @@ namespace RalvoVik.Model
                     case ItemType.Journal:
                         updateJrnlCount(p_iCount, p_MailBoxName);
                         break;
-                    case ItemType.Mail:
+                    case ItemType.MailMessage:
                         updateMailCount(p_iCount, p_MailBoxName);
                         break;
                     case ItemType.Task:
                         updateTaskCount(p_iCount, p_MailBoxName);
                         break;
-                    case ItemType.DistList:
+                    case ItemType.ContactGroup:
                         updateDistListCount(p_iCount, p_MailBoxName);
                         break;
                     case ItemType.Note:

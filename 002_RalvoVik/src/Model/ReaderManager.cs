@@ -4,7 +4,6 @@ using TORTEZA.Reader.Reader2;
 using TORTEZA.ReaderManager;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.WriterManager;
-using TORTEZA.WriterManager.Writer;
 using log4net;
 using RalvoVik.Classes;
 using RalvoVik.View;

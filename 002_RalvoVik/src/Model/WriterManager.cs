@@ -15,6 +15,7 @@ using Microsoft.Win32;
 
 using RalvoVik.Classes;
 using TORTEZA.Writer;
+using CreateParams = TORTEZA.Writer.CreateParams;
 using TORTEZA.Reader;
 using TORTEZA.MailExaminerCommon;
 using TORTEZA.SysMessagingItems;
@@ -156,9 +157,9 @@ namespace RalvoVik.Model
                     m_objWriterParams.p_strPath = final_path;
                     // An existing file is appended to rather than replaced.
                     if (File.Exists(final_path))
-                        m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.Append;
+                        m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.APPEND;
                     else
-                        m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.Create;
+                        m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.CREATE;
                     // The writer receives MaxPSTSize in bytes, as set by CheckOutlookVersion.
                     m_objWriterParams.SizeLimit = RalvoVik.Classes.MessageClass.MaxPSTSize;
                     objParams[0] = m_objWriterParams;
@@ -216,9 +217,9 @@ namespace RalvoVik.Model
 
                 m_objWriterParams.p_strPath = final_path;
                 if (File.Exists(final_path))
-                    m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.Append;
+                    m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.APPEND;
                 else
-                    m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.Create;
+                    m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.CREATE;
                 m_objWriterParams.SizeLimit = RalvoVik.Classes.MessageClass.MaxPSTSize;
                 objParams[0] = m_objWriterParams;
                 m_IsWrtResult = GetWriterObj(p_ExportType, strWriterFactoryName, p_WriterDllPath, objWriterManager, objParams);
@@ -663,17 +664,17 @@ namespace RalvoVik.Model
                         break;
                     }
                 }
-                if (strObjectType.Equals("NOTE"))
+                if (strObjectType.Equals("Mail"))
                     singleFolderPath += "\\All Mails";
-                else if (strObjectType.Equals("CONTACT"))
+                else if (strObjectType.Equals("Contact"))
                     singleFolderPath += "\\All Contacts";
-                else if (strObjectType.Equals("APPOINTMENT"))
+                else if (strObjectType.Equals("Appointment"))
                     singleFolderPath += "\\All Calenders";
-                else if (strObjectType.Equals("JOURNAL"))
+                else if (strObjectType.Equals("Journal"))
                     singleFolderPath += "\\All Journals";
-                else if (strObjectType.Equals("STICKYNOTE"))
+                else if (strObjectType.Equals("Notes"))
                     singleFolderPath += "\\All Notes";
-                else if (strObjectType.Equals("TASK"))
+                else if (strObjectType.Equals("Tasks"))
                     singleFolderPath += "\\All Tasks";
 
                 objFolder.m_folderPath = singleFolderPath;
