@@ -1,17 +1,10 @@
-using MailExaminerCommon.Common.Common.BL;
-using MessagingHelper.Classes;
 using Microsoft.Win32;
-using ReaderManager;
-using ReportGenerator.Reports;
 using SysFramework;
 using SysFramework.Tools;
-using SysMessagingItems.DataObjects.TaskItemClasses;
 using SysStartUpHelper;
 using RalvoVik.Classes;
-using RalvoVik.DataObjects;
 using RalvoVik.Presenter;
 using RalvoVik.View;
-using SysWriterCommon.DataObjects;
 using System;
 using System.Collections.Generic;
 using System.Data;

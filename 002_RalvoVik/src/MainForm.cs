@@ -12,20 +12,12 @@ using Microsoft.Win32;
 using RalvoVik;
 using log4net;
 using RalvoVik.Classes;
-using RalvoVik.Generic;
-using RalvoVik.Interface;
 using SysFramework.Tools;
 using SysStartUpHelper;
 using System.Configuration;
 using System.Data.OleDb;
-using ReaderManager;
-using WriterManager;
-using Reader;
-using Reader2;
-using SysWriterCommon;
 
 using Logger;
-using ReportGenerator;
 
 
 using System.Text.RegularExpressions;
@@ -34,7 +26,6 @@ using System.Diagnostics;
 using System.Net.NetworkInformation;
 
 using System.Data.SqlClient;
-using ReaderManager.Generic;
 
 
 namespace RalvoVik
@@ -853,7 +844,7 @@ namespace RalvoVik
                     m_strNwFolderpath = System.IO.Path.Combine(m_strPathToSave, m_strNewPSTName); ;
                     this.m_strNwFolderpath = m_strNwFolderpath;
 
-                    this.m_strfoldrPath = this.m_strNwFolderpath;
+                    m_strfoldrPath = this.m_strNwFolderpath;
                 }
             }
             catch (Exception ex)

@@ -1,5 +1,4 @@
 using TORTEZA.Reader.Reader2;
-using Reader;
 using System;
 using System.Data;
 using System.Runtime.CompilerServices;
