@@ -149,24 +149,29 @@ namespace RalvoVik
         #region ---------Add / Remove files---------
         private void button_AddFile_Click(object sender, EventArgs e)
         {
+            using (OpenFileDialog dlg = new OpenFileDialog())
+            {
+                dlg.Filter = "PST Files (*.pst)|*.pst|List of PST files (*.csv)|*.csv";
+                dlg.Multiselect = true;
+                if (dlg.ShowDialog() == DialogResult.OK)
+                    AddFiles(dlg.FileNames);
+            }
+        }
+
+        /// <summary>Adds the chosen files: a .csv is a list of paths, any other file must be a PST.</summary>
+        internal void AddFiles(string[] p_Files)
+        {
             try
             {
-                using (OpenFileDialog dlg = new OpenFileDialog())
+                foreach (string file in p_Files)
                 {
-                    dlg.Filter = "PST Files (*.pst)|*.pst|List of PST files (*.csv)|*.csv";
-                    dlg.Multiselect = true;
-                    if (dlg.ShowDialog() != DialogResult.OK)
-                        return;
-                    foreach (string file in dlg.FileNames)
-                    {
-                        string ext = Path.GetExtension(file).ToLower();
-                        if (ext == ".csv")
-                            m_objMainFormPresenter.AddCSVFile(file);
-                        else if (ext == ".pst")
-                            m_objMainFormPresenter.AddFile(file);
-                        else
-                            SysUtil.ShowAlert(MessageClass.strAppTitle, Path.GetFileName(file) + " is not a PST file.", Choice.OK, IconType.Warning);
-                    }
+                    string ext = Path.GetExtension(file).ToLower();
+                    if (ext == ".csv")
+                        m_objMainFormPresenter.AddCSVFile(file);
+                    else if (ext == ".pst")
+                        m_objMainFormPresenter.AddFile(file);
+                    else
+                        SysUtil.ShowAlert(MessageClass.strAppTitle, Path.GetFileName(file) + " is not a PST file.", Choice.OK, IconType.Warning);
                 }
                 if (m_objMainFormPresenter.fileAlredyAdded)
                 {
@@ -177,7 +182,7 @@ namespace RalvoVik
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error(CLASS_NAME + " ->button_AddFile_Click", ex);
+                m_objLogFile.Error(CLASS_NAME + " ->AddFiles", ex);
             }
         }
 
