@@ -116,7 +116,7 @@ namespace RalvoVik
 
                 if (!string.IsNullOrEmpty(desktopFolder.SelectedPath))
                 {
-                    m_objMainFormPresenter.AddFolder(desktopFolder.SelectedPath);
+                    AddFiles(new string[] { desktopFolder.SelectedPath });
                 }
 
                 if (dataGridView_Display.RowCount > 0)
@@ -536,6 +536,7 @@ namespace RalvoVik
         private void rdoMergeSelectedFolders_CheckedChanged(object sender, EventArgs e)
         {
             tveFolderList.Enabled = true;
+            m_flagSelectedFolder = rdoMergeSelectedFolders.Checked;
         }
 
 

@@ -556,8 +556,7 @@ namespace RalvoVik
             {
 
             }
-            button_Remove.Enabled = true;
-            button_RemoveAll.Enabled = true;
+            SetFileButtons();
         }
         private void SearchFilesForm_EventAddDataTableLstOfFiles(DataTable dataTable)
         {

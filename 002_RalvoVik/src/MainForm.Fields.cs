@@ -158,7 +158,7 @@ namespace RalvoVik
             }
         }
 
-        /// <summary>Adds the chosen files: a .csv is a list of paths, any other file must be a PST.</summary>
+        /// <summary>Adds the chosen files (a folder: every PST below it); a .csv is a list of paths, any other file must be a PST.</summary>
         internal void AddFiles(string[] p_Files)
         {
             try
@@ -166,7 +166,9 @@ namespace RalvoVik
                 foreach (string file in p_Files)
                 {
                     string ext = Path.GetExtension(file).ToLower();
-                    if (ext == ".csv")
+                    if (Directory.Exists(file))
+                        m_objMainFormPresenter.AddFolder(file);
+                    else if (ext == ".csv")
                         m_objMainFormPresenter.AddCSVFile(file);
                     else if (ext == ".pst")
                         m_objMainFormPresenter.AddFile(file);

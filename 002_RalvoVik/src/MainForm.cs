@@ -393,9 +393,9 @@ namespace RalvoVik
                     try
                     {
                         // Accepts a drive-letter root such as C:\ or a UNC prefix (\\), followed
-                        // by backslash-separated segments without / : * ? < > " |.
+                        // by backslash-separated segments without / : * ? < > " |, or a rooted Unix path (Mono).
                         valid = new Regex("^(([a-zA-Z]\\:)|(\\\\))(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$");
-                        if (!valid.IsMatch(txtSavePst.Text))
+                        if (!valid.IsMatch(txtSavePst.Text) && !txtSavePst.Text.StartsWith("/"))
                         {
                             Application.DoEvents();
                             SysUtil.ShowAlert(MessageClass.strAppName, "", "Please select proper destination path to export.", Choice.OK, IconType.Stop);
@@ -412,7 +412,7 @@ namespace RalvoVik
                     // if it does not exist.
                     destpath = String.Empty;
                     destpath = txtSavePst.Text;
-                    m_strfoldrPath = txtSavePst.Text;
+                    m_ReportDestPath = m_strfoldrPath = txtSavePst.Text;
 
                     // These flags are read by tabControl1_Selecting to allow or block moving to
                     // the progress tabs.

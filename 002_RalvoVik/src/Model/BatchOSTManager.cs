@@ -218,6 +218,8 @@ namespace RalvoVik.Model
             {
                 Dictionary<string, int> DuplicateCount = new Dictionary<string, int>();
                 Dictionary<string, string> duplicatCountVal = new Dictionary<string, string>();
+                m_objReaderManager.eveScanComplete -= new ReaderManager.ScanComplete(m_objReaderManager_eveScanComplete);
+                m_objReaderManager.eveScanComplete += new ReaderManager.ScanComplete(m_objReaderManager_eveScanComplete);
 
                 foreach (DataGridViewRow row in m_objMainForm.dataGridView_Display.Rows)
                 {
@@ -227,7 +229,7 @@ namespace RalvoVik.Model
                     {
                         DuplicateCount[row.Cells[1].Value.ToString()] = DuplicateCount[row.Cells[1].Value.ToString()] + 1;
 
-                        duplicatCountVal[row.Cells[1].Value.ToString()] = duplicatCountVal[row.Cells[3].Value.ToString()] + 1.ToString();
+                        duplicatCountVal[row.Cells[1].Value.ToString()] = DuplicateCount[row.Cells[1].Value.ToString()].ToString();
                     }
                     else
                     {
@@ -241,7 +243,7 @@ namespace RalvoVik.Model
                     m_FileCount = m_CountFile - 1;
 
                     m_DestPath = p_DestPath;
-                    m_SrcPath = (string)row.Cells[3].Value;
+                    m_SrcPath = (string)row.Cells[1].Value;
                     m_NamingConvention = p_NamingConvntn;
                     m_ConventionIndex = p_ConvntnIndex;
                     m_FileName = Path.GetFileName(m_SrcPath);
@@ -258,12 +260,13 @@ namespace RalvoVik.Model
                         {
                             m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(UpdateRow));
                         }
+                        m_obj_report = new ReportGenerator();
                         m_objWriterManager.GetWriter(p_ExportType, m_SrcPath, p_DestPath, m_NamingConvention, m_ConventionIndex);
 
                         m_objReaderManager.GetReader(m_SrcPath, m_DestPath);
-
+                        // The scan raises the mailbox and its folders only; the items come folder by folder.
+                        GetFolderItems();
                     }
-                    m_objReaderManager.eveScanComplete += new ReaderManager.ScanComplete(m_objReaderManager_eveScanComplete);
 
                 }
                 if (m_objWriterManager.m_IsWrtObj)
@@ -978,7 +981,9 @@ namespace RalvoVik.Model
 
                 else
                 {
-                    
+                    // An export sets the writer's output folder for this mailbox.
+                    if (m_ExportTypeAs != null)
+                        m_objWriterManager.MailBoxFound(p_obj, m_SrcPath, m_DestPath);
                     try
                     {
                         Mailbox s = (Mailbox)p_obj;
@@ -1533,14 +1538,14 @@ namespace RalvoVik.Model
                 m_objExportedPSTDetails = m_objMainForm.m_objExportedPSTDetails;
                 if (!(m_iPercentage == 100))
                 {
-                    m_objMainForm.progressBarMeregJoin.Value = (int)m_iPercentage;
+                    m_objMainForm.progressBar_ExportReport.Value = m_objMainForm.progressBarMeregJoin.Value = (int)m_iPercentage;
                   
                 }
 
 
                 if (m_iPercentage == 100)
                 {
-                    m_objMainForm.progressBarMeregJoin.Value = (int)m_iPercentage;
+                    m_objMainForm.progressBar_ExportReport.Value = m_objMainForm.progressBarMeregJoin.Value = (int)m_iPercentage;
                     m_objMainForm.processCompleted = true;
                     m_objLogFile.Error("<--- Export Completed --->");
 
@@ -1842,7 +1847,7 @@ namespace RalvoVik.Model
                             }
                         }
                         catch (Exception e) { }
-                        // This flag is set last. Export and JoinPST check it between files to end
+                        // This flag is set last. Export, JoinPST and MergePSTStart check it to end
                         // their loops.
                         m_ProcessStopped = true;
                         m_objMainForm.processCompleted = false;
@@ -2170,6 +2175,7 @@ namespace RalvoVik.Model
             string  outlookProfileName = m_objMainForm.m_OutlookProfName;
 
             int filesCount = filePath.Count;
+            m_ProcessStopped = false;
             m_destinationPath = m_objMainForm.m_DestinationPath;
             if (!m_objMainForm.rdobtnMergeExistingPst.Checked)
             {
@@ -2251,7 +2257,9 @@ namespace RalvoVik.Model
                 {
                     foreach (string strOstPath in filePath)
                     {
+                        if (m_ProcessStopped) break;
                         m_objReaderManager.ReaderList.TryGetValue(strOstPath, out p_objIReader2);
+                        m_objReaderManager.m_objIReader2 = p_objIReader2;
                         string SourceFileName = Path.GetFileName(strOstPath);
                         m_FileNameReport = SourceFileName;
 
@@ -2266,6 +2274,7 @@ namespace RalvoVik.Model
                         {
                             foreach (string tmpPath in m_folderLists)
                             {
+                                if (m_ProcessStopped) break;
                                 Folder ffolder = null;
                                 try
                                 {
@@ -2324,6 +2333,7 @@ namespace RalvoVik.Model
                         {
                             foreach (string tmpPath in m_folderLists)
                             {
+                                if (m_ProcessStopped) break;
                                 m_FolderCompleted += 1;
                                 Folder ffolder = null;
                                 try
@@ -2432,7 +2442,7 @@ namespace RalvoVik.Model
                     string tmpPath = (string)row.Cells[1].Value;
                     m_SrcPath = tmpPath;
                     m_DestPath = m_objWriterManager.m_strDestPstPath;
-                    m_SourceFilename = Path.GetFileName(m_SrcPath);
+                    m_SourceFilename = m_FileNameReport = Path.GetFileName(m_SrcPath);
                     m_CountFile++;
 
                     
@@ -2459,6 +2469,8 @@ namespace RalvoVik.Model
                    
 
                     m_objReaderManager.GetReader(tmpPath, m_DestPath);
+                    // The scan raises the mailbox and its folders only; the items come folder by folder.
+                    GetFolderItems();
 
                     m_FileCount++;
 
@@ -2475,7 +2487,7 @@ namespace RalvoVik.Model
                     if (ExportReport != null) m_obj_report.SaveReport(ExportReport);
                     if (FailedReport != null) m_obj_report.SaveReport(FailedReport);
 
-                    m_objMainForm.dataGridView_DisplayExport.Rows[f_Index].Cells[3].Value = "Completed";
+                    m_objMainForm.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_ExportDisplyReport.Rows[f_Index].Cells[3].Value = "Completed"; });
                     m_objWriterManager.m_IWriterObj.Release();
 
                 }
@@ -2505,9 +2517,7 @@ namespace RalvoVik.Model
                 if (m_objMainForm.chkBox_ReportFormat.Checked)
                 {
                     ExportReport.m_format = m_ReportFormat.PDF;
-                    // PDF reports go under the parent of the destination, while CSV reports go
-                    // under the destination itself. The same applies to the fail report.
-                    ExportReport.m_reportPath = System.IO.Path.GetDirectoryName(p_str_Destination) + "\\Report\\Export Report\\" + p_str_Source + ".pdf";
+                    ExportReport.m_reportPath = p_str_Destination + "\\Report\\Export Report\\" + p_str_Source + ".pdf";
                 }
                 else
                 {
@@ -2548,7 +2558,7 @@ namespace RalvoVik.Model
                 if (m_objMainForm.chkBox_ReportFormat.Checked)
                 {
                     FailedReport.m_format = m_ReportFormat.PDF;
-                    FailedReport.m_reportPath = System.IO.Path.GetDirectoryName(p_str_Destination) + "\\Report\\Fail Report\\" + p_str_Source + ".pdf";
+                    FailedReport.m_reportPath = p_str_Destination + "\\Report\\Fail Report\\" + p_str_Source + ".pdf";
                 }
                 else
                 {

@@ -746,7 +746,10 @@ namespace RalvoVik.Model
             try
             {
                 objEMailItem = (TORTEZA.SysMessagingItems.Mail)p_MailFound;
-                ConvertOstToPst(objEMailItem);
+                if (m_objExportAs == "EML") ConvertOstToEml(objEMailItem);
+                else if (m_objExportAs == "MSG") ConvertOstToMSG(objEMailItem);
+                else if (m_objExportAs == "PDF") ConvertOstToPDF(objEMailItem);
+                else ConvertOstToPst(objEMailItem);
             }
             catch (Exception objException)
             {
@@ -831,7 +834,8 @@ namespace RalvoVik.Model
                         }
                         else
                         {
-                            if (m_blliCalItem)
+                            // The one-page merge's check (mergeMailItems) logs a duplicate to Duplicate.csv and skips it.
+                            if (m_blliCalItem && !(m_bRemoveDuplicates && mergeMailItems(ObjFolder, objEmailItem)))
                             {
                                 if (m_IWriterObj != null)
                                     m_IWriterObj.AddItem(ObjFolder, objCreateParams);
@@ -1211,11 +1215,11 @@ namespace RalvoVik.Model
 
                 CreateParams objCreateParams = new CreateParams();
 
-                destinationFilePath = destinationFolderpath + valid_filename + ".pdf";
+                destinationFilePath = destinationFolderpath + "\\" + valid_filename + ".pdf";
                 // Only one "(1)" suffix is tried here; the writer receives the name.
                 if (File.Exists(destinationFilePath))
                 {
-                    destinationFilePath = destinationFolderpath + valid_filename + "(" + c.ToString() + ")" + ".pdf";
+                    destinationFilePath = destinationFolderpath + "\\" + valid_filename + "(" + c.ToString() + ")" + ".pdf";
                     c++;
                     m_iCount++;
                 }
@@ -1941,7 +1945,7 @@ namespace RalvoVik.Model
 
                     else
                     {
-                        if (m_IWriterObj != null)
+                        if (m_IWriterObj != null && !(m_bRemoveDuplicates && mergeContactItems(objEContactItem, ObjFolder)))
                             m_IWriterObj.AddItem(ObjFolder, objCreateParams);
                     }
                 }
@@ -2814,7 +2818,7 @@ namespace RalvoVik.Model
                         int index = ObjFolder.m_folderPath.IndexOf(strTopOfOutlookDataFile) + topOfOutlookLength;
                         ObjFolder.m_folderPath = ObjFolder.m_folderPath.Substring(index);
                     }
-                    if (m_IWriterObj != null)
+                    if (m_IWriterObj != null && !(m_bRemoveDuplicates && mergeDistributionItems(objEDistList, ObjFolder)))
                         m_IWriterObj.AddItem(ObjFolder, objCreateParams);
                 }
                 else if (m_bJoin)
@@ -4035,7 +4039,7 @@ namespace RalvoVik.Model
 
                 if (m_objMainForm.radioButtonMergecontact.Checked)
                 {
-                    m_bMergeContacts = true;
+                    m_bIsMerge = m_bMergeContacts = true;
                 }
 
                 if (m_objMainForm.chkBox_RemoveDuplicates.Checked)

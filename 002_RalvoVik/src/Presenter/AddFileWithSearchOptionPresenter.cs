@@ -166,8 +166,7 @@ namespace RalvoVik.Presenter {
                             }
                             attr = File.GetAttributes(l_dir);
                             //detect whether its a directory or file
-                            if ((attr == (FileAttributes.Directory | FileAttributes.ReadOnly)) 
-                                        || (attr == FileAttributes.Directory)) {
+                            if ((attr & FileAttributes.Directory) == FileAttributes.Directory) {
                                 this.SearchDrive(l_dir);
                             }
                         }

@@ -265,10 +265,8 @@ namespace RalvoVik.Presenter
                             {
                                 try
                                 {
-                                    // This looks at cell 3 for the full path, while AddFile and
-                                    // AddFolder write the path into cell 1 and have no cell 3, so
-                                    // rows they add are not matched here.
-                                    if (dr.Cells[3].Value.ToString() == line)
+                                    // Cell 1 holds the full path, as AddFile and AddFolder write it.
+                                    if (dr.Cells[1].Value.ToString() == line)
                                         count++;
                                 }
                                 catch (Exception ex)
@@ -277,11 +275,11 @@ namespace RalvoVik.Presenter
                                 }
                             }
                             if (count == 0)
-                                m_objMainFormView.dataGridView_Display.Rows.Add(new object[] { Resources.Outlook_16, strFilePath, (size / 1024).ToString() + " KB", line });
+                                m_objMainFormView.dataGridView_Display.Rows.Add(new object[] { Resources.Outlook_16, line, size / 1024 });
                         }
                         else
                         {
-                            m_objMainFormView.dataGridView_Display.Rows.Add(new object[] { Resources.Outlook_16, strFilePath, (size / 1024).ToString() + " KB", line });
+                            m_objMainFormView.dataGridView_Display.Rows.Add(new object[] { Resources.Outlook_16, line, size / 1024 });
                         }
                     }
                     line = file.ReadLine();

@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Aspose.Email.Mapi;
+using Xunit;
+
+namespace RalvoVik.Tests
+{
+    public class FilterProfileTests
+    {
+        private static Model.BatchOSTManager Manager(App app) { return app.Get<Presenter.MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
+
+        /// <summary>The wizard up to the filter page: files, Merge/Join, Next, scan, destination folder, Next.</summary>
+        private static void ToFilterPage(App app, string dest, bool join, params string[] files)
+        {
+            // The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.
+            string from = AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(to, "XML"));
+            foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
+                File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
+            app.Form.AddFiles(files);
+            app.Tick(join ? "radioButtonJoin" : "radioButtonMerge");
+            app.Click("btnNext");
+            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
+            app.Get<TextBox>("txtdestMergeNew").Text = dest;   // as btnDestNewPSTPath_Click after its dialog
+            app.Set("m_DestinationPath", dest);
+            app.Set("m_destinationDirPath", "");
+            app.Click("btnselectNext");
+        }
+
+        /// <summary>Adds a date range through the DateRange dialog.</summary>
+        private static void AddRange(App app, DateTime start, DateTime end)
+        {
+            app.OnDialog<View.DateRange>(d =>
+            {
+                DateTimePicker[] pickers = d.Controls.OfType<DateTimePicker>().ToArray();
+                pickers[0].Value = start;
+                pickers[1].Value = end;
+                d.AcceptButton.PerformClick();
+            });
+            app.Click("btnAddDateRange");
+        }
+
+        private static void Start(App app)
+        {
+            app.Click("btnNextafterFilter");
+            Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close", 120000));
+        }
+
+        [Fact]
+        public void FilterPageLeavesOutWhatItsOptionsExclude()
+        {
+            string dir = Stores.NewDir(), dest = Stores.NewDir();
+            string a = Stores.Make(Path.Combine(dir, "a.pst"),
+                ("Inbox", "IPF.Note", new[] { Stores.Mail("in range"), Stores.Mail("too old", sent: new DateTime(2020, 1, 1)), Stores.Mail("from spam", "spam@bad.example") }),
+                ("Calendar", "IPF.Appointment", new[] { Stores.Item("IPM.Appointment", "meeting") }),
+                ("Deleted Items", "IPF.Note", new[] { Stores.Mail("deleted") }),
+                ("Junk E-mail", "IPF.Note", new[] { Stores.Mail("junk") }),
+                ("Empty", "IPF.Note", new Aspose.Email.Mapi.MapiMessage[0]));
+            string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("second") }));
+            using (App app = new App())
+            {
+                ToFilterPage(app, dest, false, a, b);
+                app.Tick("ckbCalFilter", false);
+                AddRange(app, new DateTime(2024, 1, 1), DateTime.Today);
+                AddRange(app, new DateTime(2019, 1, 1), new DateTime(2020, 12, 31));
+                DataGridView ranges = app.Get<DataGridView>("sysDataGridView1");
+                ranges.ClearSelection();
+                ranges.Rows[1].Selected = true;
+                app.Click("btnRemoveDateRange");
+                Assert.Equal(1, ranges.RowCount);
+                app.Tick("sysSkipSenderEmails");
+                app.Get<TextBox>("systxtbSkipSenderEmails").Text = "spam@bad.example";
+                app.Tick("sysChbExcludeDeleted");
+                app.Tick("sysChbExcludeChunksFolder");
+                app.Tick("sysChbExcludeEmptyFolder");
+                Start(app);
+                var output = Stores.Read(Path.Combine(dest, "BrivaVo", "MergedPSTFile.pst"));
+                Assert.Equal(new[] { "Inbox" }, output.Keys.ToArray());
+                Assert.Equal(new[] { "in range", "second" }, output["Inbox"].OrderBy(s => s).ToArray());
+                Assert.True(File.Exists(Path.Combine(dest, "BrivaVo", "Report", "Export Report", "a.pst.csv")));
+            }
+        }
+    
+        private static (string, string, MapiMessage[]) Kind(string folder, string containerClass, string messageClass, params string[] subjects)
+        {
+            return (folder, containerClass, subjects.Select(x => Stores.Item(messageClass, x, ("FullName", x))).ToArray());
+        }
+
+        [Fact]
+        public void SkipsDuplicatesOfEveryKindByTheChosenCriteria()
+        {
+            string dir = Stores.NewDir(), dest = Stores.NewDir();
+            MapiMessage other = Stores.Mail("reply");
+            other.Body = "another body";
+            string[] kinds = { "Calendar|IPF.Appointment|IPM.Appointment", "Contacts|IPF.Contact|IPM.Contact", "Tasks|IPF.Task|IPM.Task", "Journal|IPF.Journal|IPM.Activity", "Notes|IPF.StickyNote|IPM.StickyNote" };
+            var a = kinds.Select(k => k.Split('|')).Select(k => Kind(k[0], k[1], k[2], "x")).Concat(new[] { ("Inbox", "IPF.Note", new[] { Stores.Mail("dup"), Stores.Mail("reply") }) });
+            var b = kinds.Select(k => k.Split('|')).Select(k => Kind(k[0], k[1], k[2], "x", "y")).Concat(new[] { ("Inbox", "IPF.Note", new[] { Stores.Mail("dup"), other, Stores.Mail("b only") }) });
+            using (App app = new App())
+            {
+                ToFilterPage(app, dest, false, Stores.Make(Path.Combine(dir, "a.pst"), a.ToArray()), Stores.Make(Path.Combine(dir, "b.pst"), b.ToArray()));
+                app.Tick("sysChbSkipDuplicateItems");
+                // Mails compare without their body: the two "reply" mails become duplicates.
+                app.OnDialog<View.RemoveDuplicateOptionForm>(f =>
+                {
+                    f.Controls.OfType<GroupBox>().First(g => g.Text == "Mails").Controls.OfType<CheckBox>().First(c => c.Text == "Body").Checked = false;
+                    f.AcceptButton.PerformClick();
+                });
+                app.Click("sysbtnSpecifyCriteria");
+                app.Tick("chkBox_ReportFormat");
+                Start(app);
+
+                var output = Stores.Read(Path.Combine(dest, "BrivaVo", "MergedPSTFile.pst"));
+                foreach (string k in kinds)
+                    Assert.Equal(new[] { "x", "y" }, output[k.Split('|')[0]].OrderBy(x => x));
+                Assert.Equal(new[] { "b only", "dup", "reply" }, output["Inbox"].OrderBy(x => x));
+                DataGridViewRow row = app.Get<DataGridView>("dataGridView_ExportDisplyReport").Rows[1];
+                Assert.Equal("b.pst", row.Cells["Column_PST_file_name"].Value);
+                Assert.Equal(7, Convert.ToInt32(row.Cells["Column_duplicate_items"].Value));
+                Assert.True(File.Exists(Path.Combine(dest, "BrivaVo", "Report", "Export Report", "b.pst.pdf")));
+            }
+        }
+    
+        [Fact]
+        public void StartRefusesMissingTypesSendersAndSplitSize()
+        {
+            string dir = Stores.NewDir();
+            using (App app = new App())
+            {
+                ToFilterPage(app, dir, false, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("m") })),
+                    Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("n") })));
+                void Refused(string alert)
+                {
+                    app.Alerts.Clear();
+                    app.Click("btnNextafterFilter");
+                    Assert.Contains(alert, app.Alerts);
+                    Assert.Same(app.Get<TabPage>("tbFilter"), app.Get<TabControl>("tabMergeOST").SelectedTab);
+                }
+                foreach (string box in new[] { "chbMailFilter", "ckbCalFilter", "chbContactsFilter", "chbTaskFilter", "chbJournalFilter", "chbNotesFilter" })
+                    app.Tick(box, false);
+                Refused("Please select at least one Item type.");
+                app.Tick("chbMailFilter");
+                app.Tick("sysSkipSenderEmails");
+                Refused(" Please enter the sender's email address.");
+                TextBox senders = app.Get<TextBox>("systxtbSkipSenderEmails");
+                senders.Text = "ok@example.com, not an address";
+                Refused("Invalid email format. Please enter a valid email address.");
+                Assert.Equal("", senders.Text);
+                Assert.Empty(app.Get<System.Collections.Generic.List<string>>("m_SkipEmailList"));
+                app.Tick("sysSkipSenderEmails", false);
+                app.Tick("sysSplitPSTChkb");
+                app.Get<NumericUpDown>("numericUpDown1").Controls.OfType<TextBox>().Single().Text = "";   // the user empties the box
+                Refused("Please select split pst size to continue.");
+            }
+        }
+    
+        [Fact]
+        public void SplitsTheMergedPstPastTheChosenSize()
+        {
+            string dir = Stores.NewDir(), dest = Stores.NewDir();
+            MapiMessage Big(string subject)
+            {
+                MapiMessage m = Stores.Mail(subject);
+                m.Attachments.Add(new MapiAttachment { LongFileName = "big.bin", DisplayName = "big.bin", BinaryData = new byte[20 << 20] });
+                return m;
+            }
+            using (App app = new App())
+            {
+                ToFilterPage(app, dest, false, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Big("big1") })),
+                    Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Big("big2") })));
+                app.Tick("sysSplitPSTChkb");
+                Assert.Equal("MB", app.Get<ComboBox>("cmbSelectMbGb").SelectedItem);
+                app.Get<NumericUpDown>("numericUpDown1").Value = 50;   // the least the controls allow
+                Start(app);
+
+                string first = Path.Combine(dest, "BrivaVo", "MergedPSTFile.pst"), next = Path.Combine(dest, "BrivaVo", "MergedPSTFile_1.pst");
+                Assert.Equal(new[] { "big1" }, Stores.AllSubjects(first));
+                Assert.Equal(new[] { "big2" }, Stores.AllSubjects(next));
+                Assert.Equal(Path.GetFullPath(next), Path.GetFullPath(Manager(app).m_objWriterManager.m_strDestPstPath));
+            }
+        }
+    }
+}
