@@ -2,17 +2,19 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Aspose.Email.Mapi;
 using Xunit;
 
 namespace RalvoVik.Tests
 {
+    /// <summary>The filter page (issue 10) and the Outlook profiles (issue 11), driven from the main window.</summary>
     public class FilterProfileTests
     {
         private static Model.BatchOSTManager Manager(App app) { return app.Get<Presenter.MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
 
-        /// <summary>The wizard up to the filter page: files, Merge/Join, Next, scan, destination folder, Next.</summary>
-        private static void ToFilterPage(App app, string dest, bool join, params string[] files)
+        /// <summary>Adds the files, Next (Merge), and waits for the scan.</summary>
+        private static void Scan(App app, params string[] files)
         {
             // The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.
             string from = AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
@@ -20,10 +22,15 @@ namespace RalvoVik.Tests
             foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
                 File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
             app.Form.AddFiles(files);
-            app.Tick(join ? "radioButtonJoin" : "radioButtonMerge");
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
-            app.Get<TextBox>("txtdestMergeNew").Text = dest;   // as btnDestNewPSTPath_Click after its dialog
+        }
+
+        /// <summary>Scan, then a new PST in dest (as btnDestNewPSTPath_Click sets it after its dialog), then Next to the filter page.</summary>
+        private static void ToFilterPage(App app, string dest, params string[] files)
+        {
+            Scan(app, files);
+            app.Get<TextBox>("txtdestMergeNew").Text = dest;
             app.Set("m_DestinationPath", dest);
             app.Set("m_destinationDirPath", "");
             app.Click("btnselectNext");
@@ -57,11 +64,11 @@ namespace RalvoVik.Tests
                 ("Calendar", "IPF.Appointment", new[] { Stores.Item("IPM.Appointment", "meeting") }),
                 ("Deleted Items", "IPF.Note", new[] { Stores.Mail("deleted") }),
                 ("Junk E-mail", "IPF.Note", new[] { Stores.Mail("junk") }),
-                ("Empty", "IPF.Note", new Aspose.Email.Mapi.MapiMessage[0]));
+                ("Empty", "IPF.Note", new MapiMessage[0]));
             string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("second") }));
             using (App app = new App())
             {
-                ToFilterPage(app, dest, false, a, b);
+                ToFilterPage(app, dest, a, b);
                 app.Tick("ckbCalFilter", false);
                 AddRange(app, new DateTime(2024, 1, 1), DateTime.Today);
                 AddRange(app, new DateTime(2019, 1, 1), new DateTime(2020, 12, 31));
@@ -82,7 +89,7 @@ namespace RalvoVik.Tests
                 Assert.True(File.Exists(Path.Combine(dest, "BrivaVo", "Report", "Export Report", "a.pst.csv")));
             }
         }
-    
+
         private static (string, string, MapiMessage[]) Kind(string folder, string containerClass, string messageClass, params string[] subjects)
         {
             return (folder, containerClass, subjects.Select(x => Stores.Item(messageClass, x, ("FullName", x))).ToArray());
@@ -99,7 +106,7 @@ namespace RalvoVik.Tests
             var b = kinds.Select(k => k.Split('|')).Select(k => Kind(k[0], k[1], k[2], "x", "y")).Concat(new[] { ("Inbox", "IPF.Note", new[] { Stores.Mail("dup"), other, Stores.Mail("b only") }) });
             using (App app = new App())
             {
-                ToFilterPage(app, dest, false, Stores.Make(Path.Combine(dir, "a.pst"), a.ToArray()), Stores.Make(Path.Combine(dir, "b.pst"), b.ToArray()));
+                ToFilterPage(app, dest, Stores.Make(Path.Combine(dir, "a.pst"), a.ToArray()), Stores.Make(Path.Combine(dir, "b.pst"), b.ToArray()));
                 app.Tick("sysChbSkipDuplicateItems");
                 // Mails compare without their body: the two "reply" mails become duplicates.
                 app.OnDialog<View.RemoveDuplicateOptionForm>(f =>
@@ -121,14 +128,14 @@ namespace RalvoVik.Tests
                 Assert.True(File.Exists(Path.Combine(dest, "BrivaVo", "Report", "Export Report", "b.pst.pdf")));
             }
         }
-    
+
         [Fact]
         public void StartRefusesMissingTypesSendersAndSplitSize()
         {
             string dir = Stores.NewDir();
             using (App app = new App())
             {
-                ToFilterPage(app, dir, false, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("m") })),
+                ToFilterPage(app, dir, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("m") })),
                     Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("n") })));
                 void Refused(string alert)
                 {
@@ -154,7 +161,7 @@ namespace RalvoVik.Tests
                 Refused("Please select split pst size to continue.");
             }
         }
-    
+
         [Fact]
         public void SplitsTheMergedPstPastTheChosenSize()
         {
@@ -167,7 +174,7 @@ namespace RalvoVik.Tests
             }
             using (App app = new App())
             {
-                ToFilterPage(app, dest, false, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Big("big1") })),
+                ToFilterPage(app, dest, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Big("big1") })),
                     Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Big("big2") })));
                 app.Tick("sysSplitPSTChkb");
                 Assert.Equal("MB", app.Get<ComboBox>("cmbSelectMbGb").SelectedItem);
@@ -178,7 +185,73 @@ namespace RalvoVik.Tests
                 Assert.Equal(new[] { "big1" }, Stores.AllSubjects(first));
                 Assert.Equal(new[] { "big2" }, Stores.AllSubjects(next));
                 Assert.Equal(Path.GetFullPath(next), Path.GetFullPath(Manager(app).m_objWriterManager.m_strDestPstPath));
+                Directory.Delete(dir, true);
+                Directory.Delete(dest, true);
             }
+        }
+
+        /// <summary>An Outlook profile as the Redemption stand-in finds it (Mono keeps registry key names in lower case).</summary>
+        private static string Profile(string store)
+        {
+            string name = "w3prof" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ProfilesKey + "\\" + name))
+                key.SetValue("001f6700", store);
+            return name;
+        }
+
+        private const string ProfilesKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles";
+
+        [Fact]
+        public void NextListsTheOutlookProfilesAndTheOutlookOptionsCheckTheirNeeds()
+        {
+            string dir = Stores.NewDir(), name = Profile(Path.Combine(dir, "store.pst"));
+            try
+            {
+                using (App app = new App())
+                {
+                    Scan(app, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("m") })),
+                        Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("n") })));
+                    Assert.Contains(name, app.Get<ComboBox>("combOutlookProfile").Items.Cast<string>());
+
+                    // Adding the result to Outlook needs Outlook, which IsOutlookInstalled does not find here.
+                    app.Tick("chkboxAddPSTMsOutlook");
+                    Assert.Contains("Outlook is not install Please install Outlook.", app.Alerts);
+                    Assert.False(app.Get<CheckBox>("chkboxAddPSTMsOutlook").Checked);
+
+                    app.Tick("rdobtnMergeOF");
+                    app.Click("btnselectNext");
+                    Assert.Contains("Please select outlook profile.", app.Alerts);
+                    Assert.Same(app.Get<TabPage>("tpMerge"), app.Get<TabControl>("tabMergeOST").SelectedTab);
+                }
+            }
+            finally { Registry.CurrentUser.DeleteSubKeyTree(ProfilesKey + "\\" + name); }
+        }
+
+        [Fact]
+        public void MergesIntoTheOutlookProfilesStore()
+        {
+            string dir = Stores.NewDir(), store = Stores.Make(Path.Combine(dir, "store.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("already there") }));
+            string name = Profile(store);
+            try
+            {
+                using (App app = new App())
+                {
+                    Scan(app, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("a1") }), ("Calendar", "IPF.Appointment", new[] { Stores.Item("IPM.Appointment", "meet") })),
+                        Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("b1") })));
+                    app.Tick("rdobtnMergeOF");
+                    app.Get<ComboBox>("combOutlookProfile").SelectedItem = name;
+                    app.Click("btnselectNext");
+                    Start(app);
+
+                    var output = Stores.Read(store);
+                    Assert.Equal(new[] { "already there", "a1", "b1" }, output["Inbox"]);
+                    Assert.Equal(new[] { "meet" }, output["Calendar"]);
+                    string reports = Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\OutlookProfile\\" + name;
+                    Assert.Equal(reports, app.Get<LinkLabel>("exportDestLinklbl").Text);
+                    Assert.True(File.Exists(Path.Combine(reports, "Report", "Export Report", "a.pst.csv")));
+                }
+            }
+            finally { Registry.CurrentUser.DeleteSubKeyTree(ProfilesKey + "\\" + name); }
         }
     }
 }

@@ -37,7 +37,10 @@ namespace RalvoVik.Tests
             Directory.CreateDirectory(Path.Combine(to, "XML"));
             foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
                 File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
+            var fa = new log4net.Appender.FileAppender { File = "/tmp/w2dbg.log", Layout = new log4net.Layout.PatternLayout("%date %thread %logger %message %exception%newline") }; fa.ActivateOptions();
+            log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(MainForm).Assembly), fa);
             App app = new App();
+            log4net.LogManager.GetLogger(typeof(MainForm).Assembly, "TEST").Error("TEST " + new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().Name + " cols " + app.Form.dataGridView_Display.Columns.Count + " " + app.Get<DataGridView>("dataGridView_ExportDisplyReport").Columns.Count);
             app.Form.AddFiles(files);
             if (join) app.Tick("radioButtonJoin");
             app.Click("btnNext");
@@ -206,7 +209,7 @@ namespace RalvoVik.Tests
             using (App app = Scan(false, src))
             {
                 Start(app, dir, false);
-                Assert.True(app.WaitFor(() => Rows(app).Any(r => r.Split('|')[1] != "0")), "DBG rows " + string.Join(";", Rows(app)) + string.Join("/", app.Alerts));
+                Assert.True(app.WaitFor(() => Rows(app).Any(r => r.Split('|')[1] != "0")), "DBG rows " + app.Get<TabControl>("tabMergeOST").SelectedTab.Text + " h=" + app.Get<DataGridView>("dataGridView_ExportDisplyReport").IsHandleCreated + " " + string.Join(";", Rows(app)) + string.Join("/", app.Alerts));
                 app.Click("btnstop");
                 Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close"), "DBG stop " + string.Join("/", app.Alerts) + " rows " + string.Join(";", Rows(app)));
 

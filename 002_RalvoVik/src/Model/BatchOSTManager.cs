@@ -2177,7 +2177,7 @@ namespace RalvoVik.Model
             int filesCount = filePath.Count;
             m_ProcessStopped = false;
             m_destinationPath = m_objMainForm.m_DestinationPath;
-            if (!m_objMainForm.rdobtnMergeExistingPst.Checked)
+            if (!m_objMainForm.rdobtnMergeExistingPst.Checked && string.IsNullOrEmpty(outlookProfileName))
             {
                 string dummydestinationPath = m_destinationPath + "\\BrivaVo";
                 try
@@ -2203,7 +2203,7 @@ namespace RalvoVik.Model
                 catch (Exception ex)
                 { }
                 // Data, reports and the form all point at the newly created folder. When merging
-                // into an existing file, the chosen destination is kept as it is.
+                // into an existing file or an Outlook profile, the chosen destination is kept as it is.
                 m_objMainForm.m_DestinationPath = dummydestinationPath;
                 m_destinationPath = dummydestinationPath;
                 m_objMainForm.m_ReportDestPath = dummydestinationPath;
