@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -29,22 +30,29 @@ namespace RalvoVik.Tests
 
         private static BatchOSTManager Manager(App app) { return app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
 
-        /// <summary>Adds the files, picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
-        private static App Scan(bool join, params string[] files)
+        /// <summary>Adds the files (to the given window or a new one), picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
+        private static App Scan(bool join, string[] files, App app = null)
+        {
+            app = app ?? Open();
+            app.Form.AddFiles(files);
+            if (join) app.Tick("radioButtonJoin");
+            app.Click("btnNext");
+            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
+            return app;
+        }
+
+        private static App Open()
         {
             // The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.
             string from = System.AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
             Directory.CreateDirectory(Path.Combine(to, "XML"));
             foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
                 File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
-            var fa = new log4net.Appender.FileAppender { File = "/tmp/w2dbg.log", Layout = new log4net.Layout.PatternLayout("%date %thread %logger %message %exception%newline") }; fa.ActivateOptions();
-            log4net.Config.BasicConfigurator.Configure(log4net.LogManager.GetRepository(typeof(MainForm).Assembly), fa);
             App app = new App();
-            log4net.LogManager.GetLogger(typeof(MainForm).Assembly, "TEST").Error("TEST " + new System.Diagnostics.StackTrace().GetFrame(1).GetMethod().Name + " cols " + app.Form.dataGridView_Display.Columns.Count + " " + app.Get<DataGridView>("dataGridView_ExportDisplyReport").Columns.Count);
-            app.Form.AddFiles(files);
-            if (join) app.Tick("radioButtonJoin");
-            app.Click("btnNext");
-            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length), "DBG scan " + app.Get<bool>("m_folderprocess") + " " + Manager(app).filePath.Count + " " + string.Join("/", app.Alerts));
+            // The workers ask InvokeRequired of controls on pages not shown yet; Windows answers from the form's
+            // thread, Mono only once a control has its handle, so every handle is made up front.
+            void handles(Control c) { IntPtr handle = c.Handle; foreach (Control child in c.Controls) handles(child); }
+            handles(app.Form);
             return app;
         }
 
@@ -60,7 +68,7 @@ namespace RalvoVik.Tests
             app.Click("btnselectNext");
             Assert.Same(app.Get<TabPage>("tbFilter"), app.Get<TabControl>("tabMergeOST").SelectedTab);
             app.Click("btnNextafterFilter");
-            if (wait) Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close"), "DBG start " + string.Join("/", app.Alerts) + " rows " + string.Join(";", Rows(app)) + " tab " + app.Get<TabControl>("tabMergeOST").SelectedTab.Text);
+            if (wait) Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close"));
         }
 
         private static string[] Rows(App app)
@@ -209,20 +217,17 @@ namespace RalvoVik.Tests
             using (App app = Scan(false, src))
             {
                 Start(app, dir, false);
-                Assert.True(app.WaitFor(() => Rows(app).Any(r => r.Split('|')[1] != "0")), "DBG rows " + app.Get<TabControl>("tabMergeOST").SelectedTab.Text + " h=" + app.Get<DataGridView>("dataGridView_ExportDisplyReport").IsHandleCreated + " " + string.Join(";", Rows(app)) + string.Join("/", app.Alerts));
+                Assert.True(app.WaitFor(() => Rows(app).Any(r => r.Split('|')[1] != "0")));
                 app.Click("btnstop");
-                Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close"), "DBG stop " + string.Join("/", app.Alerts) + " rows " + string.Join(";", Rows(app)));
+                Assert.True(app.WaitFor(() => app.Get<Button>("btnstop").Text == "Close"));
 
-                // Each file walks every scanned path (41 each); the run must end at the stop.
-                Assert.InRange(Manager(app).m_FolderCompleted, 1, 41);
-                Assert.All(Rows(app), r => Assert.EndsWith("|Stopped", r));
+                // Each file walks all 82 scanned paths; the run ends at the stop, within the first file.
+                Assert.InRange(Manager(app).m_FolderCompleted, 1, 81);
+                Assert.EndsWith("|Stopped", Assert.Single(Rows(app)));
                 Assert.DoesNotContain("The PST files have been merged successfully.", app.Alerts);
 
                 app.Click("btn_Home");
-                app.Form.AddFiles(src);
-                app.Click("btnNext");
-                Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == 2), "DBG scan2 " + app.Get<bool>("m_folderprocess") + " " + Manager(app).filePath.Count + " " + string.Join("/", app.Alerts));
-                Start(app, dir);
+                Start(Scan(false, src, app), dir);
                 Assert.Equal(80, Stores.AllSubjects(Path.Combine(dir, "BrivaVo(1)", "MergedPSTFile.pst")).Count);
             }
         }
