@@ -90,11 +90,6 @@ namespace RalvoVik.Tests
         /// <summary>Runs Search Drive as a user does: the button opens the dialog, which searches, ticks and adds.</summary>
         private static List<string> Search(App app, string folder, bool subFolders, Action<SearchFilesForm> tick)
         {
-            // The grid's columns come from XML\SearchGridCols.xml beside the program's assembly, which
-            // the test runner shadow-copies without its XML folder.
-            string xml = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "XML");
-            Directory.CreateDirectory(xml);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML", "SearchGridCols.xml"), Path.Combine(xml, "SearchGridCols.xml"), true);
             List<string> found = null;
             app.OnDialog<SearchFilesForm>(f =>
             {

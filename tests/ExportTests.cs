@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RalvoVik.Tests
 {
-    /// <summary>The Export menu's dialog: one file per mail, named by the convention, below dest\a\Top of Personal Folders\Inbox.</summary>
+    /// <summary>The Export menu's dialog: one file per mail, named by the convention, below dest\a\Top of Personal Folders\Inbox; or dest\a.pst.</summary>
     public class ExportTests
     {
         private static readonly string Inbox = Path.Combine("a", "Top of Personal Folders", "Inbox");
@@ -19,11 +19,6 @@ namespace RalvoVik.Tests
         /// <summary>Lists a.pst (Inbox holding the mails), exports it through the dialog and returns the files written, relative to the destination.</summary>
         private static string[] Export(string radio, int convention, out string dest, params MapiMessage[] mails)
         {
-            // The plug-ins are looked up beside the program's assembly, which the test runner shadow-copies alone.
-            string bin = AppDomain.CurrentDomain.BaseDirectory, exe = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(exe, "XML"));
-            foreach (string file in new[] { Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml"), "TORTEZA.dll" })
-                File.Copy(Path.Combine(bin, file), Path.Combine(exe, file), true);
             string pst = Stores.Make(Path.Combine(Stores.NewDir(), "a.pst"), ("Inbox", "IPF.Note", mails));
             string d = dest = Stores.NewDir();
             bool finished = false;
@@ -78,6 +73,21 @@ namespace RalvoVik.Tests
             Assert.Equal(new[] { Path.Combine(Inbox, "1.pdf"), Path.Combine(Inbox, "2.pdf") }, files);
             Assert.True(PdfReader.Open(Path.Combine(dest, files[0]), PdfDocumentOpenMode.Import).PageCount > 2);
             Assert.Equal(1, PdfReader.Open(Path.Combine(dest, files[1]), PdfDocumentOpenMode.Import).PageCount);
+        }
+
+        [Fact]
+        public void PstExportWritesOneStorePerFileWithAndWithoutOutlook()
+        {
+            // Without Outlook through PAW.dll, with Outlook through Writer.xml's DLL; Merge's paths keep a.pst's tree.
+            foreach (string radio in new[] { "radioButton_WithoutOutlook", "radioButton_WithOutlook" })
+            {
+                string[] files = Export(radio, 0, out string dest, Enumerable.Range(0, 16).Select(i => Stores.Mail("m" + i)).ToArray());
+
+                Assert.Equal(new[] { "a.pst" }, files);
+                var store = Stores.Read(Path.Combine(dest, "a.pst"));
+                Assert.Equal(new[] { "Inbox" }, store.Keys);
+                Assert.Equal(Enumerable.Range(0, 15).Select(i => "m" + i), store["Inbox"]);
+            }
         }
 
         private static bool Contains(byte[] data, byte[] part)

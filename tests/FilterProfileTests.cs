@@ -16,11 +16,6 @@ namespace RalvoVik.Tests
         /// <summary>Adds the files, Next (Merge), and waits for the scan.</summary>
         private static void Scan(App app, params string[] files)
         {
-            // The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.
-            string from = AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(to, "XML"));
-            foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
-                File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
             app.Form.AddFiles(files);
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));

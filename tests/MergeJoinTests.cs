@@ -33,26 +33,11 @@ namespace RalvoVik.Tests
         /// <summary>Adds the files (to the given window or a new one), picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
         private static App Scan(bool join, string[] files, App app = null)
         {
-            app = app ?? Open();
+            app = app ?? new App();
             app.Form.AddFiles(files);
             if (join) app.Tick("radioButtonJoin");
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
-            return app;
-        }
-
-        private static App Open()
-        {
-            // The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.
-            string from = System.AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(to, "XML"));
-            foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
-                File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
-            App app = new App();
-            // The workers ask InvokeRequired of controls on pages not shown yet; Windows answers from the form's
-            // thread, Mono only once a control has its handle, so every handle is made up front.
-            void handles(Control c) { IntPtr handle = c.Handle; foreach (Control child in c.Controls) handles(child); }
-            handles(app.Form);
             return app;
         }
 

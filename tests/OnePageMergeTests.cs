@@ -59,20 +59,10 @@ namespace RalvoVik.Tests
                 return reader.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        /// <summary>The plug-ins and their XML files go beside the program's assembly, which the test runner shadow-copies alone.</summary>
-        private static void PlugIns()
-        {
-            string from = AppDomain.CurrentDomain.BaseDirectory, to = Path.GetDirectoryName(typeof(MainForm).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(to, "XML"));
-            foreach (string file in new[] { "TORTEZA.dll", "PAW.dll", Path.Combine("XML", "Reader.xml"), Path.Combine("XML", "Writer.xml") })
-                File.Copy(Path.Combine(from, file), Path.Combine(to, file), true);
-        }
-
         /// <summary>Adds the files, picks the mode and a new folder as btn_Browse_Click does after its dialog, optionally ticks Remove Duplicates (OK in its dialog), clicks Merge PST and waits for the end.</summary>
         private static string Run(string[] files, string mode, bool removeDuplicates)
         {
             string dest = Stores.NewDir();
-            PlugIns();
             using (App app = new App())
             {
                 app.Form.AddFiles(files);

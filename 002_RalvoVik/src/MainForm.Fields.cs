@@ -100,7 +100,17 @@ namespace RalvoVik
         /// <summary>Runs once the window is on screen, so a prerequisite notice appears over it.</summary>
         private void MainForm_Shown(object sender, EventArgs e)
         {
+            // The workers ask InvokeRequired of controls on pages not shown yet; Mono answers it only
+            // for a control that has its handle, so every control gets its handle now.
+            CreateHandles(this);
             checkRequisition(false);
+        }
+
+        private static void CreateHandles(Control p_Control)
+        {
+            IntPtr handle = p_Control.Handle;
+            foreach (Control child in p_Control.Controls)
+                CreateHandles(child);
         }
 
         /// <summary>

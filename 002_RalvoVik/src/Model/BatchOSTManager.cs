@@ -198,6 +198,9 @@ namespace RalvoVik.Model
             m_ScanComplete = false;
             m_ProcessStopped = false;
             m_ExportTypeAs = p_ExportType;
+            // PST (ExportAs.PST_WithOutlook / PST_WithoutOutlook): one store per file, its folders as Merge writes them.
+            m_objWriterManager.m_bIsMerge = p_ExportType.StartsWith("PST");
+            m_objWriterManager.m_bJoin = m_objMainForm.m_newpstcreate = false;
             bool bDeleted = false;
             string METHOD_NAME = "Export";
 
@@ -261,11 +264,16 @@ namespace RalvoVik.Model
                             m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(UpdateRow));
                         }
                         m_obj_report = new ReportGenerator();
+                        if (m_objWriterManager.m_bIsMerge)
+                            m_objWriterManager.GetWriter("pst", m_SrcPath, p_DestPath + "\\" + Path.GetFileNameWithoutExtension(m_SrcPath) + ".pst", p_ExportType == "PST_WithOutlook", null, null);
+                        else
                         m_objWriterManager.GetWriter(p_ExportType, m_SrcPath, p_DestPath, m_NamingConvention, m_ConventionIndex);
 
                         m_objReaderManager.GetReader(m_SrcPath, m_DestPath);
                         // The scan raises the mailbox and its folders only; the items come folder by folder.
                         GetFolderItems();
+                        // Each file's store is closed before the next file's writer opens.
+                        m_objWriterManager.m_IWriterObj.Release();
                     }
 
                 }
