@@ -173,6 +173,22 @@ namespace RalvoVik.Tests
         }
 
         [Fact]
+        public void UntickedSingleFolderKeepsTheTree()
+        {
+            string dir = Stores.NewDir();
+            using (App app = Scan(false, Sources(dir)))
+            {
+                app.Tick("chkboxMergeSingleFolder");
+                app.Tick("chkboxMergeSingleFolder", false);
+                Start(app, dir);
+
+                var merged = Stores.Read(Path.Combine(dir, "BrivaVo", "MergedPSTFile.pst"));
+                Assert.DoesNotContain("All Mails", merged.Keys);
+                Assert.Contains("Inbox", merged.Keys);
+            }
+        }
+
+        [Fact]
         public void SetsPasswordOnNewPst()
         {
             string dir = Stores.NewDir();

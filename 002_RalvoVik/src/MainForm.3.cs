@@ -589,12 +589,9 @@ namespace RalvoVik
         private void chkboxUseOutlookMode_CheckedChanged(object sender, EventArgs e)
         {
             // The unchecked branch also hides the Outlook help links and clears the withoutlook
-            // flag. The checked branch sets only checkSingleFolder.
-            if (chkboxMergeSingleFolder.Checked)
-            {
-                checkSingleFolder = true;
-            }
-            else
+            // flag.
+            checkSingleFolder = chkboxMergeSingleFolder.Checked;
+            if (!chkboxMergeSingleFolder.Checked)
             {
                 withoutlook = false;
                 linkLblMSOutlook.Visible = false;
