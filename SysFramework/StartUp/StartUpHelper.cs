@@ -2,18 +2,6 @@ using System.IO;
 
 namespace SysStartUpHelper
 {
-    /// <summary>
-    /// Stand-in for the maker's licence server, which validates activation data and is not
-    /// available here. It ALWAYS refuses: no activation passes, the program runs as the demo version.
-    /// </summary>
-    internal static class LicenceServerStandIn
-    {
-        internal static bool Validate(string p_strActivationData)
-        {
-            return false;
-        }
-    }
-
     public static class StartUpHelper
     {
         /// <summary>
@@ -23,7 +11,7 @@ namespace SysStartUpHelper
         {
             if (string.IsNullOrEmpty(p_strPCFFilePath) || !File.Exists(p_strPCFFilePath))
                 return false;
-            return LicenceServerStandIn.Validate(File.ReadAllText(p_strPCFFilePath));
+            return LicenceServer.LicenceServerStandIn.Validate(File.ReadAllText(p_strPCFFilePath));
         }
     }
 
