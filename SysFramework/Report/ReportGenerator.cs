@@ -160,7 +160,7 @@ namespace PrinoVexReportGenerator
     /// PDFsharp needs its fonts supplied on Linux: every family maps to DejaVu Sans
     /// (Debian fonts-dejavu-core), bold to DejaVu Sans Bold.
     /// </summary>
-    internal class DejaVuFontResolver : IFontResolver
+    public class DejaVuFontResolver : IFontResolver
     {
         private const string FONT_DIR = "/usr/share/fonts/truetype/dejavu/";
 

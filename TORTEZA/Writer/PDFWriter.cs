@@ -20,7 +20,7 @@ namespace TORTEZA.Writer
         static PDFWriter()
         {
             if (GlobalFontSettings.FontResolver == null)
-                GlobalFontSettings.FontResolver = new DejaVuFontResolver();
+                GlobalFontSettings.FontResolver = new PrinoVexReportGenerator.DejaVuFontResolver();
         }
 
         public PDFWriter(CreateWriterParams p_objParams) : base(p_objParams, ".pdf") { }
@@ -78,20 +78,6 @@ namespace TORTEZA.Writer
             if (n == 0 && p_strText.Length > 0)
                 for (n = 1; n < p_strText.Length && p_objGfx.MeasureString(p_strText.Substring(0, n + 1), p_objFont).Width <= p_dWidth; n++) { }
             return n;
-        }
-
-        /// <summary>As the report generator's: every family is DejaVu Sans (Debian fonts-dejavu-core).</summary>
-        private class DejaVuFontResolver : IFontResolver
-        {
-            public FontResolverInfo ResolveTypeface(string p_familyName, bool p_isBold, bool p_isItalic)
-            {
-                return new FontResolverInfo(p_isBold ? "DejaVuSans-Bold" : "DejaVuSans", false, p_isItalic);
-            }
-
-            public byte[] GetFont(string p_faceName)
-            {
-                return File.ReadAllBytes("/usr/share/fonts/truetype/dejavu/" + p_faceName + ".ttf");
-            }
         }
     }
 }
