@@ -59,6 +59,13 @@ namespace TORTEZA.MessagingHelper
 
         public static string ContainerClassOf(GenericMessageItem p_objItem) { return KindOf(p_objItem).ContainerClass; }
 
+        /// <summary>What a writer reports of an item written under the folder (or the item's own folder path).</summary>
+        public static ItemInfo InfoOf(Folder p_objFolder, GenericMessageItem p_objItem)
+        {
+            return new ItemInfo { Type = TypeOf(p_objItem), Subject = p_objItem.Subject, EmlPath = (p_objItem as Mail)?.m_strEMLFilePath,
+                FolderPath = p_objFolder != null ? p_objFolder.m_folderPath : FolderPathOf(p_objItem) };
+        }
+
         /// <summary>The container class of a folder type, null for Any and the others.</summary>
         public static string ContainerClassOf(FolderType p_Type)
         {

@@ -54,8 +54,7 @@ namespace TORTEZA.Writer
         public void AddItem(Folder p_objFolder, CreateParams p_objParams)
         {
             GenericMessageItem objItem = p_objParams.objGenericMsgItem;
-            ItemInfo objInfo = new ItemInfo { Type = ItemMapping.TypeOf(objItem), Subject = objItem.Subject, EmlPath = (objItem as Mail)?.m_strEMLFilePath };
-            objInfo.FolderPath = p_objFolder != null ? p_objFolder.m_folderPath : ItemMapping.FolderPathOf(objItem);
+            ItemInfo objInfo = ItemMapping.InfoOf(p_objFolder, objItem);
             try
             {
                 MapiMessage objMsg = ItemMapping.ToMapi(objItem);
