@@ -163,10 +163,13 @@ namespace RalvoVik.Tests
             }
         }
 
+        /// <summary>Alt+key as the keyboard delivers it: WM_SYSKEYDOWN reaches ProcessCmdKey, then WM_SYSCHAR the buttons' mnemonics.</summary>
         private static void Key(App app, Keys keys)
         {
             typeof(MainForm).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(app.Form, new object[] { Message.Create(app.Form.Handle, 0x104, IntPtr.Zero, IntPtr.Zero), keys });
+            Message sysChar = Message.Create(app.Form.Handle, 0x106, (IntPtr)char.ToLower((char)(keys & Keys.KeyCode)), IntPtr.Zero);
+            app.Form.PreProcessMessage(ref sysChar);
             app.Pump();
         }
     }

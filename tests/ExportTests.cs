@@ -22,6 +22,7 @@ namespace RalvoVik.Tests
             string pst = Stores.Make(Path.Combine(Stores.NewDir(), "a.pst"), ("Inbox", "IPF.Note", mails));
             string d = dest = Stores.NewDir();
             bool finished = false;
+            object row = null;
             using (App app = new App())
             {
                 app.Form.AddFiles(new[] { pst });
@@ -32,11 +33,13 @@ namespace RalvoVik.Tests
                     App.Get<TextBox>(f, "textBox_DestinationPath").Text = d;
                     App.Get<Button>(f, "btnExport").PerformClick();
                     finished = app.WaitFor(() => app.Alerts.Contains("The export has finished."));
+                    row = app.Get<DataGridView>("dataGridView_ExportDisplyReport").Rows[0].Cells[0].Value;
                     f.Close();
                 });
                 app.Click("exportToolStripMenuItem");
             }
             Assert.True(finished);
+            Assert.Equal("a.pst", row);
             return Directory.GetFiles(d, "*", SearchOption.AllDirectories).Select(p => p.Substring(d.Length + 1)).OrderBy(p => p).ToArray();
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -158,31 +159,54 @@ namespace RalvoVik.Tests
         }
 
         [Fact]
-        public void SplitsTheMergedPstPastTheChosenSize()
+        public void SplitsTheMergedPstPastTheChosenSizeOnlyWhileTicked()
         {
-            string dir = Stores.NewDir(), dest = Stores.NewDir();
+            string dir = Stores.NewDir();
+            List<string> dirs = new List<string> { dir };
             MapiMessage Big(string subject)
             {
                 MapiMessage m = Stores.Mail(subject);
                 m.Attachments.Add(new MapiAttachment { LongFileName = "big.bin", DisplayName = "big.bin", BinaryData = new byte[20 << 20] });
                 return m;
             }
+            string[] files = { Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Big("big1"), Big("big2") })),
+                Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("b1") })) };
             using (App app = new App())
             {
-                ToFilterPage(app, dest, Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Big("big1") })),
-                    Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Big("big2") })));
-                app.Tick("sysSplitPSTChkb");
-                Assert.Equal("MB", app.Get<ComboBox>("cmbSelectMbGb").SelectedItem);
-                app.Get<NumericUpDown>("numericUpDown1").Value = 50;   // the least the controls allow
-                Start(app);
+                // A wizard merge, split at 50 MB (the least the controls allow) or not; Home after it.
+                string Wizard(bool split)
+                {
+                    string dest = Stores.NewDir();
+                    dirs.Add(dest);
+                    ToFilterPage(app, dest, files);
+                    app.Tick("sysSplitPSTChkb", split);
+                    Assert.Equal("MB", app.Get<ComboBox>("cmbSelectMbGb").SelectedItem);
+                    app.Get<NumericUpDown>("numericUpDown1").Value = 50;
+                    Start(app);
+                    app.Click("btn_Home");
+                    return Path.Combine(dest, "BrivaVo");
+                }
+                string parts = Wizard(true);
+                Assert.Equal(new[] { "big1" }, Stores.AllSubjects(Path.Combine(parts, "MergedPSTFile.pst")));
+                Assert.Equal(new[] { "big2", "b1" }, Stores.AllSubjects(Path.Combine(parts, "MergedPSTFile_1.pst")));
+                Assert.Equal(Path.GetFullPath(Path.Combine(parts, "MergedPSTFile_1.pst")), Path.GetFullPath(Manager(app).m_objWriterManager.m_strDestPstPath));
 
-                string first = Path.Combine(dest, "BrivaVo", "MergedPSTFile.pst"), next = Path.Combine(dest, "BrivaVo", "MergedPSTFile_1.pst");
-                Assert.Equal(new[] { "big1" }, Stores.AllSubjects(first));
-                Assert.Equal(new[] { "big2" }, Stores.AllSubjects(next));
-                Assert.Equal(Path.GetFullPath(next), Path.GetFullPath(Manager(app).m_objWriterManager.m_strDestPstPath));
-                Directory.Delete(dir, true);
-                Directory.Delete(dest, true);
+                // After a split run, one unticked: one PST.
+                Assert.Equal(new[] { "MergedPSTFile.pst" }, Directory.GetFiles(Wizard(false), "*.pst").Select(Path.GetFileName));
+
+                // After a split run, the one-page merge without its split: one PST.
+                Wizard(true);
+                string onePage = Stores.NewDir();
+                dirs.Add(onePage);
+                app.Form.AddFiles(files);
+                app.Get<TextBox>("txtSavePst").Text = onePage;
+                app.Click("btn_MergePST");
+                Assert.True(app.WaitFor(() => app.Get<Button>("btn_stopMerge").Text == "Close", 120000));
+                Assert.Equal(new[] { "MergedPST.pst" }, Directory.GetFiles(onePage, "*.pst").Select(Path.GetFileName));
+                Assert.Equal(new[] { "b1", "big1", "big2" }, Stores.AllSubjects(Path.Combine(onePage, "MergedPST.pst")).OrderBy(s => s));
             }
+            foreach (string d in dirs)
+                Directory.Delete(d, true);
         }
 
         /// <summary>An Outlook profile as the Redemption stand-in finds it (Mono keeps registry key names in lower case).</summary>

@@ -31,7 +31,7 @@ namespace RalvoVik.Tests
         private static BatchOSTManager Manager(App app) { return app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
 
         /// <summary>Adds the files (to the given window or a new one), picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
-        private static App Scan(bool join, string[] files, App app = null)
+        internal static App Scan(bool join, string[] files, App app = null)
         {
             app = app ?? new App();
             app.Form.AddFiles(files);
@@ -42,7 +42,7 @@ namespace RalvoVik.Tests
         }
 
         /// <summary>The destination folder as btnDestNewPSTPath_Click sets it after its dialog (null: keep), then Next, Start.</summary>
-        private static void Start(App app, string dest, bool wait = true)
+        internal static void Start(App app, string dest, bool wait = true)
         {
             if (dest != null)
             {
@@ -108,6 +108,22 @@ namespace RalvoVik.Tests
                 Assert.Equal(new[] { "b1" }, joined["b.pst\\Top of Personal Folders\\Inbox"]);
                 Assert.Equal(new[] { "bp" }, joined["b.pst\\Top of Personal Folders\\Projects"]);
                 Assert.Contains("The PST files have been joined successfully.", app.Alerts);
+            }
+        }
+
+        [Fact]
+        public void BackAnsweredNoKeepsTheScan()
+        {
+            string dir = Stores.NewDir();
+            using (App app = Scan(false, Sources(dir)))
+            {
+                app.Answer = DialogResult.No;
+                app.Click("btnBack");
+                app.Answer = DialogResult.Yes;
+                Assert.Contains("This will clear all scanned data. Do you want to go back to Home?", app.Alerts);
+                Assert.Same(app.Get<TabPage>("tpMerge"), app.Get<TabControl>("tabMergeOST").SelectedTab);
+                Start(app, dir);
+                Assert.Equal(18, Stores.AllSubjects(Path.Combine(dir, "BrivaVo", "MergedPSTFile.pst")).Count);
             }
         }
 

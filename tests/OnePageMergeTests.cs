@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,8 +18,10 @@ namespace RalvoVik.Tests
             string dir = Stores.NewDir();
             string a = Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("a1"), Stores.Mail("a2") }));
             string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("b1") }), ("Sent Items", "IPF.Note", new[] { Stores.Mail("b2") }));
-            string dest = Run(new[] { a, b }, "radioButtonMerge", false);
+            string[] grid = null;
+            string dest = Run(new[] { a, b }, "radioButtonMerge", false, app => grid = Grid(app));
 
+            Assert.Equal(new[] { "a.pst|2|0|Completed", "b.pst|2|0|Completed" }, grid);
             var merged = Stores.Read(Path.Combine(dest, "MergedPST.pst"));
             Assert.Equal(new[] { "a1", "a2", "b1" }, merged["Inbox"].OrderBy(s => s));
             Assert.Equal(new[] { "b2" }, merged["Sent Items"]);
@@ -31,11 +34,20 @@ namespace RalvoVik.Tests
         {
             // Merge: mails compared by the dialog's default mail fields (subject, from, to, body).
             string dir = Stores.NewDir();
-            string a = Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("same"), Stores.Mail("onlyA") }));
+            string a = Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("same"), Stores.Mail("same"), Stores.Mail("onlyA") }));
             string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("same"), Stores.Mail("onlyB") }));
-            string dest = Run(new[] { a, b }, "radioButtonMerge", true);
+            string[] grid = null;
+            string wizard = Stores.NewDir();
+            string dest = Run(new[] { a, b }, "radioButtonMerge", true, app =>
+            {
+                grid = Grid(app);
+                // A wizard merge in the same window keeps every copy.
+                MergeJoinTests.Start(MergeJoinTests.Scan(false, new[] { a, b }, app), wizard);
+            });
+            Assert.Equal(new[] { "a.pst|2|1|Completed", "b.pst|1|1|Completed" }, grid);
             Assert.Equal(new[] { "onlyA", "onlyB", "same" }, Stores.Read(Path.Combine(dest, "MergedPST.pst"))["Inbox"].OrderBy(s => s));
-            Assert.Equal(new[] { "FileName,FolderName,Subject,Senders Address", b + ",\\Inbox,same,sender@example.com" }, Csv(dest));
+            Assert.Equal(new[] { "FileName,FolderName,Subject,Senders Address", a + ",\\Inbox,same,sender@example.com", b + ",\\Inbox,same,sender@example.com" }, Csv(dest));
+            Assert.Equal(new[] { "onlyA", "onlyB", "same", "same", "same" }, Stores.Read(Path.Combine(wizard, "BrivaVo", "MergedPSTFile.pst"))["Inbox"].OrderBy(s => s));
 
             // Merge Contacts: contacts compared by the default contact fields (objContFiled); mails are merged as well.
             string c = Stores.Make(Path.Combine(dir, "c.pst"), ("Contacts", "IPF.Contact", new[] { Contact("Ann") }), ("Inbox", "IPF.Note", new[] { Stores.Mail("m1") }));
@@ -45,6 +57,36 @@ namespace RalvoVik.Tests
             Assert.Equal(new[] { "Ann Lee", "Bob Lee" }, merged["Contacts"].OrderBy(s => s));
             Assert.Equal(new[] { "m1" }, merged["Inbox"]);
             Assert.Equal(new[] { "FileName,FolderName,Name", d + ",d.pst\\Top of Personal Folders\\Contacts,Ann Lee" }, Csv(dest));
+        }
+
+        [Fact]
+        public void JoinKeepsEachSourcesTreeWithTheDemoLimitPerFile()
+        {
+            string dir = Stores.NewDir();
+            string a = Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("a1") }), ("Sent Items", "IPF.Note", new[] { Stores.Mail("a2") }),
+                ("Archive", "IPF.Note", new[] { Stores.Mail("a3") }));
+            string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("b1") }), ("Inbox\\Projects", "IPF.Note", new[] { Stores.Mail("b2") }));
+            string[] tree = null;
+            string dest = Run(new[] { a, b }, "radioButtonJoin", false, app => tree = Tree(app.Get<TreeView>("tveFolderList").Nodes).ToArray());
+
+            // The demo joins the first two folders that hold items, of each file.
+            var joined = Stores.Read(Path.Combine(dest, "MergedPST.pst"));
+            Assert.Equal(new[] { "a1", "a2", "b1", "b2" }, joined.Values.SelectMany(s => s).OrderBy(s => s));
+            Assert.Equal(new[] { "b2" }, joined["b.pst\\Top of Personal Folders\\Inbox\\Projects"]);
+            // The Select Folders tree shows the destination with each source below it.
+            Assert.Subset(new HashSet<string>(tree), new HashSet<string> { "MergedPST.pst", "MergedPST.pst\\a", "MergedPST.pst\\b" });
+        }
+
+        private static IEnumerable<string> Tree(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n.FullPath }.Concat(Tree(n.Nodes)));
+        }
+
+        /// <summary>The Quick Merge grid: PST File|Mails|Duplicates|Status.</summary>
+        private static string[] Grid(App app)
+        {
+            return app.Get<DataGridView>("dataGridView_DisplayExport").Rows.Cast<DataGridViewRow>()
+                .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
         }
 
         private static MapiMessage Contact(string first)
@@ -59,8 +101,8 @@ namespace RalvoVik.Tests
                 return reader.ReadToEnd().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
-        /// <summary>Adds the files, picks the mode and a new folder as btn_Browse_Click does after its dialog, optionally ticks Remove Duplicates (OK in its dialog), clicks Merge PST and waits for the end.</summary>
-        private static string Run(string[] files, string mode, bool removeDuplicates)
+        /// <summary>Adds the files, picks the mode and a new folder as btn_Browse_Click does after its dialog, optionally ticks Remove Duplicates (OK in its dialog), clicks Merge PST and waits for the end; then the rest of the test in that window.</summary>
+        private static string Run(string[] files, string mode, bool removeDuplicates, Action<App> then = null)
         {
             string dest = Stores.NewDir();
             using (App app = new App())
@@ -76,8 +118,9 @@ namespace RalvoVik.Tests
                 }
                 app.Click("btn_MergePST");
                 Assert.True(app.WaitFor(() => app.Get<Button>("btn_stopMerge").Text == "Close"));
-                Assert.Contains("The OST files have been merged successfully.", app.Alerts);
+                Assert.Contains(mode == "radioButtonJoin" ? "The OST files have been joined successfully." : "The OST files have been merged successfully.", app.Alerts);
                 Assert.Equal(Path.Combine(dest, "MergedPST.pst"), app.Get<LinkLabel>("lnklbl_MergedPSTPathvalue").Text.Replace('\\', '/'));
+                if (then != null) then(app);
             }
             return dest;
         }

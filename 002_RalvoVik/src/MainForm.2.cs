@@ -281,15 +281,15 @@ namespace RalvoVik
         {
             try
             {
-                ToolStripMenuItem_AddFile.Enabled = true;
-                ToolStripMenuItem_AddFolder.Enabled = true;
-                if (combOutlookProfile.Items.Count > 0)
-                {
-                    combOutlookProfile.Items.Clear();
-                }
-                stopScan();
                 if (SysUtil.ShowAlert("PrinoVex PST Merge", "This will clear all scanned data. Do you want to go back to Home?", Choice.YesNo, IconType.Question) == DialogResult.Yes)
                 {
+                    ToolStripMenuItem_AddFile.Enabled = true;
+                    ToolStripMenuItem_AddFolder.Enabled = true;
+                    if (combOutlookProfile.Items.Count > 0)
+                    {
+                        combOutlookProfile.Items.Clear();
+                    }
+                    stopScan();
                     f_verifytabmergeclick = true;
                     tabMergeOST.SelectedTab = tpAdd;
                 }
@@ -667,8 +667,8 @@ namespace RalvoVik
             }
             m_bProcessFlag = true;
 
-
-
+            // Each run starts from the size set at start (GB); a ticked split size can only lower it.
+            MessageClass.MaxPSTSize = MessageClass.Max_sizeSupportedByOutlook * 1024 * 1024 * 1024;
             if (sysSplitPSTChkb.Checked)
             {
                 if (String.IsNullOrEmpty(numericUpDown1.Text))

@@ -68,14 +68,13 @@ namespace RalvoVik
             this.button_AddFile = Place(new Button(), "Add File", 8, 8, 100, 28);
             this.button_AddFolder = Place(new Button(), "Add Folder", 114, 8, 100, 28);
             this.btnSearchFileInDrive = Place(new Button(), "Search Drive", 220, 8, 100, 28);
-            this.button_Remove = Place(new Button { Enabled = false }, "Re&move", 326, 8, 100, 28);
-            this.button_RemoveAll = Place(new Button { Enabled = false }, "Remove A&ll", 432, 8, 100, 28);
+            this.button_Remove = Place(new Button { Enabled = false }, "Remove", 326, 8, 100, 28);
+            this.button_RemoveAll = Place(new Button { Enabled = false }, "Remove All", 432, 8, 100, 28);
             this.dataGridView_Display = Grid(8, 42, 876, 150);
             this.dataGridView_Display.Columns.AddRange(new DataGridViewColumn[] {
                 new DataGridViewImageColumn { Name = "Column_Icon", HeaderText = "", Width = 24, ImageLayout = DataGridViewImageCellLayout.Normal },
                 new DataGridViewTextBoxColumn { Name = "Column_FilePath", HeaderText = "PST File", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill },
-                new DataGridViewTextBoxColumn { Name = "Column_Size", HeaderText = "Size (KB)", Width = 110 },
-                new DataGridViewTextBoxColumn { Name = "Column_SourcePath", HeaderText = "Source", Visible = false } });
+                new DataGridViewTextBoxColumn { Name = "Column_Size", HeaderText = "Size (KB)", Width = 110 } });
             this.grpOperation = Place(new GroupBox(), "Operation", 8, 198, 600, 48);
             this.lbl_Join = Place(new Label(), "Select operation:", 10, 22, 100, 18);
             this.radioButtonMerge = Place(new RadioButton { Checked = true }, "Merge", 115, 19, 80, 22);

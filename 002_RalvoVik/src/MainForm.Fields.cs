@@ -81,11 +81,6 @@ namespace RalvoVik
             m_objMainFormPresenter = new MainFormPresenter(this, m_IsDemoVersion);
             // Reads MaxPstSize (GB) and adds the duplicate-key column; it must run exactly once.
             m_objMainFormPresenter.CheckOutlookDetails();
-            if (MessageClass.Max_sizeSupportedByOutlook <= 0)
-            {
-                MessageClass.Max_sizeSupportedByOutlook = 50;
-                MessageClass.MaxPSTSize = 50L * 1024 * 1024 * 1024;
-            }
             cmbSelectMbGb.Items.AddRange(new object[] { "MB", "GB" });
             comboBox_SplitSize.Items.AddRange(new object[] { "MB", "GB" });
             cmbSelectMbGb.SelectedIndex = 0;

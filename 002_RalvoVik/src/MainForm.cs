@@ -482,9 +482,10 @@ namespace RalvoVik
                             SysUtil.ShowAlert(MessageClass.strAppTitle, "Demo version merges only first 15 items of each folder of OST Files.", Choice.OK, IconType.Stop);
                         }
                     }
-                    // The split size can only lower MaxPSTSize, never raise it. For example, 50 MB
-                    // gives 50 * 1024 * 1024 = 52,428,800 bytes, and 1 GB gives 1,073,741,824
-                    // bytes.
+                    // Each run starts from the size set at start (Max_sizeSupportedByOutlook, in GB);
+                    // a ticked split size can only lower it. For example, 50 MB gives 50 * 1024 * 1024
+                    // = 52,428,800 bytes, and 1 GB gives 1,073,741,824 bytes.
+                    MessageClass.MaxPSTSize = MessageClass.Max_sizeSupportedByOutlook * 1024 * 1024 * 1024;
                     if (chkBox_Splitsize.Checked)
                     {
                         if (string.IsNullOrEmpty(DomainUpDown_Size.Text))

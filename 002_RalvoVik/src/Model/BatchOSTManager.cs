@@ -192,7 +192,7 @@ namespace RalvoVik.Model
         /// <param name="p_DestPath">string variable that contains destination path for storing pst</param>
         public void Export(string p_ExportType, string p_NamingConvntn, string p_DestPath, int p_ConvntnIndex)
         {
-            m_CountFile = 0;
+            m_CountFile = m_FolderCompleted = 0;
             int j = 0;
             m_ISResult = false;
             m_ScanComplete = false;
@@ -249,7 +249,7 @@ namespace RalvoVik.Model
                     m_SrcPath = (string)row.Cells[1].Value;
                     m_NamingConvention = p_NamingConvntn;
                     m_ConventionIndex = p_ConvntnIndex;
-                    m_FileName = Path.GetFileName(m_SrcPath);
+                    m_FileNameReport = m_FileName = Path.GetFileName(m_SrcPath);
                     string tmp = m_FileName;
                     m_GridViewFileCnt++;
                     int count11 = DuplicateCount[row.Cells[1].Value.ToString()];
@@ -989,7 +989,7 @@ namespace RalvoVik.Model
 
                 else
                 {
-                    // An export sets the writer's output folder for this mailbox.
+                    // An export or the one-page merge hands this mailbox to the writer.
                     if (m_ExportTypeAs != null)
                         m_objWriterManager.MailBoxFound(p_obj, m_SrcPath, m_DestPath);
                     try
@@ -1982,6 +1982,15 @@ namespace RalvoVik.Model
                         break;
                     }
                 }
+                // The one-page merge's grid, row by row as updateMailsCount finds it.
+                foreach (DataGridViewRow row in m_objMainForm.dataGridView_DisplayExport.Rows)
+                {
+                    if (row.Cells["Column_OSTName"].Value.ToString() == p_strMailBoxName && m_FileCount == row.Index)
+                    {
+                        row.Cells["Column_Duplicate"].Value = p_DuplicateCount;
+                        break;
+                    }
+                }
             }
             catch (Exception ex)
             {
@@ -2438,6 +2447,10 @@ namespace RalvoVik.Model
             {
 
                 m_objWriterManager.mergePst();
+                // The one-page merge writes "pst": each mailbox found is handed to the writer (its name
+                // and counters), and the destination PST is the root of the tree built below.
+                m_ExportTypeAs = "pst";
+                mailboxName = m_objWriterManager.m_strDestPstName;
 
                 foreach (DataGridViewRow row in m_objMainForm.dataGridView_Display.Rows)
                 {
@@ -2452,12 +2465,12 @@ namespace RalvoVik.Model
                     m_DestPath = m_objWriterManager.m_strDestPstPath;
                     m_SourceFilename = m_FileNameReport = Path.GetFileName(m_SrcPath);
                     m_CountFile++;
-
-                    
+                    // The demo's join limit counts the folders of each file.
+                    m_JoinedFolderCount = 0;
 
                     if (m_objMainForm.dataGridView_DisplayExport.InvokeRequired)
                     {
-                        m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(UpdateRow));
+                        m_objMainForm.dataGridView_DisplayExport.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_DisplayExport.Rows.Add(m_FileNameReport, 0, 0, m_Status); });
                     }
                     m_objWriterManager.GetWriter("pst", m_SrcPath, m_DestPath, m_NamingConvention, m_ConventionIndex);
 
@@ -2495,7 +2508,7 @@ namespace RalvoVik.Model
                     if (ExportReport != null) m_obj_report.SaveReport(ExportReport);
                     if (FailedReport != null) m_obj_report.SaveReport(FailedReport);
 
-                    m_objMainForm.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_ExportDisplyReport.Rows[f_Index].Cells[3].Value = "Completed"; });
+                    m_objMainForm.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_DisplayExport.Rows[f_Index].Cells[3].Value = "Completed"; });
                     m_objWriterManager.m_IWriterObj.Release();
 
                 }
@@ -2508,6 +2521,8 @@ namespace RalvoVik.Model
             {
                 m_objLogFile.Error(CLASS_NAME + " ->" + METHOD_NAME, ex);
             }
+            // Only the run that asked for it removes duplicates.
+            m_objWriterManager.m_bRemoveDuplicates = false;
         }
 
 

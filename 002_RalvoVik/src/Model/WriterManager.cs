@@ -86,7 +86,7 @@ namespace RalvoVik.Model
         public bool m_bIsMerge = false;
         private bool m_bMergeContacts = false;
         private bool m_bExcludeDeletedItems = false;
-        private bool m_bRemoveDuplicates = false;
+        public bool m_bRemoveDuplicates = false;
         public RDOSession m_objDestRDOSession;
         public RDOPstStore m_objDestinationStore;
         private string TempApplicationPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
@@ -323,6 +323,7 @@ namespace RalvoVik.Model
                                 m_AllItemcnt++;
                                 m_MailCnt++;
                                 m_objBatchOSTManager.DisplayCount(m_AllItemcnt, p_objItemInfo, m_MailBoxName);
+                                m_objBatchOSTManager.updateMailsCount(++m_iMailCount, m_MailBoxName);
                                 if (File.Exists(p_objItemInfo.EmlPath))
                                     File.Delete(p_objItemInfo.EmlPath);
                                 break;
@@ -521,7 +522,7 @@ namespace RalvoVik.Model
                 m_NoteCnt = 0;
                 m_JournalCnt = 0;
                 m_DistListCnt = 0;
-                m_FolderDuplicateCnt = 0;
+                m_FolderDuplicateCnt = m_FolderDuplicateCntGridV = 0;
                 m_FailCnt = 0;
                 m_AllItemcnt = 0;
             }
@@ -832,10 +833,16 @@ namespace RalvoVik.Model
                                     m_IWriterObj.AddItem(ObjFolder, objCreateParams);
                             }
                         }
+                        // The one-page merge's check (mergeMailItems) logs a duplicate to Duplicate.csv and skips it.
+                        else if (m_blliCalItem && m_bRemoveDuplicates && mergeMailItems(ObjFolder, objEmailItem))
+                        {
+                            m_FolderDuplicateCnt++;
+                            m_FolderDuplicateCntGridV++;
+                            m_objBatchOSTManager.updateDuplicateCount(m_FolderDuplicateCntGridV, m_MailBoxName);
+                        }
                         else
                         {
-                            // The one-page merge's check (mergeMailItems) logs a duplicate to Duplicate.csv and skips it.
-                            if (m_blliCalItem && !(m_bRemoveDuplicates && mergeMailItems(ObjFolder, objEmailItem)))
+                            if (m_blliCalItem)
                             {
                                 if (m_IWriterObj != null)
                                     m_IWriterObj.AddItem(ObjFolder, objCreateParams);
@@ -1943,9 +1950,15 @@ namespace RalvoVik.Model
                         }
                     }
 
+                    else if (m_bRemoveDuplicates && mergeContactItems(objEContactItem, ObjFolder))
+                    {
+                        m_FolderDuplicateCnt++;
+                        m_FolderDuplicateCntGridV++;
+                        m_objBatchOSTManager.updateDuplicateCount(m_FolderDuplicateCntGridV, m_MailBoxName);
+                    }
                     else
                     {
-                        if (m_IWriterObj != null && !(m_bRemoveDuplicates && mergeContactItems(objEContactItem, ObjFolder)))
+                        if (m_IWriterObj != null)
                             m_IWriterObj.AddItem(ObjFolder, objCreateParams);
                     }
                 }
@@ -2779,7 +2792,7 @@ namespace RalvoVik.Model
 
      
         /// <summary>
-        /// Distribution lists are never checked for duplicates on this path.
+        /// Distribution lists are checked for duplicates only in a one-page merge with Remove Duplicates.
         /// </summary>
         public void EveDistListItemFound(Object p_objDistList)
         {
@@ -2818,7 +2831,13 @@ namespace RalvoVik.Model
                         int index = ObjFolder.m_folderPath.IndexOf(strTopOfOutlookDataFile) + topOfOutlookLength;
                         ObjFolder.m_folderPath = ObjFolder.m_folderPath.Substring(index);
                     }
-                    if (m_IWriterObj != null && !(m_bRemoveDuplicates && mergeDistributionItems(objEDistList, ObjFolder)))
+                    if (m_bRemoveDuplicates && mergeDistributionItems(objEDistList, ObjFolder))
+                    {
+                        m_FolderDuplicateCnt++;
+                        m_FolderDuplicateCntGridV++;
+                        m_objBatchOSTManager.updateDuplicateCount(m_FolderDuplicateCntGridV, m_MailBoxName);
+                    }
+                    else if (m_IWriterObj != null)
                         m_IWriterObj.AddItem(ObjFolder, objCreateParams);
                 }
                 else if (m_bJoin)

@@ -408,8 +408,6 @@ namespace RalvoVik.View
                 // The combo text, including the literal "All Drive", is passed to the presenter
                 // unchanged.
                 p_strDriveToSearch = cbbfordrive.Text;
-                Addfilebtn.Enabled = false;
-                btnSearchFiles.Text = "Stop";
                 if (dataGridviewForSearchFiles.RowCount > 0)
                 {
                     // Yes clears the old results before the new search starts. No returns at once.
@@ -417,6 +415,7 @@ namespace RalvoVik.View
                                     "This action will remove the previous search result. Would you like to continue?", SysFramework.Tools.Choice.YesNo, SysFramework.Tools.IconType.Question))
                     {
                         Addfilebtn.Enabled = false;
+                        btnSearchFiles.Text = "Stop";
                         dataGridviewForSearchFiles.ClearSysGridView();
                         m_objFileWthSrchPrsnter.ProcessSearch(p_strDriveToSearch, m_searchInSubFolders);
                     }
@@ -430,6 +429,7 @@ namespace RalvoVik.View
                     if (!string.IsNullOrEmpty(p_strDriveToSearch))
                     {
                         Addfilebtn.Enabled = false;
+                        btnSearchFiles.Text = "Stop";
                         m_objFileWthSrchPrsnter.ProcessSearch(p_strDriveToSearch, m_searchInSubFolders);
                     }
                 }
