@@ -1,10 +1,12 @@
-namespace RalvoVik.View {
-    using System.Windows.Forms;
+using System.Windows.Forms;
 
+namespace RalvoVik.View
+{
     /// <summary>
     /// Add-file view taken by a MainFormPresenter constructor overload; files are added through
     /// the main window.
     /// </summary>
-    public class AddFileForm : Form {
+    public class AddFileForm : Form
+    {
     }
 }

@@ -1,8 +1,9 @@
-namespace RalvoVik.View {
-
+namespace RalvoVik.View
+{
     /// <summary>
     /// Details of an exported PST; the managers only hold a reference to it.
     /// </summary>
-    public class ExportedPSTDetails {
+    public class ExportedPSTDetails
+    {
     }
 }
