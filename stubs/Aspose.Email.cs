@@ -23,21 +23,16 @@ namespace Aspose.Email
         public MailAddress(string address)
         {
             if (address == null) throw new ArgumentNullException("address");
-            string s = address.Trim(), name = "";
+            string s = address.Trim();
             int lt = s.LastIndexOf('<');
             if (lt >= 0 && s.EndsWith(">"))
-            {
-                name = s.Substring(0, lt).Trim().Trim('"').Trim();
                 s = s.Substring(lt + 1, s.Length - lt - 2).Trim();
-            }
             if (!Regex.IsMatch(s, "^" + Part + "@" + Part + "$"))
                 throw new FormatException("The specified string is not in the form required for an e-mail address.");
             Address = s;
-            DisplayName = name;
         }
 
         public string Address { get; }
-        public string DisplayName { get; }
     }
 }
 
@@ -137,8 +132,15 @@ namespace Aspose.Email.Mapi
             {
                 object v = p.GetValue(o);
                 if (p.PropertyType == typeof(string)) Put(e, p.Name, (string)v);
-                else if (v is DateTime d) e.SetAttributeValue(p.Name, d.Ticks | ((long)d.Kind << 62));
-                else if (v is byte[] b) e.SetAttributeValue(p.Name, Convert.ToBase64String(b));
+                else if (v is DateTime)
+                {
+                    DateTime d = (DateTime)v;
+                    e.SetAttributeValue(p.Name, d.Ticks | ((long)d.Kind << 62));
+                }
+                else if (v is byte[])
+                {
+                    e.SetAttributeValue(p.Name, Convert.ToBase64String((byte[])v));
+                }
             }
             return e;
         }
@@ -191,9 +193,16 @@ namespace Aspose.Email.Storage.Pst
         public static PersonalStorage FromFile(string path, bool writable)
         {
             FileStream fs;
-            try { fs = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read); }
-            catch (IOException e) when (e.HResult == unchecked((int)0x80070020))
+            try
             {
+                fs = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read);
+            }
+            catch (IOException e)
+            {
+                if (e.HResult != unchecked((int)0x80070020))
+                {
+                    throw;
+                }
                 // Mono words a sharing violation differently; callers match the usual .NET text.
                 throw new IOException("The process cannot access the file '" + path + "' because it is being used by another process.", e.HResult);
             }
@@ -262,7 +271,6 @@ namespace Aspose.Email.Storage.Pst
 
         public string EntryIdString { get { return m_Element.Attribute("id").Value; } }
         public int ContentCount { get { return m_Element.Elements("Item").Count(); } }
-        public bool HasSubFolders { get { return m_Element.Element("Folder") != null; } }
 
         public List<FolderInfo> GetSubFolders()
         {
@@ -296,13 +304,6 @@ namespace Aspose.Email.Storage.Pst
             m_Element.Add(message.ToXml(id));
             m_Store.Save();
             return id;
-        }
-
-        /// <summary>Replaces the stored item with this entry id (used when an item is saved again).</summary>
-        internal void ReplaceMessage(string id, MapiMessage message)
-        {
-            m_Element.Elements("Item").First(e => e.Attribute("id").Value == id).ReplaceWith(message.ToXml(id));
-            m_Store.Save();
         }
     }
 }

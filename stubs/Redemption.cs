@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
@@ -17,28 +16,21 @@ namespace Redemption
 {
     public class RDOSession
     {
-        internal const string OutlookKey = @"Software\Microsoft\Office\16.0\Outlook";
-        internal const string ProfilesKey = OutlookKey + @"\Profiles";
+        internal const string ProfilesKey = @"Software\Microsoft\Office\16.0\Outlook\Profiles";
         private RDOStore m_DefaultStore;
 
         public RDOProfiles Profiles { get { return new RDOProfiles(); } }
 
-        /// <summary>Logs on to the named profile (or Outlook's "DefaultProfile"); throws when it does not exist.</summary>
+        /// <summary>Logs on to the named profile; throws when it does not exist.</summary>
         public void Logon(object ProfileName = null, object Password = null, object ShowDialog = null, object NewSession = null, object ParentWindowHandle = null, object NoMailIntegration = null)
         {
-            string name = ProfileName as string;
-            if (string.IsNullOrEmpty(name))
-                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(OutlookKey)) name = k?.GetValue("DefaultProfile") as string;
-            using (RegistryKey k = string.IsNullOrEmpty(name) ? null : Registry.CurrentUser.OpenSubKey(ProfilesKey + "\\" + name, true))
+            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(ProfilesKey + "\\" + ProfileName))
             {
-                if (k == null) throw new COMException("The Outlook profile \"" + name + "\" does not exist.");
-                string path = k.GetValue("001f6700") as string;
-                if (string.IsNullOrEmpty(path))
+                if (k == null)
                 {
-                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "Outlook", name + ".pst");
-                    k.SetValue("001f6700", path);
+                    throw new COMException("The Outlook profile \"" + ProfileName + "\" does not exist.");
                 }
-                m_DefaultStore = new RDOPstStore(path, null, null);
+                m_DefaultStore = new RDOPstStore(k.GetValue("001f6700") as string, null);
             }
         }
 
@@ -54,7 +46,7 @@ namespace Redemption
         /// <summary>Opens or creates the PST at Path; it also becomes the session's default store.</summary>
         public RDOPstStore LogonPstStore(string Path, int Format = 1, string DisplayName = "", string Password = "", object Encryption = null)
         {
-            RDOPstStore store = new RDOPstStore(Path, DisplayName, Password);
+            RDOPstStore store = new RDOPstStore(Path, Password);
             m_DefaultStore = store;
             return store;
         }
@@ -90,25 +82,19 @@ namespace Redemption
     {
         internal readonly PersonalStorage m_Pst;
 
-        internal RDOStore(PersonalStorage pst, string name)
+        internal RDOStore(PersonalStorage pst)
         {
             m_Pst = pst;
-            Name = name;
         }
 
         public RDOFolder IPMRootFolder { get { return new RDOFolder(m_Pst.RootFolder); } }
-        public string Name { get; }
     }
 
     public class RDOPstStore : RDOStore
     {
-        internal RDOPstStore(string path, string displayName, string password)
-            : base(Open(path, password), string.IsNullOrEmpty(displayName) ? System.IO.Path.GetFileNameWithoutExtension(path) : displayName)
+        internal RDOPstStore(string path, string password) : base(Open(path, password))
         {
-            PstPath = path;
         }
-
-        public string PstPath { get; }
 
         private static PersonalStorage Open(string path, string password)
         {
@@ -126,29 +112,15 @@ namespace Redemption
 
         internal RDOFolder(FolderInfo folder) { m_Folder = folder; }
 
-        public string Name { get { return m_Folder.DisplayName; } }
         public RDOFolders Folders { get { return new RDOFolders(m_Folder); } }
-        public RDOItems Items { get { return new RDOItems(this); } }
-
-        /// <summary>The item class the folder holds: IPF.X gives IPM.X, a journal folder IPM.Activity.</summary>
-        public string DefaultMessageClass
-        {
-            get
-            {
-                string cls = m_Folder.ContainerClass;
-                if (cls.StartsWith("IPF.Journal", StringComparison.OrdinalIgnoreCase)) return "IPM.Activity";
-                return cls.StartsWith("IPF.", StringComparison.OrdinalIgnoreCase) ? "IPM." + cls.Substring(4) : "IPM.Note";
-            }
-        }
+        public RDOItems Items { get { return new RDOItems(m_Folder); } }
     }
 
-    public class RDOFolders : IEnumerable
+    public class RDOFolders
     {
         private readonly FolderInfo m_Parent;
 
         internal RDOFolders(FolderInfo parent) { m_Parent = parent; }
-
-        public int Count { get { return m_Parent.GetSubFolders().Count; } }
 
         public RDOFolder Item(string name)
         {
@@ -161,25 +133,25 @@ namespace Redemption
         {
             bool isNew = m_Parent.GetSubFolder(name) == null;
             FolderInfo f = m_Parent.AddSubFolder(name);
-            if (isNew && Type is string cls) f.ContainerClass = cls;
+            string cls = Type as string;
+            if (isNew && cls != null)
+            {
+                f.ContainerClass = cls;
+            }
             return new RDOFolder(f);
         }
-
-        public IEnumerator GetEnumerator() { return m_Parent.GetSubFolders().Select(f => new RDOFolder(f)).GetEnumerator(); }
     }
 
     public class RDOItems
     {
-        private readonly RDOFolder m_Folder;
+        private readonly FolderInfo m_Folder;
 
-        internal RDOItems(RDOFolder folder) { m_Folder = folder; }
+        internal RDOItems(FolderInfo folder) { m_Folder = folder; }
 
-        public int Count { get { return m_Folder.m_Folder.ContentCount; } }
-
-        /// <summary>A new, unsaved item of the class (the folder's default class when null).</summary>
+        /// <summary>A new, unsaved item of the class.</summary>
         public RDOMail Add(string messageClass)
         {
-            return new RDOMail(m_Folder.m_Folder, messageClass ?? m_Folder.DefaultMessageClass);
+            return new RDOMail(m_Folder, messageClass);
         }
     }
 
@@ -187,7 +159,6 @@ namespace Redemption
     {
         private readonly FolderInfo m_Folder;
         private readonly MapiMessage m_Msg = new MapiMessage();
-        private string m_EntryId;
 
         internal RDOMail(FolderInfo folder, string messageClass)
         {
@@ -197,27 +168,25 @@ namespace Redemption
             Attachments = new RDOAttachments(m_Msg);
         }
 
-        public string MessageClass { get { return m_Msg.MessageClass; } set { m_Msg.MessageClass = value; } }
-        public string Subject { get { return m_Msg.Subject; } set { m_Msg.Subject = value; } }
-        public string Body { get { return m_Msg.Body; } set { m_Msg.Body = value; } }
-        public string HTMLBody { get { return m_Msg.BodyHtml; } set { m_Msg.BodyHtml = value; } }
-        public string To { get { return m_Msg.DisplayTo; } set { m_Msg.DisplayTo = value; } }
-        public string CC { get { return m_Msg.DisplayCc; } set { m_Msg.DisplayCc = value; } }
-        public string BCC { get { return m_Msg.DisplayBcc; } set { m_Msg.DisplayBcc = value; } }
-        public string SenderName { get { return m_Msg.SenderName; } set { m_Msg.SenderName = value; } }
-        public string SenderEmailAddress { get { return m_Msg.SenderEmailAddress; } set { m_Msg.SenderEmailAddress = value; } }
-        public DateTime SentOn { get { return m_Msg.ClientSubmitTime; } set { m_Msg.ClientSubmitTime = value; } }
-        public DateTime ReceivedTime { get { return m_Msg.DeliveryTime; } set { m_Msg.DeliveryTime = value; } }
+        public string Subject { set { m_Msg.Subject = value; } }
+        public string Body { set { m_Msg.Body = value; } }
+        public string HTMLBody { set { m_Msg.BodyHtml = value; } }
+        public string To { set { m_Msg.DisplayTo = value; } }
+        public string CC { set { m_Msg.DisplayCc = value; } }
+        public string BCC { set { m_Msg.DisplayBcc = value; } }
+        public string SenderName { set { m_Msg.SenderName = value; } }
+        public string SenderEmailAddress { set { m_Msg.SenderEmailAddress = value; } }
+        public DateTime SentOn { set { m_Msg.ClientSubmitTime = value; } }
+        public DateTime ReceivedTime { set { m_Msg.DeliveryTime = value; } }
 
         /// <summary>Named fields, kept as strings in the underlying MapiMessage.Properties.</summary>
         public RDOFields Fields { get; }
         public RDOAttachments Attachments { get; }
 
-        /// <summary>Writes the item to its folder; saving again replaces the stored copy.</summary>
+        /// <summary>Writes the item to its folder.</summary>
         public void Save()
         {
-            if (m_EntryId == null) m_EntryId = m_Folder.AddMessage(m_Msg);
-            else m_Folder.ReplaceMessage(m_EntryId, m_Msg);
+            m_Folder.AddMessage(m_Msg);
         }
     }
 
@@ -227,10 +196,9 @@ namespace Redemption
 
         internal RDOFields(MapiMessage msg) { m_Msg = msg; }
 
-        /// <summary>The field's string, or null; setting null removes it, other values are stored as invariant strings.</summary>
+        /// <summary>Setting null removes the field; other values are stored as invariant strings.</summary>
         public object this[string name]
         {
-            get { return m_Msg.Properties.TryGetValue(name, out string v) ? v : null; }
             set
             {
                 if (value == null) m_Msg.Properties.Remove(name);
@@ -244,8 +212,6 @@ namespace Redemption
         private readonly MapiMessage m_Msg;
 
         internal RDOAttachments(MapiMessage msg) { m_Msg = msg; }
-
-        public void Add(string filePath) { Add(Path.GetFileName(filePath), File.ReadAllBytes(filePath)); }
 
         public void Add(string fileName, byte[] data)
         {
