@@ -96,12 +96,15 @@ namespace TORTEZA.MessagingHelper
                 object objValue = objField.GetValue(p_objItem);
                 if (s_Typed.TryGetValue(objField.Name, out string strProp))
                     typeof(MapiMessage).GetProperty(strProp).SetValue(objMsg, objValue);
+                else if (objValue is DateTime)
+                    objMsg.Properties[objField.Name] = ((DateTime)objValue).ToString("o", CultureInfo.InvariantCulture);
                 else if (objValue != null)
-                    objMsg.Properties[objField.Name] = objValue is DateTime dt ? dt.ToString("o", CultureInfo.InvariantCulture) : Convert.ToString(objValue, CultureInfo.InvariantCulture);
+                    objMsg.Properties[objField.Name] = Convert.ToString(objValue, CultureInfo.InvariantCulture);
             }
             foreach (Attachment objAtt in p_objItem.Attachments ?? new List<Attachment>())
                 objMsg.Attachments.Add(new MapiAttachment { LongFileName = objAtt.FileName, DisplayName = objAtt.DisplayName, BinaryData = objAtt.Data });
-            if (p_objItem is DistListItem objDL && objDL.Members != null)
+            DistListItem objDL = p_objItem as DistListItem;
+            if (objDL != null && objDL.Members != null)
                 objMsg.Recipients.AddRange(objDL.Members.Select(m => new MapiRecipient { DisplayName = m.Name, EmailAddress = m.EmailID }));
             return objMsg;
         }
@@ -124,7 +127,8 @@ namespace TORTEZA.MessagingHelper
                     objField.SetValue(objItem, objValue);
             }
             objItem.Attachments = p_objMsg.Attachments.Select(a => new Attachment { FileName = a.LongFileName, DisplayName = a.DisplayName, Data = a.BinaryData }).ToList();
-            if (objItem is DistListItem objDL)
+            DistListItem objDL = objItem as DistListItem;
+            if (objDL != null)
             {
                 objDL.Members = p_objMsg.Recipients.Select(r => new DistListEntry { Name = r.DisplayName, EmailID = r.EmailAddress }).ToList();
                 if (objDL.Members.Count == 0 && p_objMsg.Properties.TryGetValue(MembersField, out string strMembers) && !string.IsNullOrEmpty(strMembers))

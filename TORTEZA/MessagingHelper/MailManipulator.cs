@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Logger;
 using MimeKit;
 using TORTEZA.SysMessagingItems;
 
@@ -7,6 +8,8 @@ namespace TORTEZA.MessagingHelper
 {
     public class MailManipulator
     {
+        private static readonly ExceptionLogger m_objLogFile = new ExceptionLogger("MailManipulator");
+
         /// <summary>
         /// Writes the mail as an EML file at p_strEmlPath (the folder is created if missing).
         /// p_strEmlPath2 is the same path; the callers pass it twice.
@@ -24,8 +27,14 @@ namespace TORTEZA.MessagingHelper
                 objMessage.Date = new DateTimeOffset(p_objMail.SentOn);
             if (!string.IsNullOrEmpty(p_objMail.InternetMessageID))
             {
-                try { objMessage.MessageId = p_objMail.InternetMessageID.Trim().Trim('<', '>'); }
-                catch (ArgumentException) { }
+                try
+                {
+                    objMessage.MessageId = p_objMail.InternetMessageID.Trim().Trim('<', '>');
+                }
+                catch (ArgumentException objException)
+                {
+                    m_objLogFile.LogError("MailManipulator", "convertEmailItemToEml", objException);
+                }
             }
 
             BodyBuilder objBuilder = new BodyBuilder();

@@ -41,21 +41,17 @@ namespace TORTEZA.Reader.PSTReader
 
         private string MailboxName { get { return Path.GetFileName(m_objCreateParam.m_strSourcePath); } }
 
-        /// <summary>Raises the mailbox, then every folder depth-first; in Complete mode each folder's items too.</summary>
+        /// <summary>Raises the mailbox, then every folder depth-first.</summary>
         public bool Scan(ScanParams p_objScanParams)
         {
-            List<Folder> objFolders;
+            List<Folder> objFolders = new List<Folder>();
             using (PersonalStorage objStore = PersonalStorage.FromFile(m_objCreateParam.m_strSourcePath, false))
-                objFolders = Walk(objStore.RootFolder, MailboxName, m_strMailboxID).Select(f => f.Item2).ToList();
+                Walk(objStore.RootFolder, MailboxName, m_strMailboxID, objFolders, new List<FolderInfo>());
             if (m_bStop)
                 return false;
             eGetMailbox?.Invoke(new Mailbox { m_objMailboxID = new MailboxID { m_strMailboxID = m_strMailboxID }, m_strMailboxName = MailboxName });
             foreach (Folder objFolder in objFolders.TakeWhile(f => !m_bStop))
-            {
                 eGetFolder?.Invoke(objFolder);
-                if (p_objScanParams?.m_objGetParams?.EnumMode == Mode.Complete)
-                    GetFolderItems(p_objScanParams.m_objGetParams, objFolder.m_objFolderID);
-            }
             return !m_bStop;
         }
 
@@ -63,16 +59,21 @@ namespace TORTEZA.Reader.PSTReader
         public bool GetFolderItems(GetParams p_objGetParams, FolderID p_objFolderID)
         {
             Folder objFolder;
+            List<Folder> objFolders = new List<Folder>();
+            List<FolderInfo> objInfos = new List<FolderInfo>();
             List<MapiMessage> objMessages;
             using (PersonalStorage objStore = PersonalStorage.FromFile(m_objCreateParam.m_strSourcePath, false))
             {
-                Tuple<FolderInfo, Folder> objFound = Walk(objStore.RootFolder, MailboxName, m_strMailboxID).FirstOrDefault(f => f.Item2.m_objFolderID.m_strFolderID == p_objFolderID.m_strFolderID);
-                if (objFound == null)
+                Walk(objStore.RootFolder, MailboxName, m_strMailboxID, objFolders, objInfos);
+                int i = objFolders.FindIndex(f => f.m_objFolderID.m_strFolderID == p_objFolderID.m_strFolderID);
+                if (i < 0)
                     return false;
-                objFolder = objFound.Item2;
-                objMessages = objFound.Item1.EnumerateMapiMessages().ToList();
+                objFolder = objFolders[i];
+                objMessages = objInfos[i].EnumerateMapiMessages().ToList();
             }
-            CheckItemType objCheck = p_objGetParams?.ObjectFilter?.ObjChkItemType;
+            CheckItemType objCheck = null;
+            if (p_objGetParams != null && p_objGetParams.ObjectFilter != null)
+                objCheck = p_objGetParams.ObjectFilter.ObjChkItemType;
             foreach (MapiMessage objMsg in objMessages.TakeWhile(m => !m_bStop))
                 Raise(ItemMapping.FromMapi(objMsg), objFolder, objCheck);
             if (m_bStop)
@@ -90,29 +91,34 @@ namespace TORTEZA.Reader.PSTReader
         private void Raise(GenericMessageItem p_objItem, Folder p_objFolder, CheckItemType c)
         {
             ItemMapping.SetFolderPath(p_objItem, p_objFolder.m_folderPath);
-            switch (p_objItem)
+            Mail objMail = p_objItem as Mail;
+            if (objMail != null && (c == null || c.bCkhMail))
             {
-                case Mail objMail when c == null || c.bCkhMail:
-                    objMail.m_strFolderPath = p_objFolder.m_folderPath;
-                    objMail.m_objMail_ID = new GenericItemID { m_objFolderID = p_objFolder.m_objFolderID };
-                    string strEml = Path.Combine(m_objCreateParam.m_strDestinationPath.Replace('\\', Path.DirectorySeparatorChar), Guid.NewGuid().ToString("N") + ".eml");
-                    new MailManipulator().convertEmailItemToEml(ref objMail, strEml, strEml);
-                    objMail.m_strEMLFilePath = strEml;
-                    eGetMail?.Invoke(objMail);
-                    // The events are synchronous: whatever the handlers left of the temporary EML goes now.
-                    File.Delete(strEml);
-                    break;
-                case AppointmentItem objItem when c == null || c.bCkhCalendar: eventCalendarFound?.Invoke(objItem); break;
-                case ContactItem objItem when c == null || c.bCkhContact: eventContactFound?.Invoke(objItem); break;
-                case DistListItem objItem when c == null || c.bCkhDistList: eventDistListFound?.Invoke(objItem); break;
-                case JournalItem objItem when c == null || c.bCkhJournal: eventJournalFound?.Invoke(objItem); break;
-                case NoteItem objItem when c == null || c.bCkhNote: eventNoteFound?.Invoke(objItem); break;
-                case TaskItem objItem when c == null || c.bCkhTask: eventTaskFound?.Invoke(objItem); break;
+                objMail.m_strFolderPath = p_objFolder.m_folderPath;
+                objMail.m_objMail_ID = new GenericItemID { m_objFolderID = p_objFolder.m_objFolderID };
+                string strEml = Path.Combine(m_objCreateParam.m_strDestinationPath.Replace('\\', Path.DirectorySeparatorChar), Guid.NewGuid().ToString("N") + ".eml");
+                new MailManipulator().convertEmailItemToEml(ref objMail, strEml, strEml);
+                objMail.m_strEMLFilePath = strEml;
+                eGetMail?.Invoke(objMail);
+                // The events are synchronous: whatever the handlers left of the temporary EML goes now.
+                File.Delete(strEml);
             }
+            else if (p_objItem is AppointmentItem && (c == null || c.bCkhCalendar))
+                eventCalendarFound?.Invoke((AppointmentItem)p_objItem);
+            else if (p_objItem is ContactItem && (c == null || c.bCkhContact))
+                eventContactFound?.Invoke((ContactItem)p_objItem);
+            else if (p_objItem is DistListItem && (c == null || c.bCkhDistList))
+                eventDistListFound?.Invoke((DistListItem)p_objItem);
+            else if (p_objItem is JournalItem && (c == null || c.bCkhJournal))
+                eventJournalFound?.Invoke((JournalItem)p_objItem);
+            else if (p_objItem is NoteItem && (c == null || c.bCkhNote))
+                eventNoteFound?.Invoke((NoteItem)p_objItem);
+            else if (p_objItem is TaskItem && (c == null || c.bCkhTask))
+                eventTaskFound?.Invoke((TaskItem)p_objItem);
         }
 
-        /// <summary>The folder and every folder below it, depth-first, each with its Folder record.</summary>
-        private IEnumerable<Tuple<FolderInfo, Folder>> Walk(FolderInfo p_objInfo, string p_strParentPath, string p_strParentID)
+        /// <summary>Adds the folder and every folder below it, depth-first, to p_objInfos and their Folder records to p_objFolders.</summary>
+        private void Walk(FolderInfo p_objInfo, string p_strParentPath, string p_strParentID, List<Folder> p_objFolders, List<FolderInfo> p_objInfos)
         {
             Folder objFolder = new Folder
             {
@@ -124,10 +130,10 @@ namespace TORTEZA.Reader.PSTReader
                 m_FolderType = ItemMapping.FolderTypeOf(p_objInfo.ContainerClass),
                 FolderItemCount = p_objInfo.ContentCount
             };
-            yield return Tuple.Create(p_objInfo, objFolder);
+            p_objFolders.Add(objFolder);
+            p_objInfos.Add(p_objInfo);
             foreach (FolderInfo objSub in p_objInfo.GetSubFolders())
-                foreach (Tuple<FolderInfo, Folder> objChild in Walk(objSub, objFolder.m_folderPath, objFolder.m_objFolderID.m_strFolderID))
-                    yield return objChild;
+                Walk(objSub, objFolder.m_folderPath, objFolder.m_objFolderID.m_strFolderID, p_objFolders, p_objInfos);
         }
     }
 }

@@ -74,8 +74,6 @@ namespace TORTEZA.SysMessagingItems
         public string Email3Address;
         public string IMAddress;
         public string MobileTelephoneNumber;
-        public string BusinessTelephoneNumber;
-        public string HomeTelephoneNumber;
         public string JobTitle;
         public string CompanyName;
         public DateTime Birthday;

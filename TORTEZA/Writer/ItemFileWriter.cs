@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Logger;
 using TORTEZA.MessagingHelper;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer.SysWriterCommon;
@@ -7,12 +8,13 @@ using TORTEZA.Writer.SysWriterCommon;
 namespace TORTEZA.Writer
 {
     /// <summary>
-    /// What the per-item writers (EML, MSG, PDF) share: each mail becomes the file
+    /// What the per-item writers (EML, MSG, PDF) share: Write gets each mail with the path
     /// DestinationFolderPath\DestinationFileNameWithoutExtension, with "(n)" added while that name
     /// is taken; the folder is made as needed.
     /// </summary>
     public abstract class ItemFileWriter : IWriter
     {
+        private static readonly ExceptionLogger m_objLogFile = new ExceptionLogger("ItemFileWriter");
         private readonly string m_strExtension;
 
         protected ItemFileWriter(CreateWriterParams p_objParams, string p_strExtension)
@@ -43,8 +45,9 @@ namespace TORTEZA.Writer
                     strPath = Path.Combine(strFolder, p_objParams.DestinationFileNameWithoutExtension + "(" + i + ")" + m_strExtension);
                 Write((Mail)objItem, p_objParams, strPath);
             }
-            catch (Exception)
+            catch (Exception objException)
             {
+                m_objLogFile.LogError(GetType().Name, "AddItem", objException);
                 OnExportFailure?.Invoke(objInfo);
                 return;
             }
@@ -56,14 +59,13 @@ namespace TORTEZA.Writer
         public void Release() { }
     }
 
-    /// <summary>The EML writer ("EML" in Writer.xml). The EML export copies the reader's EML itself; this writes the same through MailManipulator.</summary>
+    /// <summary>The EML writer ("EML" in Writer.xml). The EML export copies the reader's EML itself and gives this writer no item, so it writes nothing.</summary>
     public class EMLWriter : ItemFileWriter
     {
         public EMLWriter(CreateWriterParams p_objParams) : base(p_objParams, ".eml") { }
 
         protected override void Write(Mail p_objMail, CreateParams p_objParams, string p_strPath)
         {
-            new MailManipulator().convertEmailItemToEml(ref p_objMail, p_strPath, p_strPath);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Aspose.Email.Mapi;
+using Logger;
 using TORTEZA.MessagingHelper;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer.SysWriterCommon;
@@ -14,6 +15,7 @@ namespace TORTEZA.Writer
     /// </summary>
     public abstract class PSTWriterBase<TFolder> : IWriter where TFolder : class
     {
+        private static readonly ExceptionLogger m_objLogFile = new ExceptionLogger("PSTWriterBase");
         protected readonly CreateWriterParams m_objParams;
         /// <summary>The file being written; null when it is no file of this writer (an Outlook profile's store).</summary>
         protected string m_strPath;
@@ -70,8 +72,9 @@ namespace TORTEZA.Writer
                 Write(GetFolder(objInfo.FolderPath, ItemMapping.ContainerClassOf(objItem)), objMsg);
                 m_iItemsInFile++;
             }
-            catch (Exception)
+            catch (Exception objException)
             {
+                m_objLogFile.LogError(GetType().Name, "AddItem", objException);
                 OnExportFailure?.Invoke(objInfo);
                 return;
             }
