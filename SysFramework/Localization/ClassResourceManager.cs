@@ -4,16 +4,11 @@ using System.Resources;
 namespace SYSLocalLibrary
 {
     /// <summary>
-    /// Looks up strings of a resource set by culture; null when the key is unknown.
+    /// Looks up strings of a resource set by culture; null without a resource set or when the key is unknown.
     /// </summary>
     public class ClassResourceManager
     {
         private ResourceManager m_objResourceManager;
-
-        public ClassResourceManager(ResourceManager p_objResourceManager)
-        {
-            m_objResourceManager = p_objResourceManager;
-        }
 
         public string GetString(string p_strKey, string p_strCultureName)
         {
