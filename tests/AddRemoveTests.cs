@@ -24,7 +24,7 @@ namespace RalvoVik.Tests
 
         private static List<string> Paths(App app)
         {
-            return app.Form.dataGridView_Display.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToList();
+            return app.Get<DataGridView>("dataGridView_Display").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToList();
         }
 
         [Fact]
@@ -37,15 +37,15 @@ namespace RalvoVik.Tests
             File.WriteAllText(bad, "not a store");
             using (App app = new App())
             {
-                app.Form.AddFiles(new[] { a, b });
+                app.AddFiles(new[] { a, b });
                 Assert.Equal(new[] { a, b }, Paths(app));
-                DataGridViewRow row = app.Form.dataGridView_Display.Rows[1];
+                DataGridViewRow row = app.Get<DataGridView>("dataGridView_Display").Rows[1];
                 Assert.NotNull(row.Cells[0].Value);
                 Assert.Equal(new FileInfo(b).Length / 1024, row.Cells[2].Value);
                 Assert.True(new FileInfo(b).Length >= 1024);
 
                 app.Alerts.Clear();
-                app.Form.AddFiles(new[] { txt, bad, a, b });
+                app.AddFiles(new[] { txt, bad, a, b });
                 Assert.Equal(new[] { a, b }, Paths(app));
                 Assert.Equal(new[] { "notes.txt is not a PST file.", "PST file are corrupted.Please select valid PST file.", AlreadyListed }, app.Alerts);
                 Assert.True(app.Get<Button>("btn_MergePST").Enabled);
@@ -61,12 +61,12 @@ namespace RalvoVik.Tests
             using (App app = new App())
             {
                 app.Alerts.Clear();
-                app.Form.AddFiles(new[] { dir }); // what ToolStripMenuItem_AddFolder_Click does after its dialog
+                app.AddFiles(new[] { dir }); // what ToolStripMenuItem_AddFolder_Click does after its dialog
                 Assert.Equal(new[] { a, b }, Paths(app).OrderBy(p => p.Length));
                 Assert.Empty(app.Alerts);
 
-                app.Form.AddFiles(new[] { dir });
-                Assert.Equal(2, app.Form.dataGridView_Display.RowCount);
+                app.AddFiles(new[] { dir });
+                Assert.Equal(2, app.Get<DataGridView>("dataGridView_Display").RowCount);
                 Assert.Equal(new[] { AlreadyListed }, app.Alerts);
             }
         }
@@ -80,10 +80,10 @@ namespace RalvoVik.Tests
             File.WriteAllLines(csv, new[] { a, Path.Combine(dir, "missing.pst"), b });
             using (App app = new App())
             {
-                app.Form.AddFiles(new[] { a });
-                app.Form.AddFiles(new[] { csv });
+                app.AddFiles(new[] { a });
+                app.AddFiles(new[] { csv });
                 Assert.Equal(new[] { a, b }, Paths(app));
-                Assert.Equal(new FileInfo(b).Length / 1024, app.Form.dataGridView_Display.Rows[1].Cells[2].Value);
+                Assert.Equal(new FileInfo(b).Length / 1024, app.Get<DataGridView>("dataGridView_Display").Rows[1].Cells[2].Value);
             }
         }
 
@@ -97,8 +97,8 @@ namespace RalvoVik.Tests
                 {
                     f.cbbfordrive.Text = folder;
                     App.Get<CheckBox>(f, "chkboxSearchInsubfdr").Checked = subFolders;
-                    f.btnSearchFiles.PerformClick();
-                    app.WaitFor(() => f.btnSearchFiles.Text == "Search File(s)", 20000);
+                    App.Get<Button>(f, "btnSearchFiles").PerformClick();
+                    app.WaitFor(() => App.Get<Button>(f, "btnSearchFiles").Text == "Search File(s)", 20000);
                     found = f.dataGridviewForSearchFiles.m_dtCacheSource.Rows.Cast<DataRow>().Select(r => (string)r["File Path"]).OrderBy(p => p).ToList();
                     tick(f);
                     f.Addfilebtn.PerformClick();
@@ -144,8 +144,8 @@ namespace RalvoVik.Tests
             string a = Pst(dir, "a.pst"), b = Pst(dir, "b.pst"), c = Pst(dir, "c.pst");
             using (App app = new App())
             {
-                DataGridView grid = app.Form.dataGridView_Display;
-                app.Form.AddFiles(new[] { a, b, c });
+                DataGridView grid = app.Get<DataGridView>("dataGridView_Display");
+                app.AddFiles(new[] { a, b, c });
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
                 app.Click("button_Remove");
@@ -156,7 +156,7 @@ namespace RalvoVik.Tests
                 Key(app, Keys.Alt | Keys.M);
                 Assert.Equal(new[] { c }, Paths(app));
 
-                app.Form.AddFiles(new[] { a });
+                app.AddFiles(new[] { a });
                 Key(app, Keys.Alt | Keys.L);
                 Assert.Empty(Paths(app));
                 Assert.False(app.Get<Button>("button_Remove").Enabled || app.Get<Button>("button_RemoveAll").Enabled || app.Get<Button>("btn_MergePST").Enabled);

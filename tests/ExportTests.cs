@@ -24,7 +24,7 @@ namespace RalvoVik.Tests
             bool finished = false;
             using (App app = new App())
             {
-                app.Form.AddFiles(new[] { pst });
+                app.AddFiles(new[] { pst });
                 app.OnDialog<ExportForm>(f =>
                 {
                     App.Get<RadioButton>(f, radio).Checked = true;

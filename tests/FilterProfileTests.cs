@@ -11,12 +11,12 @@ namespace RalvoVik.Tests
     /// <summary>The filter page (issue 10) and the Outlook profiles (issue 11), driven from the main window.</summary>
     public class FilterProfileTests
     {
-        private static Model.BatchOSTManager Manager(App app) { return app.Get<Presenter.MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
+        private static Model.BatchOSTManager Manager(App app) { return App.Get<Model.BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager"); }
 
         /// <summary>Adds the files, Next (Merge), and waits for the scan.</summary>
         private static void Scan(App app, params string[] files)
         {
-            app.Form.AddFiles(files);
+            app.AddFiles(files);
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
         }

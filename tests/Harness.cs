@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using RalvoVik.Classes;
-using SysFramework.Tools;
 using SysStartUpHelper;
 
 // The program keeps its settings in statics and drives one window, so tests run one at a time.
@@ -99,9 +98,13 @@ namespace RalvoVik.Tests
         public readonly List<string> Alerts = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
 
+        private readonly Timer boxes = new Timer { Interval = 20 };
+        private readonly HashSet<Form> answered = new HashSet<Form>();
+
         public App()
         {
-            SysUtil.AlertHandler = (title, message) => { Alerts.Add(message); return Answer; };
+            boxes.Tick += (s, e) => AnswerBoxes();
+            boxes.Start();
             bool isDemo = !StartUpHelper.IsActivated(Application.StartupPath + "\\CustomerDetails.pcf");
             Form = new MainForm(isDemo);
             Form.Show();
@@ -136,6 +139,12 @@ namespace RalvoVik.Tests
             Pump();
         }
 
+        /// <summary>Adds files or folders as the Add File and Add Folder dialogs hand them to the window.</summary>
+        public void AddFiles(params string[] files)
+        {
+            Form.GetType().GetMethod("AddFiles", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { files });
+        }
+
         public object Component(string name) { return Field(Form.GetType(), name).GetValue(Form); }
 
         public void Tick(string checkBoxOrRadio, bool value = true)
@@ -162,6 +171,20 @@ namespace RalvoVik.Tests
             return true;
         }
 
+        /// <summary>
+        /// Reads each message box shown (Mono's MessageBoxForm keeps its text in msgbox_text) into Alerts and
+        /// clicks No when Answer says so and the box has it, else Yes or OK; on the box's own thread.
+        /// </summary>
+        private void AnswerBoxes()
+        {
+            foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible && answered.Add(f)).ToList())
+            {
+                Alerts.Add(Get<string>(box, "msgbox_text"));
+                IButtonControl button = Answer == DialogResult.No && box.CancelButton != null ? box.CancelButton : box.AcceptButton;
+                box.BeginInvoke((Action)button.PerformClick);
+            }
+        }
+
         /// <summary>Handles the next modal dialog of type T: the action fills it in and closes it.</summary>
         public void OnDialog<T>(Action<T> act) where T : Form
         {
@@ -180,8 +203,8 @@ namespace RalvoVik.Tests
         public void Dispose()
         {
             Form.Dispose();
-            SysUtil.AlertHandler = null;
             Pump();
+            boxes.Dispose();
         }
     }
 }

@@ -23,8 +23,8 @@ namespace RalvoVik.Tests
                 });
                 app.Click("toolstrip_displayname");
 
-                MainForm.m_strfoldrPath = dir;
-                WriterManager writer = app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager.m_objWriterManager;
+                app.Set("m_strfoldrPath", dir);
+                WriterManager writer = App.Get<BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager").m_objWriterManager;
                 writer.mergePst();
                 Assert.Equal("Q3_Archive.pst", writer.m_strDestPstName);
                 Assert.Equal(dir + "\\Q3_Archive.pst", writer.m_strDestPstPath);

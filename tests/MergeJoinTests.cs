@@ -28,13 +28,13 @@ namespace RalvoVik.Tests
             };
         }
 
-        private static BatchOSTManager Manager(App app) { return app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
+        private static BatchOSTManager Manager(App app) { return App.Get<BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager"); }
 
         /// <summary>Adds the files (to the given window or a new one), picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
         private static App Scan(bool join, string[] files, App app = null)
         {
             app = app ?? new App();
-            app.Form.AddFiles(files);
+            app.AddFiles(files);
             if (join) app.Tick("radioButtonJoin");
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
@@ -88,7 +88,7 @@ namespace RalvoVik.Tests
 
                 app.Click("btn_Home");
                 Assert.Same(app.Get<TabPage>("tpAdd"), app.Get<TabControl>("tabMergeOST").SelectedTab);
-                Assert.Equal(0, app.Form.dataGridView_Display.RowCount);
+                Assert.Equal(0, app.Get<DataGridView>("dataGridView_Display").RowCount);
                 Assert.Empty(Rows(app));
             }
         }

@@ -65,7 +65,7 @@ namespace RalvoVik.Tests
             string dest = Stores.NewDir();
             using (App app = new App())
             {
-                app.Form.AddFiles(files);
+                app.AddFiles(files);
                 app.Tick(mode);
                 app.Get<TextBox>("txtSavePst").Text = dest;
                 if (removeDuplicates)

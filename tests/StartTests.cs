@@ -15,9 +15,9 @@ namespace RalvoVik.Tests
                 Assert.True(app.Get<bool>("m_IsDemoVersion"));
                 Assert.Same(app.Get<TabPage>("tpAdd"), app.Get<TabControl>("tabMergeOST").SelectedTab);
 
-                app.Form.AddFiles(new[] { pst });
+                app.AddFiles(new[] { pst });
 
-                DataGridView grid = app.Form.dataGridView_Display;
+                DataGridView grid = app.Get<DataGridView>("dataGridView_Display");
                 Assert.Equal(1, grid.RowCount);
                 Assert.Equal(pst, grid.Rows[0].Cells[1].Value);
                 Assert.True(app.Get<Button>("button_RemoveAll").Enabled);

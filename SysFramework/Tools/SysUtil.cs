@@ -12,11 +12,6 @@ namespace SysFramework.Tools
     /// </summary>
     public static class SysUtil
     {
-        /// <summary>
-        /// When set (by a test), ShowAlert calls it with (title, message) instead of showing a box.
-        /// </summary>
-        public static Func<string, string, DialogResult> AlertHandler;
-
         public static DialogResult ShowAlert(string p_strTitle, string p_strMsg)
         {
             return ShowAlert(p_strTitle, p_strMsg, Choice.OK, IconType.Information);
@@ -29,8 +24,6 @@ namespace SysFramework.Tools
 
         public static DialogResult ShowAlert(string p_strTitle, string p_strMsg, Choice p_choice, IconType p_icon)
         {
-            if (AlertHandler != null)
-                return AlertHandler(p_strTitle, p_strMsg);
             MessageBoxIcon l_icon = MessageBoxIcon.Information;
             switch (p_icon)
             {
