@@ -217,8 +217,6 @@ namespace Aspose.Email.Storage.Pst
 
         public FolderInfo RootFolder { get { return new FolderInfo(this, m_Doc.Root.Element("Folder")); } }
 
-        public string Password { get { return Xml.Get(m_Doc.Root, "password"); } }
-
         public void ChangePassword(string password)
         {
             Xml.Put(m_Doc.Root, "password", string.IsNullOrEmpty(password) ? null : password);

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Aspose.Email.Mapi;
-using Aspose.Email.Storage.Pst;
 using RalvoVik.Model;
 using RalvoVik.Presenter;
 using RalvoVik.View;
@@ -203,8 +203,9 @@ namespace RalvoVik.Tests
                 Start(app, dir);
 
                 string pst = Path.Combine(dir, "BrivaVo", "JoinedPSTFile.pst");
-                using (PersonalStorage store = PersonalStorage.FromFile(pst))
-                    Assert.Equal("s3cret", store.Password);
+                // The stand-in keeps the password on the store file's root element, after its marker line.
+                string text = File.ReadAllText(pst);
+                Assert.Equal("s3cret", (string)XDocument.Parse(text.Substring(text.IndexOf('\n') + 1)).Root.Attribute("password"));
                 Assert.Equal(18, Stores.AllSubjects(pst).Count);
             }
         }
