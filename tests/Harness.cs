@@ -126,11 +126,6 @@ namespace RalvoVik.Tests
         public T Get<T>(string name) { return Get<T>(Form, name); }
         public void Set(string name, object value) { Set(Form, name, value); }
 
-        public object Call(string method, params object[] args)
-        {
-            return Form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Form, args);
-        }
-
         /// <summary>Raises the control's Click as a user's click does, through the handlers the designer wired.</summary>
         public void Click(string control)
         {

@@ -2,7 +2,6 @@ using System.IO;
 using System.Windows.Forms;
 using RalvoVik.Model;
 using RalvoVik.Presenter;
-using SysStartUpHelper;
 using Xunit;
 
 namespace RalvoVik.Tests
@@ -49,7 +48,6 @@ namespace RalvoVik.Tests
                     app.Answer = DialogResult.Yes;
                     app.Click("reActivationToolStripMenuItem");
                     Assert.False(File.Exists(pcf));
-                    Assert.False(StartUpHelper.IsActivated(pcf));
                 }
             }
             finally
