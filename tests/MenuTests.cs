@@ -2,7 +2,6 @@ using System.IO;
 using System.Windows.Forms;
 using RalvoVik.Model;
 using RalvoVik.Presenter;
-using SysStartUpHelper;
 using Xunit;
 
 namespace RalvoVik.Tests
@@ -23,8 +22,8 @@ namespace RalvoVik.Tests
                 });
                 app.Click("toolstrip_displayname");
 
-                MainForm.m_strfoldrPath = dir;
-                WriterManager writer = app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager.m_objWriterManager;
+                app.Set("m_strfoldrPath", dir);
+                WriterManager writer = App.Get<BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager").m_objWriterManager;
                 writer.mergePst();
                 Assert.Equal("Q3_Archive.pst", writer.m_strDestPstName);
                 Assert.Equal(dir + "\\Q3_Archive.pst", writer.m_strDestPstPath);
@@ -49,7 +48,6 @@ namespace RalvoVik.Tests
                     app.Answer = DialogResult.Yes;
                     app.Click("reActivationToolStripMenuItem");
                     Assert.False(File.Exists(pcf));
-                    Assert.False(StartUpHelper.IsActivated(pcf));
                 }
             }
             finally

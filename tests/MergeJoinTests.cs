@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Aspose.Email.Mapi;
-using Aspose.Email.Storage.Pst;
 using RalvoVik.Model;
 using RalvoVik.Presenter;
 using RalvoVik.View;
@@ -28,13 +28,13 @@ namespace RalvoVik.Tests
             };
         }
 
-        private static BatchOSTManager Manager(App app) { return app.Get<MainFormPresenter>("m_objMainFormPresenter").m_objBatchOSTManager; }
+        private static BatchOSTManager Manager(App app) { return App.Get<BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager"); }
 
         /// <summary>Adds the files (to the given window or a new one), picks Merge or Join, Next, and waits for the scan to fill the tree.</summary>
         internal static App Scan(bool join, string[] files, App app = null)
         {
             app = app ?? new App();
-            app.Form.AddFiles(files);
+            app.AddFiles(files);
             if (join) app.Tick("radioButtonJoin");
             app.Click("btnNext");
             Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
@@ -88,7 +88,7 @@ namespace RalvoVik.Tests
 
                 app.Click("btn_Home");
                 Assert.Same(app.Get<TabPage>("tpAdd"), app.Get<TabControl>("tabMergeOST").SelectedTab);
-                Assert.Equal(0, app.Form.dataGridView_Display.RowCount);
+                Assert.Equal(0, app.Get<DataGridView>("dataGridView_Display").RowCount);
                 Assert.Empty(Rows(app));
             }
         }
@@ -219,8 +219,9 @@ namespace RalvoVik.Tests
                 Start(app, dir);
 
                 string pst = Path.Combine(dir, "BrivaVo", "JoinedPSTFile.pst");
-                using (PersonalStorage store = PersonalStorage.FromFile(pst))
-                    Assert.Equal("s3cret", store.Password);
+                // The stand-in keeps the password on the store file's root element, after its marker line.
+                string text = File.ReadAllText(pst);
+                Assert.Equal("s3cret", (string)XDocument.Parse(text.Substring(text.IndexOf('\n') + 1)).Root.Attribute("password"));
                 Assert.Equal(18, Stores.AllSubjects(pst).Count);
             }
         }
