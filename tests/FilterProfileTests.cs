@@ -198,7 +198,7 @@ namespace RalvoVik.Tests
                 Wizard(true);
                 string onePage = Stores.NewDir();
                 dirs.Add(onePage);
-                app.Form.AddFiles(files);
+                app.AddFiles(files);
                 app.Get<TextBox>("txtSavePst").Text = onePage;
                 app.Click("btn_MergePST");
                 Assert.True(app.WaitFor(() => app.Get<Button>("btn_stopMerge").Text == "Close", 120000));
