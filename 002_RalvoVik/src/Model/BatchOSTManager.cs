@@ -1928,7 +1928,15 @@ namespace RalvoVik.Model
         }
         public void updateMailsCount(int p_MailCount, string p_strMailBoxName)
         {
-            string METHOD_NAME = "updateMailsCount";
+            updateDisplayExportCell("Column_Mail", p_MailCount.ToString(), p_strMailBoxName);
+        }
+
+        /// <summary>
+        /// Writes one cell of the one-page merge's grid, in the row of the file being written.
+        /// </summary>
+        private void updateDisplayExportCell(string p_strColumn, object p_Value, string p_strMailBoxName)
+        {
+            string METHOD_NAME = "updateDisplayExportCell";
             try
             {
 
@@ -1938,7 +1946,7 @@ namespace RalvoVik.Model
                     // being written.
                     if (row.Cells["Column_OSTName"].Value.ToString() == p_strMailBoxName && m_FileCount == row.Index)
                     {
-                        row.Cells["Column_Mail"].Value = p_MailCount.ToString();
+                        row.Cells[p_strColumn].Value = p_Value;
                         break;
                     }
                 }
@@ -1982,15 +1990,7 @@ namespace RalvoVik.Model
                         break;
                     }
                 }
-                // The one-page merge's grid, row by row as updateMailsCount finds it.
-                foreach (DataGridViewRow row in m_objMainForm.dataGridView_DisplayExport.Rows)
-                {
-                    if (row.Cells["Column_OSTName"].Value.ToString() == p_strMailBoxName && m_FileCount == row.Index)
-                    {
-                        row.Cells["Column_Duplicate"].Value = p_DuplicateCount;
-                        break;
-                    }
-                }
+                updateDisplayExportCell("Column_Duplicate", p_DuplicateCount, p_strMailBoxName);
             }
             catch (Exception ex)
             {
