@@ -53,21 +53,37 @@ namespace RalvoVik.Tests
         }
 
         [Fact]
+        public void NextWithNoFilesKeepsAddingOpen()
+        {
+            using (App app = new App())
+            {
+                app.Click("btnNext");
+                Assert.Contains("Please select at least 1 PST file to proceed.", app.Alerts);
+                Assert.True(app.Get<ToolStripMenuItem>("ToolStripMenuItem_AddFile").Enabled);
+                Assert.True(app.Get<ToolStripMenuItem>("ToolStripMenuItem_AddFolder").Enabled);
+            }
+        }
+
+        [Fact]
         public void AddFolderAddsEveryPstBelowItAndWarnsOnceWhenListed()
         {
             string dir = Stores.NewDir();
             string a = Pst(dir, "a.pst"), b = Pst(dir, "sub\\deeper\\b.pst");
             File.WriteAllText(Path.Combine(dir, "sub", "notes.txt"), "text");
+            // A file that is not a store is refused on its own; the files after it are still added.
+            File.WriteAllText(Path.Combine(dir, "sub", "bad.pst"), "not a store");
+            const string Corrupted = "PST file are corrupted.Please select valid PST file";
             using (App app = new App())
             {
                 app.Alerts.Clear();
                 app.AddFiles(new[] { dir }); // what ToolStripMenuItem_AddFolder_Click does after its dialog
                 Assert.Equal(new[] { a, b }, Paths(app).OrderBy(p => p.Length));
-                Assert.Empty(app.Alerts);
+                Assert.Equal(new[] { Corrupted }, app.Alerts);
 
+                app.Alerts.Clear();
                 app.AddFiles(new[] { dir });
                 Assert.Equal(2, app.Get<DataGridView>("dataGridView_Display").RowCount);
-                Assert.Equal(new[] { AlreadyListed }, app.Alerts);
+                Assert.Equal(new[] { Corrupted, AlreadyListed }, app.Alerts);
             }
         }
 
@@ -128,12 +144,22 @@ namespace RalvoVik.Tests
                 Assert.Equal(new[] { a }, Paths(app));
                 Assert.True(app.Get<Button>("btn_MergePST").Enabled);
 
-                // With subfolders the hidden one is searched too; the header box ticks every row.
+                // With subfolders the hidden one is searched too; answering No to a new search keeps
+                // the results and the dialog ready; the header box ticks every row.
                 app.Alerts.Clear();
-                found = Search(app, dir, true, f => App.Get<CheckBox>(f, "m_CheckboxHeader").Checked = true);
+                string afterNo = null;
+                found = Search(app, dir, true, f =>
+                {
+                    app.Answer = DialogResult.No;
+                    App.Get<Button>(f, "btnSearchFiles").PerformClick();
+                    app.Answer = DialogResult.Yes;
+                    afterNo = App.Get<Button>(f, "btnSearchFiles").Text + "|" + f.Addfilebtn.Enabled;
+                    App.Get<CheckBox>(f, "m_CheckboxHeader").Checked = true;
+                });
+                Assert.Equal("Search File(s)|True", afterNo);
                 Assert.Equal(new[] { a, b, c }.OrderBy(p => p), found);
                 Assert.Equal(new[] { a, b, c }.OrderBy(p => p), Paths(app).OrderBy(p => p));
-                Assert.Equal(new[] { AlreadyListed }, app.Alerts);
+                Assert.Equal(new[] { "This action will remove the previous search result. Would you like to continue?", AlreadyListed }, app.Alerts);
             }
         }
 

@@ -90,6 +90,30 @@ namespace RalvoVik.Tests
             }
         }
 
+        [Fact]
+        public void ExportThatCannotWriteIsNotReportedAsFinished()
+        {
+            string pst = Stores.Make(Path.Combine(Stores.NewDir(), "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("m") }));
+            string dest = Stores.NewDir();
+            // A folder stands where the exported store is to be written.
+            Directory.CreateDirectory(Path.Combine(dest, "a.pst"));
+            bool ended = false;
+            using (App app = new App())
+            {
+                app.AddFiles(new[] { pst });
+                app.OnDialog<ExportForm>(f =>
+                {
+                    App.Get<TextBox>(f, "textBox_DestinationPath").Text = dest;
+                    App.Get<Button>(f, "btnExport").PerformClick();
+                    ended = app.WaitFor(() => App.Get<Button>(f, "btnExport").Enabled);
+                    f.Close();
+                });
+                app.Click("exportToolStripMenuItem");
+                Assert.True(ended);
+                Assert.DoesNotContain("The export has finished.", app.Alerts);
+            }
+        }
+
         private static bool Contains(byte[] data, byte[] part)
         {
             for (int i = 0, j = 0; i + part.Length <= data.Length; i++)

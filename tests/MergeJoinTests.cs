@@ -112,6 +112,20 @@ namespace RalvoVik.Tests
         }
 
         [Fact]
+        public void FailedRunIsNotReportedAsMerged()
+        {
+            string dir = Stores.NewDir();
+            // A file stands where the output folder is to be made.
+            File.WriteAllText(Path.Combine(dir, "BrivaVo"), "");
+            using (App app = Scan(false, Sources(dir)))
+            {
+                Start(app, dir);
+                Assert.DoesNotContain("The PST files have been merged successfully.", app.Alerts);
+                Assert.Contains(app.Alerts, a => a.Contains("BrivaVo"));
+            }
+        }
+
+        [Fact]
         public void BackAnsweredNoKeepsTheScan()
         {
             string dir = Stores.NewDir();

@@ -66,15 +66,21 @@ namespace RalvoVik.Tests
             string a = Stores.Make(Path.Combine(dir, "a.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("a1") }), ("Sent Items", "IPF.Note", new[] { Stores.Mail("a2") }),
                 ("Archive", "IPF.Note", new[] { Stores.Mail("a3") }));
             string b = Stores.Make(Path.Combine(dir, "b.pst"), ("Inbox", "IPF.Note", new[] { Stores.Mail("b1") }), ("Inbox\\Projects", "IPF.Note", new[] { Stores.Mail("b2") }));
+            // A store whose name has no extension, listed in a .csv.
+            string c = Stores.Make(Path.Combine(dir, "c"), ("Inbox", "IPF.Note", new[] { Stores.Mail("c1") }));
+            string list = Path.Combine(dir, "list.csv");
+            File.WriteAllLines(list, new[] { c });
             string[] tree = null;
-            string dest = Run(new[] { a, b }, "radioButtonJoin", false, app => tree = Tree(app.Get<TreeView>("tveFolderList").Nodes).ToArray());
+            string dest = Run(new[] { a, b, list }, "radioButtonJoin", false, app => tree = Tree(app.Get<TreeView>("tveFolderList").Nodes).ToArray());
 
             // The demo joins the first two folders that hold items, of each file.
             var joined = Stores.Read(Path.Combine(dest, "MergedPST.pst"));
-            Assert.Equal(new[] { "a1", "a2", "b1", "b2" }, joined.Values.SelectMany(s => s).OrderBy(s => s));
+            Assert.Equal(new[] { "a1", "a2", "b1", "b2", "c1" }, joined.Values.SelectMany(s => s).OrderBy(s => s));
             Assert.Equal(new[] { "b2" }, joined["b.pst\\Top of Personal Folders\\Inbox\\Projects"]);
             // The Select Folders tree shows the destination with each source below it.
-            Assert.Subset(new HashSet<string>(tree), new HashSet<string> { "MergedPST.pst", "MergedPST.pst\\a", "MergedPST.pst\\b" });
+            Assert.Subset(new HashSet<string>(tree), new HashSet<string> { "MergedPST.pst", "MergedPST.pst\\a", "MergedPST.pst\\b", "MergedPST.pst\\a\\Top of Personal Folders" });
+            // c's own node holds its top folder too, besides the node of its mailbox, which has the same name.
+            Assert.Equal(2, tree.Count(p => p == "MergedPST.pst\\c\\Top of Personal Folders"));
         }
 
         private static IEnumerable<string> Tree(TreeNodeCollection nodes)

@@ -49,8 +49,9 @@ namespace RalvoVik
                             m_objMainFormPresenter.m_objBatchOSTManager.m_obj_report.SaveReport(m_objMainFormPresenter.m_objBatchOSTManager.FailedReport);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    m_objLogFile.Error(CLASS_NAME + " ->btn_stopMerge_Click", ex);
                 }
                 string strCppProcess = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
                 foreach (System.Diagnostics.Process _P in System.Diagnostics.Process.GetProcesses())
@@ -448,6 +449,9 @@ namespace RalvoVik
 
                 if (dataGridView_Display.RowCount < 1)
                 {
+                    pictureBox1.Visible = false;
+                    ToolStripMenuItem_AddFile.Enabled = true;
+                    ToolStripMenuItem_AddFolder.Enabled = true;
                     SysUtil.ShowAlert(MessageClass.strAppTitle, "Please select at least 1 PST file to proceed.", Choice.OK, IconType.Information);
                     return;
                 }
@@ -544,6 +548,11 @@ namespace RalvoVik
         {
             try
             {
+                // This also runs when the option is unticked for Selected Folders; the tree is then left as it is.
+                if (!rdoMergeAllFolders.Checked)
+                {
+                    return;
+                }
                 tveFolderList.Enabled = false;
                 TreeNode rootNode = tveFolderList.Nodes[0];
 
@@ -788,7 +797,12 @@ namespace RalvoVik
                 catch (Exception)
                 {
                 }
-                if (IsStopCliked == false)
+                if (e.Error != null)
+                {
+                    m_objLogFile.Error(CLASS_NAME + " ->F_objBGWork_RunWorkerCompleted", e.Error);
+                    SysUtil.ShowAlert(MessageClass.strAppName, e.Error.Message, Choice.OK, IconType.Error);
+                }
+                else if (IsStopCliked == false)
                 {
                     processCompleted = true;
                     if (processCompleted == true)

@@ -35,15 +35,16 @@ namespace RalvoVik
 
         private void DateRange_EventAddDateRange(DateTime startDate, DateTime endDate)
         {
-            // A range is refused when its start date already appears in the start list and its end
-            // date already appears in the end list. The two lists are checked independently of
-            // each other.
+            // A range is refused when the same start and end were added together before.
             if (startDatelist.Count != 0 && endDateList.Count != 0)
             {
-                if (startDatelist.Contains(startDate) && endDateList.Contains(endDate))
+                foreach (DataRow row in dataTable.Select())
                 {
-                    SysUtil.ShowAlert("PrinoVex PST Merge", "Selected Date Range Already Added...Please Select Another Date Range.", Choice.OK, IconType.Information);
-                    return;
+                    if (row["startdate"].Equals(startDate) && row["enddate"].Equals(endDate))
+                    {
+                        SysUtil.ShowAlert("PrinoVex PST Merge", "Selected Date Range Already Added...Please Select Another Date Range.", Choice.OK, IconType.Information);
+                        return;
+                    }
                 }
             }
             // The grid, the data table and the two date lists are each added to here, so all four
@@ -634,13 +635,6 @@ namespace RalvoVik
                 if (SysUtil.ShowAlert(MessageClass.strAppName, "Are you sure that you want to go home?", Choice.YesNo, IconType.Question) == DialogResult.Yes)
                 {
 
-                    // The counters are cleared before the Close check, so they reset even when the
-                    // user is told to wait.
-                    m_objMainFormPresenter.m_objBatchOSTManager.m_iPercentage = 0f;
-
-
-                    m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_AllItemcnt = 0;
-                    m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_FolderDuplicateCntGridV = 0;
 
                     sysChbExcludeEmptyFolder.Checked = false;
                     // Returning home fully resets the form only when the button reads "Close",
@@ -650,6 +644,10 @@ namespace RalvoVik
                     {
                         try
                         {
+                            // The counters of a running job are left to it.
+                            m_objMainFormPresenter.m_objBatchOSTManager.m_iPercentage = 0f;
+                            m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_AllItemcnt = 0;
+                            m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_FolderDuplicateCntGridV = 0;
                             f_verifytabmergeclick = true;
                             txtdestMergeNew.Clear();
                             txbDestExistingpst.Clear();

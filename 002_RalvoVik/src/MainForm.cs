@@ -84,6 +84,7 @@ namespace RalvoVik
                                  break;
                         }
                     }
+                    delkey.Close();
                 }
                 // Reached only when 14.0 had no usable Bitness value.
                 if (string.IsNullOrEmpty(bitness))
@@ -106,6 +107,7 @@ namespace RalvoVik
                                     break;
                             }
                         }
+                        delkey.Close();
                     }
                 }
 
@@ -130,6 +132,7 @@ namespace RalvoVik
                                     break;
                             }
                         }
+                        delkey.Close();
                     }
                 }
             }
@@ -459,8 +462,9 @@ namespace RalvoVik
                                 // work starts writing rows.
                                 m_strmwrFile.Flush();
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                m_objLogFile.Error(CLASS_NAME + " ->btn_MergePST_Click", ex);
                             }
                         }
                         Application.DoEvents();
@@ -613,7 +617,6 @@ namespace RalvoVik
 
         /// <summary>
         /// Runs on the UI thread after the worker ends, whether the work succeeded or threw.
-        /// e.Error is not inspected here.
         /// </summary>
         private void f_objBG_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -636,8 +639,8 @@ namespace RalvoVik
                 {
                 }
                 // The success message is shown only when processCompleted is true when the worker
-                // finishes.
-                if (processCompleted)
+                // finishes without an error.
+                if (processCompleted && e.Error == null)
                 {
 
                     if (radioButtonJoin.Checked)
@@ -804,7 +807,7 @@ namespace RalvoVik
                 // share.
                 DriveInfo di = new DriveInfo(Path.GetPathRoot(p_strDestPath));
                 _totalFreeSpace = di.TotalFreeSpace;
-                _temp = _totalFreeSpace / 1048576;
+                _temp = Math.Floor(_totalFreeSpace / 1048576);
                 _temp1 = (_totalFreeSpace % 1048576) / 1024;
                 // For example, 10,737,418,240 free bytes gives 10240 MB, which is 10 GB.
                 _finalSizeofDest = Math.Round(((_temp + (_temp1 / 1024)) / 1024), 2);

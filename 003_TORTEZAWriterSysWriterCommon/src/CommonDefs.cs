@@ -241,6 +241,7 @@ namespace TORTEZA.Writer.SysWriterCommon
         }
     }
 
+    [Serializable]
     public class User
     {
         //Required properties for New User Account
@@ -507,10 +508,7 @@ namespace TORTEZA.Writer.SysWriterCommon
         }
     }
 
-    /// <summary>
-    /// This type is not [Serializable] and neither is User, so serializing a
-    /// CreateMailboxWriterParams whose userInfo holds one of these will fail.
-    /// </summary>
+    [Serializable]
     public class CreateExchUserAndMailbox : GenericUserInfo
     {
         public User UserObj;

@@ -180,6 +180,8 @@ namespace MailMigrationWizard
                     m_parent.Top += (p_mouseEventArgs.Y - PanelMouseDownLocation.Y);
                 }
             }
+            // raise the MouseMove event.
+            base.OnMouseMove(p_mouseEventArgs);
         }
         public enum MyEnum
         {

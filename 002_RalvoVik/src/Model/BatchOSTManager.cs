@@ -193,6 +193,7 @@ namespace RalvoVik.Model
         public void Export(string p_ExportType, string p_NamingConvntn, string p_DestPath, int p_ConvntnIndex)
         {
             m_CountFile = m_FolderCompleted = 0;
+            m_completedPercentage = 0;
             int j = 0;
             m_ISResult = false;
             m_ScanComplete = false;
@@ -395,9 +396,8 @@ namespace RalvoVik.Model
                                 else
                                 {
                                     // Top-level folders hang under the mailbox name without its
-                                    // extension. A name with no '.' throws here, and the
-                                    // surrounding catch silently skips the folder.
-                                    string strParentPath = MergedPSTPath + "\\" + Folder.m_strMailboxName.Substring(0, Folder.m_strMailboxName.LastIndexOf('.'));
+                                    // extension, as JoinPST names the file's node.
+                                    string strParentPath = MergedPSTPath + "\\" + Path.GetFileNameWithoutExtension(Folder.m_strMailboxName);
                                     addNodesToTreeView(Folder.m_strFolderName, itemType, strParentPath, MergedPSTPath + "\\" + Folder.m_folderPath.TrimEnd('\\'), Folder.FolderItemCount);
 
                                 }
@@ -465,7 +465,7 @@ namespace RalvoVik.Model
 
                 if (!p_rootName.Equals(mailboxName))
                 {
-                    m_objMainForm.Invoke(new updateTreeSubNoteView(this.updateViewSubnode));
+                    m_objMainForm.Invoke(new updateTreeSubNoteView(this.updateViewSubnode), p_rootName);
                 }
 
             }
@@ -478,7 +478,8 @@ namespace RalvoVik.Model
         public void updateViewSubnode(string subnode)
         {
 
-            m_objMainForm.tveFolderList.Nodes.Add(m_mainRootNode.Nodes.Add(subnode));
+            // The main root node is itself in the tree, so the new node shows under it.
+            m_mainRootNode.Nodes.Add(subnode);
 
 
         }
@@ -2151,7 +2152,10 @@ namespace RalvoVik.Model
                     if (!filePath.Contains(tmpPath)) filePath.Add(tmpPath);
                 }
             }
-            catch (Exception e) { }
+            catch (Exception e)
+            {
+                m_objLogFile.Error(CLASS_NAME + " ->" + METHOD_NAME, e);
+            }
         }
 
         public void stopScanSet(bool flag)
@@ -2193,6 +2197,8 @@ namespace RalvoVik.Model
 
             int filesCount = filePath.Count;
             m_ProcessStopped = false;
+            m_FolderCompleted = 0;
+            m_completedPercentage = 0;
             m_destinationPath = m_objMainForm.m_DestinationPath;
             if (!m_objMainForm.rdobtnMergeExistingPst.Checked && string.IsNullOrEmpty(outlookProfileName))
             {
@@ -2218,7 +2224,11 @@ namespace RalvoVik.Model
                     }
                 }
                 catch (Exception ex)
-                { }
+                {
+                    // Without its output folder the run cannot write; the worker's completion reports the error.
+                    m_objLogFile.Error(CLASS_NAME + " ->" + METHOD_NAME, ex);
+                    throw;
+                }
                 // Data, reports and the form all point at the newly created folder. When merging
                 // into an existing file or an Outlook profile, the chosen destination is kept as it is.
                 m_objMainForm.m_DestinationPath = dummydestinationPath;
@@ -2441,7 +2451,8 @@ namespace RalvoVik.Model
         public void JoinPST()
         {
             string METHOD_NAME = "JoinPST";
-            m_CountFile = 0;
+            m_CountFile = m_FolderCompleted = 0;
+            m_completedPercentage = 0;
 
             try
             {

@@ -104,8 +104,7 @@ namespace RalvoVik.Model
         }
 
         /// <summary>
-        /// This returns m_IsRdrObj, which stays true from any earlier success. A caller cannot tell
-        /// from a true result alone whether this particular file loaded.
+        /// Returns whether a reader was loaded for this file.
         /// </summary>
         public bool GetReader(string p_SrcPath,string p_DestPath)
         {
@@ -114,6 +113,7 @@ namespace RalvoVik.Model
             string strFactoryClassName = null;
             string strDLLName = "";
             m_SrcPath = p_SrcPath;
+            m_IsRdrObj = false;
             try
             {
                 //Get Factory Class Name and dll from Config file
@@ -134,7 +134,7 @@ namespace RalvoVik.Model
                 objRdrParam.m_strDestinationPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CDTPL\PSTMerge\";
                 object[] RdrParams = new object[2] { objRdrParam, "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" };
                 // If this cast or the load throws, the outer catch logs it and the method returns
-                // the earlier m_IsRdrObj value.
+                // false.
                 m_objReader = (IReader2)objRdrMgr.GetReader(dllPath, strFactoryClassName, RdrParams);
                 // This is published to the shared MessageClass even when GetReader returned null,
                 // so other code may see a null reader here.
@@ -148,10 +148,8 @@ namespace RalvoVik.Model
                     ScanfFile();
                     try
                     {
-                        // Dictionary.Add throws when the source path is already a key. The empty
-                        // catch keeps the first reader stored for that path, while m_objReader
-                        // still points at the new one.
-                        ReaderList.Add(p_SrcPath, m_objReader);
+                        // A path loaded again keeps the new reader, the one m_objReader points at.
+                        ReaderList[p_SrcPath] = m_objReader;
                     }
                     catch(Exception ex)
                     {
@@ -222,8 +220,7 @@ namespace RalvoVik.Model
                 fileStream.Close();
                 }
                 catch (Exception e) { }
-                // m_IsRdrObj is set by GetReader only after a reader is created, and it is never
-                // reset to false. Once any file has loaded, later calls still take this branch.
+                // m_IsRdrObj is set by GetReader only after this file's reader is created.
                 if (m_IsRdrObj)
                 {
                     m_objIReader2 = m_objReader;
@@ -439,8 +436,7 @@ namespace RalvoVik.Model
         /// <param name="p_objJournal"></param>
         private void p_objReader_eventJournalFound(JournalItem p_objJournal)
         {
-            // Unlike the mail and folder handlers, exceptions from journal, distribution list,
-            // contact and calendar subscribers are dropped without logging.
+            string m_strMethodName = "p_objReader_eventJournalFound";
             try
             {
                 if (eveJrnlFound != null)
@@ -450,6 +446,7 @@ namespace RalvoVik.Model
             }
             catch (Exception objException)
             {
+                m_objLogFile.Error(CLASS_NAME + " ->" + m_strMethodName, objException);
             }
         }
 
@@ -459,6 +456,7 @@ namespace RalvoVik.Model
         /// <param name="p_objDistList"></param>
         private void p_objReader_eventDistListFound(DistListItem p_objDistList)
         {
+            string m_strMethodName = "p_objReader_eventDistListFound";
             try
             {
                 if (eveDistListFound != null)
@@ -468,6 +466,7 @@ namespace RalvoVik.Model
             }
             catch (Exception objException)
             {
+                m_objLogFile.Error(CLASS_NAME + " ->" + m_strMethodName, objException);
             }
         }
 
@@ -477,6 +476,7 @@ namespace RalvoVik.Model
         /// <param name="p_objContact"></param>
         private void p_objReader_eventContactFound(ContactItem p_objContact)
         {
+            string m_strMethodName = "p_objReader_eventContactFound";
             try
             {
                 if (eveContFound != null)
@@ -486,6 +486,7 @@ namespace RalvoVik.Model
             }
             catch (Exception objException)
             {
+                m_objLogFile.Error(CLASS_NAME + " ->" + m_strMethodName, objException);
             }
         }
 
@@ -495,6 +496,7 @@ namespace RalvoVik.Model
         /// <param name="p_objAppointment"></param>
         private void p_objReader_eventCalendarFound(AppointmentItem p_objAppointment)
         {
+            string m_strMethodName = "p_objReader_eventCalendarFound";
             try
             {
                 if (eveCalFound != null)
@@ -504,6 +506,7 @@ namespace RalvoVik.Model
             }
             catch (Exception objException)
             {
+                m_objLogFile.Error(CLASS_NAME + " ->" + m_strMethodName, objException);
             }
         }
 

@@ -103,7 +103,7 @@ namespace RalvoVik.Model
        
         /// <summary>
         /// PST writer setup. withoutlook false forces "PAW.dll" in place of the XML-configured DLL.
-        /// Any failure leaves m_IsWrtObj as it was; note that it is never reset to false here.
+        /// Any failure returns false.
         /// </summary>
         public bool GetWriter(string p_ExportType, string p_SrcPath, string p_DestPath, bool withoutlook, string p_OutlookProfileName, string p_PSTFilePassword)
         {
@@ -115,6 +115,7 @@ namespace RalvoVik.Model
             string final_path = null;
             object[] objParams = new object[1];
             TORTEZA.WriterManager.WriterManager objWriterManager = new TORTEZA.WriterManager.WriterManager();
+            m_IsWrtObj = false;
             try
             {
                 m_objWriterParams = null;
@@ -171,9 +172,9 @@ namespace RalvoVik.Model
                 }
                
             }
-            catch (Exception )
+            catch (Exception objException)
             {
-
+                m_objLogFile.Error(CLASS_NAME + " ->" + FunctionName, objException);
             }
 
            
@@ -206,6 +207,7 @@ namespace RalvoVik.Model
                 m_strTempDest = p_DestPath;
             }
             TORTEZA.WriterManager.WriterManager objWriterManager = new TORTEZA.WriterManager.WriterManager();
+            m_IsWrtObj = false;
             try
             {
                 m_objWriterParams = null;
@@ -1055,8 +1057,9 @@ namespace RalvoVik.Model
                 submitMergedIds += strConvStrBCC;
             }
             // A key of just "0" means only the attachment marker was added and there was nothing
-            // else to compare. Such an item is always written and never recorded.
-            if (submitMergedIds.Equals("0"))
+            // else to compare; an empty key means no enabled field had text. Such an item is
+            // always written and never recorded.
+            if (submitMergedIds.Equals("0") || submitMergedIds.Length == 0)
             {
                 return true;
             }
@@ -1072,7 +1075,6 @@ namespace RalvoVik.Model
 
             if (rows.Length < 1)
             {
-                // An empty key is neither stored nor reported as new, so it returns false.
                 if (!string.IsNullOrEmpty(submitMergedIds))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
@@ -4066,7 +4068,7 @@ namespace RalvoVik.Model
                     m_bRemoveDuplicates = true;
                 }
 
-                if (m_objMainForm.chkBox_RemoveDuplicates.Checked)
+                if (m_objMainForm.m_ExcludeDeletedItems)
                 {
                     m_bExcludeDeletedItems = true;
                 }
@@ -4573,8 +4575,8 @@ namespace RalvoVik.Model
         /// <summary>
         /// Runs only when SetMaxPSTFileSize is false. It converts the "MaxPstSize" setting from GB
         /// to bytes; for example 50 gives 53,687,091,200. It also adds the DuplicateStr column that
-        /// every duplicate lookup needs. A second run throws on the duplicate column, and the empty
-        /// catch hides that.
+        /// every duplicate lookup needs, before the setting is read. A second run throws on the
+        /// duplicate column, which is logged.
         /// </summary>
         public void CheckOutlookVersion()
         {
@@ -4584,20 +4586,21 @@ namespace RalvoVik.Model
                 string outlookVersion = System.Configuration.ConfigurationManager.AppSettings["MaxPstSize"];
                 if (RalvoVik.Classes.MessageClass.SetMaxPSTFileSize == false)
                 {
+                    //Enabling Duplicate feature for both Merge and Join case.
+                    m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
                     // Convert.ToInt16 limits the setting to 32767; a missing setting gives 0.
                     iVersion = Convert.ToInt16(outlookVersion);
                     RalvoVik.Classes.MessageClass.Max_sizeSupportedByOutlook = iVersion;
                     RalvoVik.Classes.MessageClass.MaxPSTSize = iVersion * 1024 * 1024 * 1024;
 
-                    //Enabling Duplicate feature for both Merge and Join case.
-                    m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
                     Configuration objConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                     objConfig.AppSettings.Settings["MaxPstSize"].Value = iVersion.ToString();
                     objConfig.Save();
                 }
             }
-            catch (Exception)
+            catch (Exception objException)
             {
+                m_objLogFile.Error(CLASS_NAME + " ->CheckOutlookVersion", objException);
             }
         }
 
@@ -4930,6 +4933,13 @@ namespace RalvoVik.Model
                         {
                             if (strFirstName.Contains(",")) strFirstName = strFirstName.Replace(',', '_');
                         }
+                        if (ObjContact.FoldePath != null)
+                        {
+                            if (ObjContact.FoldePath.Contains(","))
+                            {
+                                ObjContact.FoldePath = ObjContact.FoldePath.Replace(',', '_');
+                            }
+                        }
                         MainForm.m_strmwrFile.WriteLine(m_objBatchOSTManager.m_SrcPath + "," + ObjContact.FoldePath + "," + ObjContact.Subject);
                         MainForm.m_strmwrFile.Flush();
                     }
@@ -5063,6 +5073,13 @@ namespace RalvoVik.Model
                             if (fstr.Contains(","))
                             {
                                 fstr = fstr.Replace(',', '_');
+                            }
+                        }
+                        if (ObjDistList.FolderPath != null)
+                        {
+                            if (ObjDistList.FolderPath.Contains(","))
+                            {
+                                ObjDistList.FolderPath = ObjDistList.FolderPath.Replace(',', '_');
                             }
                         }
                         MainForm.m_strmwrFile.WriteLine(m_objBatchOSTManager.m_SrcPath + "," + ObjDistList.FolderPath + "," + ObjDistList.DLName);

@@ -150,10 +150,8 @@ namespace RalvoVik.Presenter
                             }
                             if (ex.Message.Contains("The file is not in PST format")) {
                                 SysUtil.ShowAlert("Prinovex PST Merge", "PST file are corrupted.Please select valid PST file", Choice.OK, IconType.CriticalError);
-                                // A file that is not in PST format ends the whole folder import,
-                                // and later files are not added, while a locked file only skips
-                                // itself.
-                                return;
+                                // Like a locked file, a file that is not in PST format only skips itself.
+                                continue;
                             }
                         }
                         }
@@ -311,13 +309,13 @@ namespace RalvoVik.Presenter
             m_CIndex = p_ConventionIndex;
             try
             {
-                // Any exception from the export is swallowed, so the caller gets no sign that the
-                // export failed.
                 m_objBatchOSTManager.Export(p_ExportType , p_NamingConvntn , p_DestPath , m_CIndex);
             }
             catch (Exception ex)
             {
-
+                // The caller's worker reports the failure.
+                m_objLogFile.Error(CLASS_NAME + " ->StartExport", ex);
+                throw;
             }
         }
 

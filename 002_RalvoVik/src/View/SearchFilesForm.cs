@@ -515,7 +515,8 @@ namespace RalvoVik.View
                 }
                 if (Icount == dataGridviewForSearchFiles.Rows.Count)
                 {
-                    m_bIIsAllUNcheck = true;
+                    // Set only when clearing the header raises its change event, which resets it.
+                    m_bIIsAllUNcheck = m_CheckboxHeader.Checked;
                     m_CheckboxHeader.Checked = false;
                 }
 
