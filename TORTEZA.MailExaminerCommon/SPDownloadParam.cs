@@ -1,10 +1,4 @@
-using TORTEZA.MailExaminerCommon;
 using System;
-using System.ComponentModel.Design;
-using System.Data.SqlClient;
-using System.Diagnostics.SymbolStore;
-using System.Runtime.CompilerServices;
-using System.Runtime.Versioning;
 
 namespace TORTEZA.MailExaminerCommon
 {
