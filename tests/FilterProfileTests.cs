@@ -9,7 +9,7 @@ using Xunit;
 
 namespace RalvoVik.Tests
 {
-    /// <summary>The filter page (issue 10) and the Outlook profiles (issue 11), driven from the main window.</summary>
+    /// <summary>The filter page and the Outlook profiles, driven from the main window.</summary>
     public class FilterProfileTests
     {
         private static Model.BatchOSTManager Manager(App app) { return App.Get<Model.BatchOSTManager>(app.Component("m_objMainFormPresenter"), "m_objBatchOSTManager"); }

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace RalvoVik.Tests
 {
-    /// <summary>The wizard's scan, then merge or join into a new or an existing PST (issue 9).</summary>
+    /// <summary>The wizard's scan, then merge or join into a new or an existing PST.</summary>
     public class MergeJoinTests
     {
         private const string TopA = "a.pst\\Top of Personal Folders\\";
