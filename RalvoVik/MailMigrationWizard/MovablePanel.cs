@@ -56,7 +56,7 @@ namespace MailMigrationWizard
         /// variable to store the border color of the panel
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private MyEnum panelBorderColor;
+        private BorderColor panelBorderColor;
 
         /// <summary>
         /// Creates an instance of the <see cref="MovablePanel"/> class with default constructor
@@ -73,7 +73,7 @@ namespace MailMigrationWizard
         /// <remarks>
         /// Used to store the border color of the panel
         /// </remarks>
-        public MyEnum PanelBorderColor
+        public BorderColor PanelBorderColor
         {
             get => panelBorderColor;
             set => panelBorderColor = value;
@@ -183,7 +183,7 @@ namespace MailMigrationWizard
             // raise the MouseMove event.
             base.OnMouseMove(p_mouseEventArgs);
         }
-        public enum MyEnum
+        public enum BorderColor
         {
             /// <summary>
             /// Default is the first member, so a new panel reports Default until a colour is set.

@@ -192,21 +192,21 @@ namespace RalvoVik.Model
                 objGetParam.IsCalculateMD5 = false;
                 objGetParam.PreviewAll = false;
                 objGetParam.ObjectFilter = new FilterOption();
-                CheckItemType obj = new CheckItemType();
-                obj.bCkhCalendar = true; obj.bCkhContact = true; obj.bCkhDistList = true;
-                obj.bCkhJournal = true; obj.bCkhMail = true; obj.bCkhTask = true; obj.bCkhNote = true;
+                CheckItemType objCheckItemType = new CheckItemType();
+                objCheckItemType.bCkhCalendar = true; objCheckItemType.bCkhContact = true; objCheckItemType.bCkhDistList = true;
+                objCheckItemType.bCkhJournal = true; objCheckItemType.bCkhMail = true; objCheckItemType.bCkhTask = true; objCheckItemType.bCkhNote = true;
 
-                objGetParam.ObjectFilter.ObjChkItemType = obj;
+                objGetParam.ObjectFilter.ObjChkItemType = objCheckItemType;
                 // This replaces the GetParams built above, so the email, calendar, HTML and task
                 // filter flags set on that first FilterOption never reach the reader. Only the
-                // item-type checks in obj take effect.
+                // item-type checks in objCheckItemType take effect.
                 m_objGetScanParams.m_objGetParams = objGetParam;
                 // The folder hierarchy is kept, and system folders are skipped during the scan.
                 m_objGetScanParams.m_bMaintainFolderHiearchy = true;
                 m_objGetScanParams.m_bSkipSystemFolders = true;
                 // Every item type is checked: calendar, contact, distribution list, journal, mail,
                 // task and note. Each found item is raised through its matching event.
-                m_objGetScanParams.m_ObjScanObjectList = obj;
+                m_objGetScanParams.m_ObjScanObjectList = objCheckItemType;
                 // This overrides the Mode.Complete set on objGetParam a few lines earlier, because
                 // objGetParam is the same object now held in m_objGetScanParams.m_objGetParams.
                 // The scan therefore always runs in Preview mode.
@@ -520,7 +520,7 @@ namespace RalvoVik.Model
             string m_strMethodName = "GetClassNameFromReaderXMLFile";
             p_FactoryClassName = "";
             p_DllName = "";
-            FileProtection m_objReaderXmlFile = null;
+            FileProtection m_objFileProtection = null;
             XmlDocument m_objReaderXmlDocument = null;
             string m_strCnfgFilePath = "";
             try
@@ -532,10 +532,10 @@ namespace RalvoVik.Model
 
                 if (File.Exists(m_strCnfgFilePath))
                 {
-                    m_objReaderXmlFile = new FileProtection();
+                    m_objFileProtection = new FileProtection();
                     // The file is stored encrypted and must be decrypted before parsing. Null or
                     // empty content leaves both outputs empty.
-                    string xmlContent = m_objReaderXmlFile.DecryptXMLFile(m_strCnfgFilePath);
+                    string xmlContent = m_objFileProtection.DecryptXMLFile(m_strCnfgFilePath);
                     if (!string.IsNullOrEmpty(xmlContent))
                     {
                         m_objReaderXmlDocument = new XmlDocument();

@@ -14,7 +14,7 @@ namespace RalvoVik.Presenter {
         
         private bool m_SearchInSubFolders;
         
-        public string p_strDriveToSearch;
+        public string m_strDriveToSearch;
         
         internal AddFileWithSearchOptionPresenter(SearchFilesForm searchFilesForm) {
             this.searchFilesForm = null;
@@ -32,7 +32,7 @@ namespace RalvoVik.Presenter {
         internal void ProcessSearch(string p_DriveToSearch, bool p_SearchInSubFolders) {
             this.m_SearchInSubFolders = p_SearchInSubFolders;
             BackgroundWorker l_objSearchWorker;
-            this.p_strDriveToSearch = p_DriveToSearch;
+            this.m_strDriveToSearch = p_DriveToSearch;
             this.searchFilesForm.searchfilepicimg.Visible = true;
             l_objSearchWorker = new BackgroundWorker();
             l_objSearchWorker.WorkerReportsProgress = false;
@@ -60,11 +60,11 @@ namespace RalvoVik.Presenter {
         private void F_objSearchWorker_DoWork(object sender, DoWorkEventArgs e) {
             // "All Drive" must match the combo text exactly; a null drive value throws here,
             // inside the worker, and the search ends with nothing found.
-            if (this.p_strDriveToSearch.Equals("All Drive")) {
+            if (this.m_strDriveToSearch.Equals("All Drive")) {
                 this.SearchAllDrive();
             }
-            else if ((string.IsNullOrEmpty(this.p_strDriveToSearch) == false)) {
-                this.SearchDrive(this.p_strDriveToSearch);
+            else if ((string.IsNullOrEmpty(this.m_strDriveToSearch) == false)) {
+                this.SearchDrive(this.m_strDriveToSearch);
             }
         }
         

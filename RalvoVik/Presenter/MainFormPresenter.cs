@@ -21,7 +21,7 @@ namespace RalvoVik.Presenter
         private string m_ExportType;
         private string m_NamingConvntn;
         private string m_DestPath;
-        int m_CIndex = 0;
+        int m_ConventionIndex = 0;
         bool m_IsDemoVersion = false;
         /// <summary>
         /// This is set when a file is already in the list, and this class never clears it; the
@@ -236,13 +236,12 @@ namespace RalvoVik.Presenter
             return ltsFiles;
         }
 
-        public void AddCSVFile(string f_FilePath)
+        public void AddCSVFile(string p_strFilePath)
         {
             string M_METHOD_NAME = "AddCSVFile";
-            string filePath = f_FilePath;
             // The reader opens before the try block, so a path that cannot be read throws to the
             // caller and is not logged here.
-            StreamReader file = new StreamReader(filePath);
+            StreamReader file = new StreamReader(p_strFilePath);
             string line = file.ReadLine();
             try
             {
@@ -306,10 +305,10 @@ namespace RalvoVik.Presenter
             m_DestPath = p_DestPath;
             // The settings are kept in fields before the export starts, so they still hold the
             // last request even if Export throws.
-            m_CIndex = p_ConventionIndex;
+            m_ConventionIndex = p_ConventionIndex;
             try
             {
-                m_objBatchOSTManager.Export(p_ExportType , p_NamingConvntn , p_DestPath , m_CIndex);
+                m_objBatchOSTManager.Export(p_ExportType , p_NamingConvntn , p_DestPath , m_ConventionIndex);
             }
             catch (Exception ex)
             {

@@ -13,7 +13,7 @@ namespace RalvoVik.View
     {
         //Member variables
         private bool m_searchInSubFolders = true;
-        string p_strDriveToSearch;
+        string m_strDriveToSearch;
         bool IsGridEmpty = false;
 
         private RalvoVik.Presenter.AddFileWithSearchOptionPresenter m_objFileWthSrchPrsnter = null;
@@ -42,7 +42,7 @@ namespace RalvoVik.View
             InitializeDataTable();
 
             //update gridview
-            DataBindingComplete(ref dataGridviewForSearchFiles);
+            SetSelectAllColumnWidth(ref dataGridviewForSearchFiles);
         }
 
         private delegate void Del_AddDataRowToGrid(string p_strFilePath);
@@ -110,12 +110,12 @@ namespace RalvoVik.View
         }
         #endregion
 
-        #region DataBindingComplete(ref DataGridView p_dataGrid)
+        #region SetSelectAllColumnWidth(ref DataGridView p_dataGrid)
         /// <summary>
         /// This runs last in the constructor, after ReadXML has set the width to 40, so the "Select
         /// All" column ends up 25 wide.
         /// </summary>
-        private void DataBindingComplete(ref SysFramework.Tools.SysDataGridView.SysDataGridView p_dataGrid)
+        private void SetSelectAllColumnWidth(ref SysFramework.Tools.SysDataGridView.SysDataGridView p_dataGrid)
         {
             try
             {
@@ -407,7 +407,7 @@ namespace RalvoVik.View
 
                 // The combo text, including the literal "All Drive", is passed to the presenter
                 // unchanged.
-                p_strDriveToSearch = cbbfordrive.Text;
+                m_strDriveToSearch = cbbfordrive.Text;
                 if (dataGridviewForSearchFiles.RowCount > 0)
                 {
                     // Yes clears the old results before the new search starts. No returns at once.
@@ -417,7 +417,7 @@ namespace RalvoVik.View
                         Addfilebtn.Enabled = false;
                         btnSearchFiles.Text = "Stop";
                         dataGridviewForSearchFiles.ClearSysGridView();
-                        m_objFileWthSrchPrsnter.ProcessSearch(p_strDriveToSearch, m_searchInSubFolders);
+                        m_objFileWthSrchPrsnter.ProcessSearch(m_strDriveToSearch, m_searchInSubFolders);
                     }
 
                     else
@@ -426,11 +426,11 @@ namespace RalvoVik.View
                 else
                 {
                     // An empty drive text starts no search.
-                    if (!string.IsNullOrEmpty(p_strDriveToSearch))
+                    if (!string.IsNullOrEmpty(m_strDriveToSearch))
                     {
                         Addfilebtn.Enabled = false;
                         btnSearchFiles.Text = "Stop";
-                        m_objFileWthSrchPrsnter.ProcessSearch(p_strDriveToSearch, m_searchInSubFolders);
+                        m_objFileWthSrchPrsnter.ProcessSearch(m_strDriveToSearch, m_searchInSubFolders);
                     }
                 }
 
@@ -538,7 +538,7 @@ namespace RalvoVik.View
             {
 
 
-                int IsAnyRowSelected = 0;
+                int iSelectedRowCount = 0;
                 if (dataGridviewForSearchFiles.m_dtCacheSource.Rows.Count > 0)
                 {
                     foreach (DataRow dr in dataGridviewForSearchFiles.m_dtCacheSource.Rows)
@@ -548,13 +548,13 @@ namespace RalvoVik.View
                         // not counted.
                         if (dr[0].Equals(true))
                         {
-                            IsAnyRowSelected++;
+                            iSelectedRowCount++;
                         }
                     }
                 }
 
                 // With nothing ticked, the user is alerted and the form stays open.
-                if (IsAnyRowSelected < 1)
+                if (iSelectedRowCount < 1)
                 {
                     SysFramework.Tools.SysUtil.ShowAlert("PrinoVex PST Merge", "Please Select at least one file for proceed..");
                     return;
@@ -568,7 +568,7 @@ namespace RalvoVik.View
                 }
 
                 //close the form only if atleast one file is selected for addition.
-                if (IsAnyRowSelected >= 1)
+                if (iSelectedRowCount >= 1)
                 {
                     // The form closes even when no handler is attached to the event.
                     Close();

@@ -44,7 +44,7 @@ namespace RalvoVik.View {
                 // Each 60 ms tick moves opacity by 0.02, so fading from 0.5 to 1 takes about 25
                 // ticks (1.5 s) and fading back to 0 about 50 ticks (3 s).
                 this.m_objTimer.Interval = 60;
-                this.m_objTimer.Tick += new EventHandler(this.t_Tick);
+                this.m_objTimer.Tick += new EventHandler(this.m_objTimer_Tick);
                 this.m_objTimer.Start();
             }
             catch (Exception ex) {
@@ -52,7 +52,7 @@ namespace RalvoVik.View {
             }
         }
         
-        private void t_Tick(object sender, EventArgs e) {
+        private void m_objTimer_Tick(object sender, EventArgs e) {
             string l_methodName = "t_Tick";
             try {
                 if (fadeIn) {
