@@ -131,7 +131,7 @@ namespace RalvoVik.Model
                 objRdrParam.m_strSourcePath = p_SrcPath;
                 // The reader's working folder is under the user's roaming AppData, not p_DestPath,
                 // which this method does not use.
-                objRdrParam.m_strDestinationPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CDTPL\PSTMerge\";
+                objRdrParam.m_strDestinationPath = RalvoVik.Classes.MessageClass.TempPath;
                 object[] RdrParams = new object[2] { objRdrParam, "{01B5D572-D8B6-4ae0-95A2-01AA812F54B4}" };
                 // If this cast or the load throws, the outer catch logs it and the method returns
                 // false.

@@ -90,7 +90,6 @@ namespace RalvoVik.Presenter
                 if (!String.IsNullOrEmpty(p_strFilePath))
                 {
                     FileInfo fInfo = new FileInfo(p_strFilePath);
-                    string strFilePath = fInfo.Name;
                     long size = fInfo.Length;
                     if (m_objMainFormView.dataGridView_Display.RowCount > 0)
                     {
@@ -155,7 +154,6 @@ namespace RalvoVik.Presenter
                             }
                         }
                         }
-                    string strFilePath = fInfo.Name;
                     long size = fInfo.Length;
                     if (m_objMainFormView.dataGridView_Display.RowCount > 0)
                     {
@@ -253,7 +251,6 @@ namespace RalvoVik.Presenter
                     {
                         int count = 0;
                         FileInfo fInfo = new FileInfo(line);
-                        string strFilePath = fInfo.Name;
                         long size = fInfo.Length;
 
                         if (m_objMainFormView.dataGridView_Display.RowCount > 0)

@@ -49,7 +49,6 @@ namespace RalvoVik.View
         #region Public event
         private void M_objFileWthSrchPrsnter_eFileFound(string p_strFilePath)
         {
-            string funcName = "m_objAddFileForFSPresenter_eFileFound";
             try
             {
                 if (InvokeRequired)
@@ -152,7 +151,6 @@ namespace RalvoVik.View
         #region InitializeGridView()
         private void InitializeGridView()
         {
-            string funcName = "InitializeGridView";
             FileProtection objfileProtecter = null;
             XmlDocument xmlDocument = null;
             XmlNodeList elemList = null;
@@ -187,7 +185,7 @@ namespace RalvoVik.View
         {
             try
             {
-                if (!string.IsNullOrEmpty(p_strDecryptedXmlStr.ToString()))
+                if (!string.IsNullOrEmpty(p_strDecryptedXmlStr))
                 {
                     p_Document = new XmlDocument();
                     p_Document.LoadXml(p_strDecryptedXmlStr);
@@ -386,9 +384,8 @@ namespace RalvoVik.View
             // The button caption doubles as the search state: "Stop" means a search is running.
             if (btnSearchFiles.Text == "Stop")
             {
-                DialogResult isStop = SysFramework.Tools.SysUtil.ShowAlert(RalvoVik.Classes.MessageClass.strAppName,
-                    "Do you want to stop searching?", SysFramework.Tools.Choice.YesNo, SysFramework.Tools.IconType.Question);
-                if (isStop == DialogResult.Yes)
+                if (SysFramework.Tools.SysUtil.ShowAlert(RalvoVik.Classes.MessageClass.strAppName,
+                    "Do you want to stop searching?", SysFramework.Tools.Choice.YesNo, SysFramework.Tools.IconType.Question) == DialogResult.Yes)
                 {
                     // Add is enabled after a stop only when some rows were found.
                     if (dataGridviewForSearchFiles.RowCount > 0)
@@ -461,7 +458,6 @@ namespace RalvoVik.View
         /// </summary>
         internal void CheckForDGVZeroItem()
         {
-            string funcName = "CheckForDGVZeroItem";
 
             try
             {

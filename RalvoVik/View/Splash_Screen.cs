@@ -33,9 +33,8 @@ namespace RalvoVik.View {
             this.FormBorderStyle = FormBorderStyle.None;
             this.Opacity = 0.5D;
             this.InitializeComponent();
-            string l_info = ("© Copyright "
+            this.label1.Text = ("© Copyright "
                         + (System.DateTime.Now.Year.ToString() + " PrinoVex Software Pvt. Ltd."));
-            this.label1.Text = l_info;
             this.SetAndStartTimer();
         }
         
