@@ -120,12 +120,12 @@ namespace RalvoVik.Classes
             MessageClass.strAppTitle = "PrinoVex PST Merge";
             MessageClass.strAppVersion = "v7.0.0.0";
             MessageClass.strAppName = "PrinoVex PST Merge";
-            // ReaderXMLFileName and ReaderXmlFilePath both hold the same bare file name. A
-            // relative name like this resolves against the process working directory, not the
-            // executable folder.
+            // ReaderXMLFileName and ReaderXmlFilePath both hold the same bare file name. Only
+            // ReaderXmlFilePath is read: ReaderManager joins it to <exe folder>\XML\.
+            // ReaderXMLFileName is never read.
             MessageClass.ReaderXMLFileName = "Reader.xml";
-            // This is the key "OSTReader". It is not the display text held in
-            // ReaderNames.OSTReader.
+            // Never read. The reader entry is looked up by ReaderNames.OSTReader, not by this
+            // value.
             MessageClass.ReaderName = "OSTReader";
             MessageClass.WriterXmlFilePath = "Writer.xml";
             MessageClass.WriterXMLTagName = "Writer";

@@ -15,7 +15,7 @@ namespace RalvoVik.Classes
         static UserInput()
         {
             // Built from the executing assembly's folder, so it does not depend on the working
-            // directory, unlike the Reader.xml names.
+            // directory.
             UserInput.SearchGridXmlFilePath = (Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)) + "\\XML\\SearchGridCols.xml";
             UserInput.SearchXMLTagName = "SearchCol";
         }

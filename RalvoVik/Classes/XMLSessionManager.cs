@@ -26,8 +26,8 @@ namespace RalvoVik.Classes
     public static class ReaderNames
     {
         /// <summary>
-        /// Display text for the reader. It is distinct from the key held in
-        /// MessageClass.ReaderName.
+        /// The lookup key: ReaderManager compares it, ignoring case, with the Name attribute of
+        /// each Reader entry in XML\Reader.xml. MessageClass.ReaderName plays no part in this.
         /// </summary>
         public static string OSTReader;
         static ReaderNames()

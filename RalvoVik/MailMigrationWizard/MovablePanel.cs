@@ -106,7 +106,7 @@ namespace MailMigrationWizard
         }
 
         /// <summary>
-        /// init the properties of the container.
+        /// Caches the top-level ancestor and records the left-button grab point when dragging is enabled.
         /// </summary>
         ///
         /// <remarks>

@@ -180,7 +180,7 @@ namespace RalvoVik.Model
 
                 //Initialize GetParams
                 m_objGetScanParams.m_objGetParams = new GetParams();
-                //Setting to Preview folder mode to process folders based on the selection of folder view
+                //This first filter is discarded: m_objGetParams is replaced by objGetParam below
                 FilterOption objFilterOption = new FilterOption();
                 objFilterOption.bIsEmailFilter = true;
                 objFilterOption.bIsCalFilter = true;
