@@ -19,7 +19,7 @@ namespace RalvoVik.Tests
         {
             app.AddFiles(files);
             app.Click("btnNext");
-            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
+            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).m_SourceFilePaths.Count == files.Length));
         }
 
         /// <summary>Scan, then a new PST in dest (as btnDestNewPSTPath_Click sets it after its dialog), then Next to the filter page.</summary>

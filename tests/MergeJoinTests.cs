@@ -37,7 +37,7 @@ namespace RalvoVik.Tests
             app.AddFiles(files);
             if (join) app.Tick("radioButtonJoin");
             app.Click("btnNext");
-            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).filePath.Count == files.Length));
+            Assert.True(app.WaitFor(() => !app.Get<bool>("m_folderprocess") && Manager(app).m_SourceFilePaths.Count == files.Length));
             return app;
         }
 

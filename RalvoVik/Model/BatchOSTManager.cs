@@ -70,7 +70,7 @@ namespace RalvoVik.Model
         public int m_FolderCompleted = 0;
         public int m_JoinedFolderCount = 0;
         private int m_CountFile = 0;
-        private int m_FileCount = 0;
+        private int m_CurrentFileIndex = 0;
         private int m_ConventionIndex;
 
         private int m_DemoVersion = 15;
@@ -79,7 +79,7 @@ namespace RalvoVik.Model
         private int m_RowCount = 0;
         private int m_GridViewFileCnt = 0;
         private int m_NoOfOSTFile = 0;
-        private int f_Index;
+        private int m_ExportRowIndex;
 
         public int m_TotalDuplicateCnt = 0;
 
@@ -99,7 +99,7 @@ namespace RalvoVik.Model
         private Folder objFolder = null;
 
         public bool m_IsDemoVersion = false;
-        private bool m_ISResult = false;
+        private bool m_IsReaderStopped = false;
         private bool m_ScanComplete = false;
         public bool m_IsReadrComplete = false;
 
@@ -156,7 +156,7 @@ namespace RalvoVik.Model
         public bool m_bIsMerge = false;
         public bool m_bJoin = false;
 
-        public ArrayList filePath = new ArrayList();
+        public ArrayList m_SourceFilePaths = new ArrayList();
 
         public bool scanStop = false;
         public DataTable dateRangetd = new DataTable();
@@ -195,7 +195,7 @@ namespace RalvoVik.Model
             m_CountFile = m_FolderCompleted = 0;
             m_completedPercentage = 0;
             int j = 0;
-            m_ISResult = false;
+            m_IsReaderStopped = false;
             m_ScanComplete = false;
             m_ProcessStopped = false;
             m_ExportTypeAs = p_ExportType;
@@ -209,7 +209,7 @@ namespace RalvoVik.Model
 
             if (m_objMainForm.dataGridView_DisplayExport.InvokeRequired)
             {
-                m_objMainForm.dataGridView_DisplayExport.Invoke(new ButtonEnabling(ButtonSettings));
+                m_objMainForm.dataGridView_DisplayExport.Invoke(new ButtonEnabling(DisableExportGridSorting));
             }
             j = 0;
 
@@ -244,7 +244,7 @@ namespace RalvoVik.Model
                     j = 0;
                     m_CountFile++;
                     m_RowCount++;
-                    m_FileCount = m_CountFile - 1;
+                    m_CurrentFileIndex = m_CountFile - 1;
 
                     m_DestPath = p_DestPath;
                     m_SrcPath = (string)row.Cells[1].Value;
@@ -262,7 +262,7 @@ namespace RalvoVik.Model
 
                         if (m_objMainForm.dataGridView_DisplayExport.InvokeRequired)
                         {
-                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(UpdateRow));
+                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(AddReportRow));
                         }
                         m_obj_report = new ReportGenerator();
                         if (m_objWriterManager.m_bIsMerge)
@@ -293,7 +293,7 @@ namespace RalvoVik.Model
             }
         }
 
-        public void ButtonSettings()
+        public void DisableExportGridSorting()
         {
             foreach (DataGridViewColumn column in m_objMainForm.dataGridView_DisplayExport.Columns)
             {
@@ -330,7 +330,7 @@ namespace RalvoVik.Model
 
         public void GetFolderItems()
         {
-            Folder objffolder = null;
+            Folder parentFolder = null;
             try
             {
                 foreach (Folder Folder in m_FolderInfo.Values)
@@ -382,23 +382,23 @@ namespace RalvoVik.Model
 
                                 // The last segment of the destination path, which is the output
                                 // file name, becomes the first part of every tree path.
-                                string MergedPSTPath = m_DestPath.Substring(m_DestPath.LastIndexOf("\\"));
-                                MergedPSTPath = MergedPSTPath.TrimStart('\\');
+                                string mergedPSTName = m_DestPath.Substring(m_DestPath.LastIndexOf("\\"));
+                                mergedPSTName = mergedPSTName.TrimStart('\\');
 
                                 if (m_FolderInfo.ContainsKey(Folder.m_parentFolderID))
                                 {
-                                    m_FolderInfo.TryGetValue(Folder.m_parentFolderID, out objffolder);
-                                    if (objffolder != null)
+                                    m_FolderInfo.TryGetValue(Folder.m_parentFolderID, out parentFolder);
+                                    if (parentFolder != null)
                                     {
-                                        addNodesToTreeView(Folder.m_strFolderName, itemType, MergedPSTPath + "\\" + objffolder.m_folderPath.TrimEnd('\\'), MergedPSTPath + "\\" + Folder.m_folderPath.TrimEnd('\\'), Folder.FolderItemCount);
+                                        addNodesToTreeView(Folder.m_strFolderName, itemType, mergedPSTName + "\\" + parentFolder.m_folderPath.TrimEnd('\\'), mergedPSTName + "\\" + Folder.m_folderPath.TrimEnd('\\'), Folder.FolderItemCount);
                                     }
                                 }
                                 else
                                 {
                                     // Top-level folders hang under the mailbox name without its
                                     // extension, as JoinPST names the file's node.
-                                    string strParentPath = MergedPSTPath + "\\" + Path.GetFileNameWithoutExtension(Folder.m_strMailboxName);
-                                    addNodesToTreeView(Folder.m_strFolderName, itemType, strParentPath, MergedPSTPath + "\\" + Folder.m_folderPath.TrimEnd('\\'), Folder.FolderItemCount);
+                                    string strParentPath = mergedPSTName + "\\" + Path.GetFileNameWithoutExtension(Folder.m_strMailboxName);
+                                    addNodesToTreeView(Folder.m_strFolderName, itemType, strParentPath, mergedPSTName + "\\" + Folder.m_folderPath.TrimEnd('\\'), Folder.FolderItemCount);
 
                                 }
 
@@ -424,7 +424,7 @@ namespace RalvoVik.Model
             try
             {
                 
-                m_objMainForm.Invoke(new AddMainNode(addMainRootNode1), p_mainNode);
+                m_objMainForm.Invoke(new AddMainNode(createMainRootNode), p_mainNode);
             }
             catch (Exception x)
             {
@@ -435,7 +435,7 @@ namespace RalvoVik.Model
 
 
 
-        public void addMainRootNode1(string p_rootName)
+        public void createMainRootNode(string p_rootName)
         {
             try
             {
@@ -458,7 +458,7 @@ namespace RalvoVik.Model
 
         }
 
-        public void addMainRootNode(string p_rootName)
+        public void addSubNodeToMainRoot(string p_rootName)
         {
             try
             {
@@ -499,7 +499,7 @@ namespace RalvoVik.Model
         {
             try
             {
-                TreeNode p_Store = new TreeNode();
+                TreeNode lastTopLevelNode = new TreeNode();
                 foreach (TreeNode p_treeNode in this.m_mainRootNode.Nodes)
                 {
 
@@ -511,9 +511,9 @@ namespace RalvoVik.Model
                         m_objMainForm.Invoke(new Mergenode(addtoTreeView), p_folderName, p_defaultitemtype, p_treeNode, p_parentPath, p_childPath, p_itemCount);
                         return;
                     }
-                    p_Store = p_treeNode;
+                    lastTopLevelNode = p_treeNode;
                 }
-                nodesearch(p_Store, p_folderName, p_defaultitemtype, p_parentPath, p_childPath, p_itemCount);
+                nodesearch(lastTopLevelNode, p_folderName, p_defaultitemtype, p_parentPath, p_childPath, p_itemCount);
 
             }
             catch (Exception ex)
@@ -577,7 +577,7 @@ namespace RalvoVik.Model
                     dummy = dummy + "\\" + newFolderPath[indexCount];
 
                     if (indexCount == 1)
-                        this.addMainRootNode(newFolderPath[indexCount]);
+                        this.addSubNodeToMainRoot(newFolderPath[indexCount]);
 
                     else if (indexCount == 2)
                     {
@@ -663,24 +663,24 @@ namespace RalvoVik.Model
             return false;
          }
 
-        public void addtoTreeView(string p_folderName, int p_folderType, TreeNode P_TreeNode, string p_parentPath, string p_childPath, int p_itemcount)
+        public void addtoTreeView(string p_folderName, int p_folderType, TreeNode p_parentNode, string p_parentPath, string p_childPath, int p_itemcount)
         {
             try
             {
 
-                TreeNode p_TreeNode = new TreeNode();
+                TreeNode newNode = new TreeNode();
                 p_folderName = p_folderName.Trim();
                 if (p_itemcount > 0)
-                    p_TreeNode.Text = p_folderName + "\t[" + p_itemcount.ToString() + "]";
+                    newNode.Text = p_folderName + "\t[" + p_itemcount.ToString() + "]";
                 else
-                    p_TreeNode.Text = p_folderName;
+                    newNode.Text = p_folderName;
 
 
                 string p_actualPath = p_parentPath + "\\" + p_folderName;
                 // The same decoding order applies: %2F first, then %25.
                 p_actualPath = p_actualPath.Replace("%2F", "/");
                 p_actualPath = p_actualPath.Replace("%25", "%");
-                p_TreeNode.Tag = (object)p_actualPath;
+                newNode.Tag = (object)p_actualPath;
 
                 switch (p_folderType)
                 {
@@ -688,64 +688,64 @@ namespace RalvoVik.Model
                     case 0:
                         if (p_folderName == "Inbox")
                         {
-                            p_TreeNode.ImageIndex = 7;
-                            p_TreeNode.SelectedImageIndex = 7;
+                            newNode.ImageIndex = 7;
+                            newNode.SelectedImageIndex = 7;
                         }
                         else if (p_folderName == "Junk E-mail")
                         {
-                            p_TreeNode.ImageIndex = 4;
-                            p_TreeNode.SelectedImageIndex = 4;
+                            newNode.ImageIndex = 4;
+                            newNode.SelectedImageIndex = 4;
                         }
                         else if (p_folderName == "Drafts")
                         {
-                            p_TreeNode.ImageIndex = 9;
-                            p_TreeNode.SelectedImageIndex = 9;
+                            newNode.ImageIndex = 9;
+                            newNode.SelectedImageIndex = 9;
                         }
                         else if (p_folderName == "Deleted Items")
                         {
-                            p_TreeNode.ImageIndex = 11;
-                            p_TreeNode.SelectedImageIndex = 11;
+                            newNode.ImageIndex = 11;
+                            newNode.SelectedImageIndex = 11;
                         }
                         else if (p_folderName == "Outbox")
                         {
-                            p_TreeNode.ImageIndex = 12;
-                            p_TreeNode.SelectedImageIndex = 12;
+                            newNode.ImageIndex = 12;
+                            newNode.SelectedImageIndex = 12;
                         }
                         else if (p_folderName == "Sent Items")
                         {
-                            p_TreeNode.ImageIndex = 5;
-                            p_TreeNode.SelectedImageIndex = 5;
+                            newNode.ImageIndex = 5;
+                            newNode.SelectedImageIndex = 5;
                         }
                         else
                         {
-                            p_TreeNode.ImageIndex = 14;
-                            p_TreeNode.SelectedImageIndex = 14;
+                            newNode.ImageIndex = 14;
+                            newNode.SelectedImageIndex = 14;
                         }
                         break;
                     case 1:
-                        p_TreeNode.ImageIndex = 2;
-                        p_TreeNode.SelectedImageIndex = 2;
+                        newNode.ImageIndex = 2;
+                        newNode.SelectedImageIndex = 2;
                         break;
                     case 2:
-                        p_TreeNode.ImageIndex = 3;
-                        p_TreeNode.SelectedImageIndex = 3;
+                        newNode.ImageIndex = 3;
+                        newNode.SelectedImageIndex = 3;
                         break;
                     case 3:
-                        p_TreeNode.ImageIndex = 6;
-                        p_TreeNode.SelectedImageIndex = 6;
+                        newNode.ImageIndex = 6;
+                        newNode.SelectedImageIndex = 6;
                         break;
                     case 4:
-                        p_TreeNode.ImageIndex = 8;
-                        p_TreeNode.SelectedImageIndex = 8;
+                        newNode.ImageIndex = 8;
+                        newNode.SelectedImageIndex = 8;
                         break;
                     case 5:
-                        p_TreeNode.ImageIndex = 10;
-                        p_TreeNode.SelectedImageIndex = 10;
+                        newNode.ImageIndex = 10;
+                        newNode.SelectedImageIndex = 10;
                         break;
                 }
 
 
-                P_TreeNode.Nodes.Add(p_TreeNode);
+                p_parentNode.Nodes.Add(newNode);
                 m_objMainForm.tveFolderList.ExpandAll();
 
             }
@@ -756,7 +756,7 @@ namespace RalvoVik.Model
             }
         }
 
-        private void UpdateRow()
+        private void AddReportRow()
         {
             string METHOD_NAME = "UpdateRow";
             if (m_objMainForm.IsStopCliked)
@@ -776,7 +776,7 @@ namespace RalvoVik.Model
 
         }
 
-        private void UpdateRow1()
+        private void MarkReportRowCompleted()
         {
             string METHOD_NAME = "UpdateRow";
             if (!m_objMainForm.IsStopCliked)
@@ -1031,8 +1031,8 @@ namespace RalvoVik.Model
                     }
                     if (!String.IsNullOrEmpty(mailbox.m_strMailboxName))
                     {
-                        // An empty mailbox name keeps the previous name, which addMainRootNode1
-                        // and addMainRootNode compare against.
+                        // An empty mailbox name keeps the previous name, which createMainRootNode
+                        // and addSubNodeToMainRoot compare against.
                         mailboxName = mailbox.m_strMailboxName;
                     }
 
@@ -1197,12 +1197,12 @@ namespace RalvoVik.Model
                             // Find searches all levels by node Name, which holds the folder id.
                             // When the id matches 2 to 10 nodes, the last match becomes the
                             // parent. For one match or more than ten, the first match is used.
-                            TreeNode[] p_treenode = m_objMainForm.tveFolderList.Nodes[0].Nodes.Find(tagprops.ParentID.ToString(), true);
-                            if (p_treenode.Length > 0)
+                            TreeNode[] matchingNodes = m_objMainForm.tveFolderList.Nodes[0].Nodes.Find(tagprops.ParentID.ToString(), true);
+                            if (matchingNodes.Length > 0)
                             {
-                                if (p_treenode.Length == 2)
+                                if (matchingNodes.Length == 2)
                                 {
-                                    TreeNode parentnode = p_treenode[1];
+                                    TreeNode parentnode = matchingNodes[1];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1212,9 +1212,9 @@ namespace RalvoVik.Model
                                     parentnode.Nodes.Add(rootnode);
 
                                 }
-                                else if (p_treenode.Length == 3)
+                                else if (matchingNodes.Length == 3)
                                 {
-                                    TreeNode parentnode = p_treenode[2];
+                                    TreeNode parentnode = matchingNodes[2];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1223,9 +1223,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 4)
+                                else if (matchingNodes.Length == 4)
                                 {
-                                    TreeNode parentnode = p_treenode[3];
+                                    TreeNode parentnode = matchingNodes[3];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1234,9 +1234,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 5)
+                                else if (matchingNodes.Length == 5)
                                 {
-                                    TreeNode parentnode = p_treenode[4];
+                                    TreeNode parentnode = matchingNodes[4];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1245,9 +1245,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 6)
+                                else if (matchingNodes.Length == 6)
                                 {
-                                    TreeNode parentnode = p_treenode[5];
+                                    TreeNode parentnode = matchingNodes[5];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1256,9 +1256,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 7)
+                                else if (matchingNodes.Length == 7)
                                 {
-                                    TreeNode parentnode = p_treenode[6];
+                                    TreeNode parentnode = matchingNodes[6];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1267,9 +1267,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 8)
+                                else if (matchingNodes.Length == 8)
                                 {
-                                    TreeNode parentnode = p_treenode[7];
+                                    TreeNode parentnode = matchingNodes[7];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1278,9 +1278,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 9)
+                                else if (matchingNodes.Length == 9)
                                 {
-                                    TreeNode parentnode = p_treenode[8];
+                                    TreeNode parentnode = matchingNodes[8];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1289,9 +1289,9 @@ namespace RalvoVik.Model
                                     rootnode.Checked = true;
                                     parentnode.Nodes.Add(rootnode);
                                 }
-                                else if (p_treenode.Length == 10)
+                                else if (matchingNodes.Length == 10)
                                 {
-                                    TreeNode parentnode = p_treenode[9];
+                                    TreeNode parentnode = matchingNodes[9];
 
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
@@ -1302,7 +1302,7 @@ namespace RalvoVik.Model
                                 }
                                 else
                                 {
-                                    TreeNode parentnode = p_treenode[0];
+                                    TreeNode parentnode = matchingNodes[0];
                                     rootnode = new TreeNode(tagprops.Name);
                                     rootnode.Name = tagprops.FolderID.m_strFolderID;
                                     rootnode.Tag = tagprops;
@@ -1481,7 +1481,7 @@ namespace RalvoVik.Model
                     }
                 }
 
-                if (m_iPercentage == 100 && !m_ISResult)
+                if (m_iPercentage == 100 && !m_IsReaderStopped)
                 {
 
                     m_objMainForm.progressBar_ExportReport.Invoke(new m_DeleUpdatePer(this.UpdatePer));
@@ -1516,7 +1516,7 @@ namespace RalvoVik.Model
                         }
                     }
 
-                    if (m_iPercentage == 100 && !m_ISResult)
+                    if (m_iPercentage == 100 && !m_IsReaderStopped)
                     {
 
                         m_objMainForm.progressBarMeregJoin.Invoke(new m_DeleUpdatePer(this.UpdatePer));
@@ -1811,7 +1811,7 @@ namespace RalvoVik.Model
                     try
                     {
                         bResult = m_objReaderManager.m_objIReader2.StopProcess();
-                        m_ISResult = bResult;
+                        m_IsReaderStopped = bResult;
                         m_iPercentage = 0;
                         m_objReaderManager.ScanCount = 0;
                         m_objReaderManager.m_recordCount = 0;
@@ -1830,7 +1830,7 @@ namespace RalvoVik.Model
                         {
                             try
                             {
-                                m_objMainForm.dataGridView_DisplayExport.Rows[f_Index].Cells[3].Value = "Stopped";
+                                m_objMainForm.dataGridView_DisplayExport.Rows[m_ExportRowIndex].Cells[3].Value = "Stopped";
                             }
                             catch (Exception ex) { }
                         }
@@ -1945,7 +1945,7 @@ namespace RalvoVik.Model
                 {
                     // The row must match both the file name and the index of the file currently
                     // being written.
-                    if (row.Cells["Column_OSTName"].Value.ToString() == p_strMailBoxName && m_FileCount == row.Index)
+                    if (row.Cells["Column_OSTName"].Value.ToString() == p_strMailBoxName && m_CurrentFileIndex == row.Index)
                     {
                         row.Cells[p_strColumn].Value = p_Value;
                         break;
@@ -2133,7 +2133,7 @@ namespace RalvoVik.Model
                     m_bJoin = true;
                 }
 
-                filePath.Clear();
+                m_SourceFilePaths.Clear();
                 m_objReaderManager.ReaderList.Clear();
                 f_folderPath.Clear();
                 m_FolderList.Clear();
@@ -2149,7 +2149,7 @@ namespace RalvoVik.Model
                     }
                     m_objReaderManager.GetReader(tmpPath, m_DestPath);
 
-                    if (!filePath.Contains(tmpPath)) filePath.Add(tmpPath);
+                    if (!m_SourceFilePaths.Contains(tmpPath)) m_SourceFilePaths.Add(tmpPath);
                 }
             }
             catch (Exception e)
@@ -2174,7 +2174,7 @@ namespace RalvoVik.Model
                 {
                     try
                     {
-                        filePath.Clear();
+                        m_SourceFilePaths.Clear();
                         m_objReaderManager.ReaderList.Clear();
                         f_folderPath.Clear();
                         m_FolderList.Clear();
@@ -2192,35 +2192,35 @@ namespace RalvoVik.Model
             string METHOD_NAME = "MergePSTStart";
 
             IReader2 p_objIReader2 = null;
-            bool withoutOutlook = m_objMainForm.withoutlook;
+            bool withOutlook = m_objMainForm.withoutlook;
             string  outlookProfileName = m_objMainForm.m_OutlookProfName;
 
-            int filesCount = filePath.Count;
+            int filesCount = m_SourceFilePaths.Count;
             m_ProcessStopped = false;
             m_FolderCompleted = 0;
             m_completedPercentage = 0;
             m_destinationPath = m_objMainForm.m_DestinationPath;
             if (!m_objMainForm.rdobtnMergeExistingPst.Checked && string.IsNullOrEmpty(outlookProfileName))
             {
-                string dummydestinationPath = m_destinationPath + "\\BrivaVo";
+                string outputFolderPath = m_destinationPath + "\\BrivaVo";
                 try
                 {
-                    if (Directory.Exists(dummydestinationPath))
+                    if (Directory.Exists(outputFolderPath))
                     {
                         // This picks the first free output folder name: BrivaVo, then BrivaVo(1),
                         // BrivaVo(2), and so on. It replaces the last path segment on every try.
-                        int top = 1;
+                        int suffixNumber = 1;
                         
-                        while (Directory.Exists(dummydestinationPath))
+                        while (Directory.Exists(outputFolderPath))
                         {
-                            dummydestinationPath = dummydestinationPath.Substring(0, dummydestinationPath.LastIndexOf("\\")) + "\\BrivaVo("+ top++.ToString() + ")";
+                            outputFolderPath = outputFolderPath.Substring(0, outputFolderPath.LastIndexOf("\\")) + "\\BrivaVo("+ suffixNumber++.ToString() + ")";
                         }
 
-                        Directory.CreateDirectory(dummydestinationPath);
+                        Directory.CreateDirectory(outputFolderPath);
                     }
                     else
                     {
-                        Directory.CreateDirectory(dummydestinationPath);
+                        Directory.CreateDirectory(outputFolderPath);
                     }
                 }
                 catch (Exception ex)
@@ -2231,9 +2231,9 @@ namespace RalvoVik.Model
                 }
                 // Data, reports and the form all point at the newly created folder. When merging
                 // into an existing file or an Outlook profile, the chosen destination is kept as it is.
-                m_objMainForm.m_DestinationPath = dummydestinationPath;
-                m_destinationPath = dummydestinationPath;
-                m_objMainForm.m_ReportDestPath = dummydestinationPath;
+                m_objMainForm.m_DestinationPath = outputFolderPath;
+                m_destinationPath = outputFolderPath;
+                m_objMainForm.m_ReportDestPath = outputFolderPath;
             }
             try
             {
@@ -2259,7 +2259,7 @@ namespace RalvoVik.Model
 
                 // The writer is created before the empty-list check, so it exists even when the
                 // method returns early.
-                m_objWriterManager.GetWriter("pst", "sourcepath", m_destinationPath,withoutOutlook,outlookProfileName, password);
+                m_objWriterManager.GetWriter("pst", "sourcepath", m_destinationPath,withOutlook,outlookProfileName, password);
 
                 // An empty folder-path list stops the run. A null list falls through to the choice
                 // below.
@@ -2282,7 +2282,7 @@ namespace RalvoVik.Model
 
                 if (m_objReaderManager.ReaderList.Count > 0)
                 {
-                    foreach (string strOstPath in filePath)
+                    foreach (string strOstPath in m_SourceFilePaths)
                     {
                         if (m_ProcessStopped) break;
                         m_objReaderManager.ReaderList.TryGetValue(strOstPath, out p_objIReader2);
@@ -2295,7 +2295,7 @@ namespace RalvoVik.Model
                         FailedReport = null;
                         if (m_objMainForm.dataGridView_ExportDisplyReport.InvokeRequired)
                         {
-                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(UpdateRow));
+                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow(AddReportRow));
                         }
                         if (mergejoinoption.Equals("Merge"))
                         {
@@ -2412,10 +2412,10 @@ namespace RalvoVik.Model
                         if (FailedReport != null) m_obj_report.SaveReport(FailedReport);
                         if (m_objMainForm.dataGridView_ExportDisplyReport.InvokeRequired)
                         {
-                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow1(UpdateRow1));
+                            m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow1(MarkReportRowCompleted));
                         }
                         // fileCount indexes the report grid row for the next file, so it must
-                        // match the order in which rows were added by UpdateRow.
+                        // match the order in which rows were added by AddReportRow.
                         fileCount++;
                     }
                 }
@@ -2470,7 +2470,7 @@ namespace RalvoVik.Model
                     FailedReport = null;
                     m_obj_report = new ReportGenerator();
 
-                    f_Index = m_NoOfOSTFile - 1;
+                    m_ExportRowIndex = m_NoOfOSTFile - 1;
                     string tmpPath = (string)row.Cells[1].Value;
                     m_SrcPath = tmpPath;
                     m_DestPath = m_objWriterManager.m_strDestPstPath;
@@ -2504,7 +2504,7 @@ namespace RalvoVik.Model
                     // The scan raises the mailbox and its folders only; the items come folder by folder.
                     GetFolderItems();
 
-                    m_FileCount++;
+                    m_CurrentFileIndex++;
 
                     // When stopped, the current file's report is not saved and its row is not
                     // marked completed.
@@ -2519,7 +2519,7 @@ namespace RalvoVik.Model
                     if (ExportReport != null) m_obj_report.SaveReport(ExportReport);
                     if (FailedReport != null) m_obj_report.SaveReport(FailedReport);
 
-                    m_objMainForm.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_DisplayExport.Rows[f_Index].Cells[3].Value = "Completed"; });
+                    m_objMainForm.Invoke((MethodInvoker)delegate { m_objMainForm.dataGridView_DisplayExport.Rows[m_ExportRowIndex].Cells[3].Value = "Completed"; });
                     m_objWriterManager.m_IWriterObj.Release();
 
                 }
