@@ -251,9 +251,7 @@ namespace RalvoVik.Model
                     m_NamingConvention = p_NamingConvntn;
                     m_ConventionIndex = p_ConvntnIndex;
                     m_FileNameReport = m_FileName = Path.GetFileName(m_SrcPath);
-                    string tmp = m_FileName;
                     m_GridViewFileCnt++;
-                    int count11 = DuplicateCount[row.Cells[1].Value.ToString()];
 
 
                     Thread.Sleep(1000);
@@ -603,7 +601,6 @@ namespace RalvoVik.Model
             try
             {
                 m_objMergePSTRootNode = new TreeNode(p_folderName);
-                string p_strNodeText = null;
                 m_objMainForm.Invoke(new MergePSTAddRootNode(addRootNode), m_objMergePSTRootNode, p_folderName, p_folderPath, p_itemCount);
 
                 Application.DoEvents();
@@ -636,7 +633,6 @@ namespace RalvoVik.Model
                 p_objMergePstRootNode.ImageIndex = 13;
                 p_objMergePstRootNode.SelectedImageIndex = 13;
 
-                TreeNode p_TreeNode = this.m_mainRootNode.LastNode;
                 this.m_mainRootNode.Nodes.Add(p_objMergePstRootNode);
                 Application.DoEvents();
 
@@ -680,7 +676,7 @@ namespace RalvoVik.Model
                 // The same decoding order applies: %2F first, then %25.
                 p_actualPath = p_actualPath.Replace("%2F", "/");
                 p_actualPath = p_actualPath.Replace("%25", "%");
-                newNode.Tag = (object)p_actualPath;
+                newNode.Tag = p_actualPath;
 
                 switch (p_folderType)
                 {
@@ -945,24 +941,21 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                NoteItem note = p_objNote;
-                                m_objWriterManager.EveNoteFound(note);
+                                m_objWriterManager.EveNoteFound(p_objNote);
                             }
                         }
                         else
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                NoteItem msg = p_objNote;
-                                m_objWriterManager.EveNoteFound(msg);
+                                m_objWriterManager.EveNoteFound(p_objNote);
                             }
                         }
 
                     }
                     else
                     {
-                        NoteItem msg = p_objNote;
-                        m_objWriterManager.EveNoteFound(msg);
+                        m_objWriterManager.EveNoteFound(p_objNote);
                     }
                 
             }
@@ -995,12 +988,11 @@ namespace RalvoVik.Model
                         m_objWriterManager.MailBoxFound(p_obj, m_SrcPath, m_DestPath);
                     try
                     {
-                        Mailbox s = (Mailbox)p_obj;
                         TagProperties tagprops = new TagProperties();
 
-                        tagprops.ParentID = s.m_objMailboxID.m_strMailboxID;
-                        tagprops.Path = s.m_strMailboxName;
-                        tagprops.Name = s.m_objMailboxID.m_strMailboxID;
+                        tagprops.ParentID = mailbox.m_objMailboxID.m_strMailboxID;
+                        tagprops.Path = mailbox.m_strMailboxName;
+                        tagprops.Name = mailbox.m_objMailboxID.m_strMailboxID;
                         TreeNode rootnode = null;
                         // A single "Root" node, named "101", is created the first time. Every
                         // mailbox is added beneath it.
@@ -1014,8 +1006,8 @@ namespace RalvoVik.Model
 
                         TreeNode parentnode = m_objMainForm.tveFolderList.Nodes[0];
 
-                        rootnode = new TreeNode(s.m_strMailboxName);
-                        rootnode.Name = s.m_objMailboxID.m_strMailboxID;
+                        rootnode = new TreeNode(mailbox.m_strMailboxName);
+                        rootnode.Name = mailbox.m_objMailboxID.m_strMailboxID;
                         rootnode.Tag = tagprops;
                         rootnode.Checked = true;
                         parentnode.Nodes.Add(rootnode);
@@ -1425,7 +1417,6 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                Mail msg = (Mail)p_obj;
                                 m_objWriterManager.EveMailFound(p_obj);
                             }
                         }
@@ -1433,7 +1424,6 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                Mail msg = (Mail)p_obj;
                                 m_objWriterManager.EveMailFound(p_obj);
                             }
                         }
@@ -1441,7 +1431,6 @@ namespace RalvoVik.Model
                     }
                     else
                     {
-                        Mail msg = (Mail)p_obj;
                         m_objWriterManager.EveMailFound(p_obj);
                     }
                 
@@ -1594,24 +1583,21 @@ namespace RalvoVik.Model
                     {
                         if (m_DemoCount <= m_DemoVersion)
                         {
-                            AppointmentItem cal = p_objAppointment;
-                            m_objWriterManager.EveCalFound(cal);
+                            m_objWriterManager.EveCalFound(p_objAppointment);
                         }
                     }
                     else
                     {
                         if (m_DemoCount <= m_DemoVersion)
                         {
-                            AppointmentItem cal = p_objAppointment;
-                            m_objWriterManager.EveCalFound(cal);
+                            m_objWriterManager.EveCalFound(p_objAppointment);
                         }
                     }
                 }
 
                 else
                 {
-                    AppointmentItem cal = p_objAppointment;
-                    m_objWriterManager.EveCalFound(cal);
+                    m_objWriterManager.EveCalFound(p_objAppointment);
                 }
             }
             catch (Exception ex)
@@ -1636,24 +1622,21 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                ContactItem cont = p_objContact;
-                                m_objWriterManager.EveContFound(cont);
+                                m_objWriterManager.EveContFound(p_objContact);
                             }
                         }
                         else
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                ContactItem cont = p_objContact;
-                                m_objWriterManager.EveContFound(cont);
+                                m_objWriterManager.EveContFound(p_objContact);
                             }
                         }
                     }
 
                     else
                     {
-                        ContactItem cont = p_objContact;
-                        m_objWriterManager.EveContFound(cont);
+                        m_objWriterManager.EveContFound(p_objContact);
                     }
                 
             }
@@ -1680,24 +1663,21 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                JournalItem jour = p_objJournal;
-                                m_objWriterManager.EveJrnlFound(jour);
+                                m_objWriterManager.EveJrnlFound(p_objJournal);
                             }
                         }
                         else
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                JournalItem jour = p_objJournal;
-                                m_objWriterManager.EveJrnlFound(jour);
+                                m_objWriterManager.EveJrnlFound(p_objJournal);
                             }
                         }
                     }
 
                     else
                     {
-                        JournalItem jour = p_objJournal;
-                        m_objWriterManager.EveJrnlFound(jour);
+                        m_objWriterManager.EveJrnlFound(p_objJournal);
                     }
                 
             }
@@ -1724,24 +1704,21 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                TaskItem tsk = p_objTask;
-                                m_objWriterManager.EveTaskFound(tsk);
+                                m_objWriterManager.EveTaskFound(p_objTask);
                             }
                         }
                         else
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                TaskItem tsk = p_objTask;
-                                m_objWriterManager.EveTaskFound(tsk);
+                                m_objWriterManager.EveTaskFound(p_objTask);
                             }
                         }
                     }
 
                     else
                     {
-                        TaskItem tsk = p_objTask;
-                        m_objWriterManager.EveTaskFound(tsk);
+                        m_objWriterManager.EveTaskFound(p_objTask);
                     }
                 
             }
@@ -1768,24 +1745,21 @@ namespace RalvoVik.Model
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                DistListItem dstlist = p_objDistList;
-                                m_objWriterManager.EveDistListItemFound(dstlist);
+                                m_objWriterManager.EveDistListItemFound(p_objDistList);
                             }
                         }
                         else
                         {
                             if (m_DemoCount <= m_DemoVersion)
                             {
-                                DistListItem dstlist = p_objDistList;
-                                m_objWriterManager.EveDistListItemFound(dstlist);
+                                m_objWriterManager.EveDistListItemFound(p_objDistList);
                             }
                         }
                     }
 
                     else
                     {
-                        DistListItem dstlist = p_objDistList;
-                        m_objWriterManager.EveDistListItemFound(dstlist);
+                        m_objWriterManager.EveDistListItemFound(p_objDistList);
                     }
                 
             }
@@ -2653,7 +2627,6 @@ namespace RalvoVik.Model
 
             if (pstFiles.Length == 0)
                 return false;
-            string filePath = pstFiles[0];
             try
             {
                 // A new COM instance is created from the class id and cast to the Outlook
@@ -2695,7 +2668,6 @@ namespace RalvoVik.Model
             {
                 return false;
             }
-            string pst = filePath;
             try
             {
                 var outlookApp = (Microsoft.Office.Interop.Outlook.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046")));
@@ -2706,7 +2678,7 @@ namespace RalvoVik.Model
                     {
                         if (!IsPstAlreadyAdded(ns, filePath))
                         {
-                            ns.AddStoreEx(pst, Microsoft.Office.Interop.Outlook.OlStoreType.olStoreUnicode);
+                            ns.AddStoreEx(filePath, Microsoft.Office.Interop.Outlook.OlStoreType.olStoreUnicode);
                             m_objLogFile.Error("PST added to Outlook: " + Path.GetFileName(filePath));
                             return true;
                         }
@@ -2809,7 +2781,7 @@ namespace RalvoVik.Model
             if (string.IsNullOrWhiteSpace(emails))
                 return new List<string>();
 
-            List<string> SenderEMails = emails
+            return emails
                    .Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
 
                    .Select(e => e.Trim())
@@ -2817,8 +2789,6 @@ namespace RalvoVik.Model
                    .Where(e => !string.IsNullOrEmpty(e))
 
                    .ToList();
-
-            return SenderEMails;
         }
 
     }
