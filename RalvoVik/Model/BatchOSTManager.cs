@@ -95,7 +95,7 @@ namespace RalvoVik.Model
         //MainForm object
         private MainForm m_objMainForm = null;
 
-        //store details about pst file
+        // the folder last raised by the reader (eveFolderFound)
         private Folder objFolder = null;
 
         public bool m_IsDemoVersion = false;
@@ -351,7 +351,8 @@ namespace RalvoVik.Model
                                 {
 
                                     // In the trial, Join stops after the second non-empty folder.
-                                    // Progress is set to 100 so that the bar finishes.
+                                    // The current file's share is set to 100%, so the bar finishes
+                                    // only on the last (or only) listed file.
                                     if (m_JoinedFolderCount > 2)
                                     {
 
@@ -566,8 +567,8 @@ namespace RalvoVik.Model
 
                 for (int indexCount = 0; indexCount < newFolderPath.Length; indexCount++)
                 {
-                    // Only the last path segment shows the item count. Intermediate segments are
-                    // created with zero.
+                    // p_count is overwritten with 0 at the first segment that is not the last, so
+                    // only a one-segment path keeps its count.
                     if (indexCount != ArrayCount)
                     {
                         p_count = 0;
