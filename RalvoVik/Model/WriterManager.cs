@@ -62,7 +62,7 @@ namespace RalvoVik.Model
         public int m_FailCnt = 0;
         public int m_FolderDuplicateCnt = 0;
         public int m_FolderDuplicateCntGridV = 0;
-        public int Count = 1;
+        public int m_MailFileNumber = 1;
         public int MailCount = 1;
         public int m_iCount = 1;
         public int m_MailBoxNameCnt = 0;
@@ -73,14 +73,14 @@ namespace RalvoVik.Model
         private int m_ConventionIndex = 0;
         public string m_objExportAs;
         private string m_NamingConv = null;
-        private string m_NamingConv1 = null;
-        private string m_FinalFolderPath =null;
-        private string m_TempFolderPath = null;
+        private string m_SenderName = null;
+        private string m_LastFolderPath =null;
+        private string m_CurrentFolderPath = null;
         public string m_MailBoxName = null;
         private string m_NamingConvention = null;
         private string m_NewMailBoxName = null;
         private string m_strTempDest = null;
-        private string m_strFinalPath = null;
+        private string m_MailboxDestPath = null;
         public static int m_emlfileCount = 0;
         public bool m_bJoin = false;
         public bool m_bIsMerge = false;
@@ -102,10 +102,10 @@ namespace RalvoVik.Model
 
        
         /// <summary>
-        /// PST writer setup. withoutlook false forces "PAW.dll" in place of the XML-configured DLL.
+        /// PST writer setup. p_WithOutlook false forces "PAW.dll" in place of the XML-configured DLL.
         /// Any failure returns false.
         /// </summary>
-        public bool GetWriter(string p_ExportType, string p_SrcPath, string p_DestPath, bool withoutlook, string p_OutlookProfileName, string p_PSTFilePassword)
+        public bool GetWriter(string p_ExportType, string p_SrcPath, string p_DestPath, bool p_WithOutlook, string p_OutlookProfileName, string p_PSTFilePassword)
         {
             string FunctionName = "GetWriter";
             m_objExportAs = p_ExportType;
@@ -123,7 +123,7 @@ namespace RalvoVik.Model
                 if (p_ExportType == "pst")
                 {
                     GetClassNameFromWriterXMLFile(p_ExportType.ToString(), out strWriterFactoryName, out strWriterDllName, "");
-                    if (!withoutlook)
+                    if (!p_WithOutlook)
                     {
                         strWriterDllName = "PAW.dll";
                     }
@@ -499,8 +499,8 @@ namespace RalvoVik.Model
                 // This overwrites the path set in the try block; the destination root is used as
                 // is.
                 m_FinalPath = p_DestPath;
-                // m_strFinalPath stays from a previous mailbox when the destination root does not
-                // exist.
+                // m_MailboxDestPath stays from a previous mailbox when the destination root does
+                // not exist.
                 if (Directory.Exists(m_FinalPath))
                 {
                     int c = 1;
@@ -514,7 +514,7 @@ namespace RalvoVik.Model
                             path = m_FinalPath + "\\" + fileName + "(" + (c++).ToString() + ")";
                         }
                     }
-                    m_strFinalPath = path;
+                    m_MailboxDestPath = path;
                     m_NewMailBoxName = Path.GetFileName(path);
                 }
                 m_MailCnt = 0;
@@ -808,11 +808,11 @@ namespace RalvoVik.Model
                         }
                         // A false result means the sender is on the skip list, and the mail is not
                         // written in any branch.
-                        bool m_blliCalItem = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
+                        bool bSenderAllowed = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
 
                         // Under merge, the duplicate test also requires MessageClass.Mail; under
                         // join only the form flag is checked.
-                        if (m_objMainForm.m_removeDuplicateFlag && m_blliCalItem)
+                        if (m_objMainForm.m_removeDuplicateFlag && bSenderAllowed)
                         {
                             if (MessageClass.Mail)
                             {
@@ -836,7 +836,7 @@ namespace RalvoVik.Model
                             }
                         }
                         // The one-page merge's check (mergeMailItems) logs a duplicate to Duplicate.csv and skips it.
-                        else if (m_blliCalItem && m_bRemoveDuplicates && mergeMailItems(ObjFolder, objEmailItem))
+                        else if (bSenderAllowed && m_bRemoveDuplicates && mergeMailItems(ObjFolder, objEmailItem))
                         {
                             m_FolderDuplicateCnt++;
                             m_FolderDuplicateCntGridV++;
@@ -844,7 +844,7 @@ namespace RalvoVik.Model
                         }
                         else
                         {
-                            if (m_blliCalItem)
+                            if (bSenderAllowed)
                             {
                                 if (m_IWriterObj != null)
                                     m_IWriterObj.AddItem(ObjFolder, objCreateParams);
@@ -853,8 +853,8 @@ namespace RalvoVik.Model
                     }
                     else if (m_bJoin)
                     {
-                        bool m_blJItem = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
-                        if (m_objMainForm.m_removeDuplicateFlag && m_blJItem)
+                        bool bSenderAllowed = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
+                        if (m_objMainForm.m_removeDuplicateFlag && bSenderAllowed)
                         {
                             bool blCheck = removeDuplicateMailItemsCheck(objEmailItem);
                             if (blCheck)
@@ -871,7 +871,7 @@ namespace RalvoVik.Model
                         }
                         else
                         {
-                            if (m_blJItem)
+                            if (bSenderAllowed)
                             {
                                 if (m_IWriterObj != null)
                                     m_IWriterObj.AddItem(ObjFolder, objCreateParams);
@@ -902,7 +902,7 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateMailItemsCheck(Mail p_Mail)
         {
-            bool bmerged = false;
+            bool bIsNewItem = false;
             string strConvStrSubject = "";
             string strBody = "";
             string strSendTime = "";
@@ -913,7 +913,7 @@ namespace RalvoVik.Model
             string strInetMessageId = "";
             string strConvStrBCC = "";
 
-            string submitMergedIds = "";
+            string strDupCheck = "";
 
             //Subject
             if (MessageClass.Mail_Subject)
@@ -924,7 +924,7 @@ namespace RalvoVik.Model
                 }
                 // Fields are joined with no separator, so different field splits can produce the
                 // same key. For example subject "ab" plus To "c" matches subject "a" plus To "bc".
-                submitMergedIds += strConvStrSubject;
+                strDupCheck += strConvStrSubject;
             }
 
             //Body
@@ -944,7 +944,7 @@ namespace RalvoVik.Model
                 {
                     strBody = strBody = createMD5Hash(p_Mail.Body.Trim().Replace(" ", string.Empty));
                 }
-                submitMergedIds += strBody;
+                strDupCheck += strBody;
             }
 
             //To
@@ -958,7 +958,7 @@ namespace RalvoVik.Model
                 {
                     strConvStrTo = p_Mail.To.Trim();
                 }
-                submitMergedIds += strConvStrTo;
+                strDupCheck += strConvStrTo;
             }
 
             //From
@@ -968,7 +968,7 @@ namespace RalvoVik.Model
                 {
                     strConvStrFrom = p_Mail.SenderEmailAddress.Trim();
                 }
-                submitMergedIds += strConvStrFrom;
+                strDupCheck += strConvStrFrom;
             }
 
             //CC
@@ -982,7 +982,7 @@ namespace RalvoVik.Model
                 {
                     strConvStrCC = p_Mail.CC.Trim();
                 }
-                submitMergedIds += strConvStrCC;
+                strDupCheck += strConvStrCC;
             }
 
             //Attachemnts
@@ -992,22 +992,22 @@ namespace RalvoVik.Model
                 {
                     if ((p_Mail as GenericMessageItem).Attachments != null && (p_Mail as GenericMessageItem).Attachments.Count > 0)
                     {
-                        submitMergedIds += (p_Mail as GenericMessageItem).Attachments.Count.ToString();
+                        strDupCheck += (p_Mail as GenericMessageItem).Attachments.Count.ToString();
                         for (int i = 0; i < (p_Mail as GenericMessageItem).Attachments.Count; i++)
                         {
                             Attachment objAttachment = (Attachment)(p_Mail as GenericMessageItem).Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
-                                submitMergedIds = submitMergedIds + objAttachment.FileName + "-";
+                                strDupCheck = strDupCheck + objAttachment.FileName + "-";
                             }
                         }
-                        submitMergedIds = submitMergedIds.TrimEnd('-');
+                        strDupCheck = strDupCheck.TrimEnd('-');
                     }
                     else
                     {
                         // "0" is the attachment marker for an item with no attachments.
-                        submitMergedIds += 0.ToString();
-                        submitMergedIds = submitMergedIds.Trim();
+                        strDupCheck += 0.ToString();
+                        strDupCheck = strDupCheck.Trim();
                     }
                 }
                 catch (Exception)
@@ -1026,7 +1026,7 @@ namespace RalvoVik.Model
                 {
                     strSenderName = p_Mail.SenderName.Trim();
                 }
-                submitMergedIds += strSenderName;
+                strDupCheck += strSenderName;
             }
 
             //Message ID
@@ -1036,7 +1036,7 @@ namespace RalvoVik.Model
                 {
                     strInetMessageId = p_Mail.InternetMessageID.Trim();
                 }
-                submitMergedIds += strInetMessageId;
+                strDupCheck += strInetMessageId;
             }
 
             //SendTime
@@ -1044,7 +1044,7 @@ namespace RalvoVik.Model
             {
                 DateTime dateTime = p_Mail.SentOn;
                 strSendTime = createDateTime(p_Mail.SentOn.Day, p_Mail.SentOn.Month, p_Mail.SentOn.Second, p_Mail.SentOn.Minute, p_Mail.SentOn.Hour, p_Mail.SentOn.Year);
-                submitMergedIds += strSendTime;
+                strDupCheck += strSendTime;
             }
 
             //BCC
@@ -1054,40 +1054,40 @@ namespace RalvoVik.Model
                 {
                     strConvStrBCC = p_Mail.BCC.Trim();
                 }
-                submitMergedIds += strConvStrBCC;
+                strDupCheck += strConvStrBCC;
             }
             // A key of just "0" means only the attachment marker was added and there was nothing
             // else to compare; an empty key means no enabled field had text. Such an item is
             // always written and never recorded.
-            if (submitMergedIds.Equals("0") || submitMergedIds.Length == 0)
+            if (strDupCheck.Equals("0") || strDupCheck.Length == 0)
             {
                 return true;
             }
 
-            string sTempDup = submitMergedIds;
+            string sTempDup = strDupCheck;
             // Single quotes are doubled only for the Select filter expression; the row stores the
             // undoubled text in sTempDup.
-            submitMergedIds = submitMergedIds.Replace("'", "''");
+            strDupCheck = strDupCheck.Replace("'", "''");
 
             // Needs the "DuplicateStr" column, which CheckOutlookVersion adds. Until that column
             // exists, Select throws.
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + submitMergedIds + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(submitMergedIds))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
             else
             {
-                bmerged = false;
+                bIsNewItem = false;
             }
-            return bmerged;
+            return bIsNewItem;
         }
 
         /// <summary>
@@ -1097,7 +1097,7 @@ namespace RalvoVik.Model
         /// </summary>
         private string createDateTime(int p_iDay, int p_iMonth, int p_iSec, int p_iMin, int p_iHr, int p_iYear)
         {
-            int iDay = 0, iMonth = 0, iStrMin = 0, iMin = 0, iPHr = 0, iSec = 0;
+            int iDay = 0, iMonth = 0, iSecond = 0, iMin = 0, iPHr = 0, iSec = 0;
             string strDay = "", strMonth = "", strHr = "", strSec = "", strMin = "", strYear = "";
             string strConvStrSendTimeMDY = "";
             try
@@ -1111,23 +1111,23 @@ namespace RalvoVik.Model
                 // leading zeros in the seconds
                 if (iSec > 0)
                 {
-                    iStrMin = iSec;
-                    if (iStrMin < 10)
+                    iSecond = iSec;
+                    if (iSecond < 10)
                     {
-                        strSec = "0" + iStrMin.ToString();
+                        strSec = "0" + iSecond.ToString();
                     }
 
                     else
                     {
-                        strSec = iStrMin.ToString();
+                        strSec = iSecond.ToString();
                     }
                 }
                 else
                 {
-                    iStrMin = iSec;
+                    iSecond = iSec;
                     if (iMin > 0)
                         iMin--;
-                    strSec = "0" + iStrMin.ToString();
+                    strSec = "0" + iSecond.ToString();
                 }
                 if (iMin < 10)
                 {
@@ -1191,18 +1191,18 @@ namespace RalvoVik.Model
 
                 TORTEZA.SysMessagingItems.Mail objEMailItem = (TORTEZA.SysMessagingItems.Mail)p_MailFound;
                 string requiredEmlPath = objEMailItem.m_strEMLFilePath;
-                m_TempFolderPath = objEMailItem.m_strFolderPath;
+                m_CurrentFolderPath = objEMailItem.m_strFolderPath;
                 TORTEZA.SysMessagingItems.Folder objTempFolder = null;
                 int c = 1;
 
-                if (m_FinalFolderPath == null)
+                if (m_LastFolderPath == null)
                 {
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
-                if (m_TempFolderPath != m_FinalFolderPath)
+                if (m_CurrentFolderPath != m_LastFolderPath)
                 {
-                    Count = 1;
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_MailFileNumber = 1;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
 
                 SelectNamingConvention(objEMailItem, "Mail");
@@ -1213,7 +1213,7 @@ namespace RalvoVik.Model
                 // A shorter path throws and is logged.
                 int length = m_MailBoxName.Length;
                 destinationFolderpath = destinationFolderpath.Substring(length);
-                destinationFolderpath = m_strFinalPath + destinationFolderpath;
+                destinationFolderpath = m_MailboxDestPath + destinationFolderpath;
                 m_iMailCount++;
 
                 string message_folder_id = ((GenericItemID)objEMailItem.m_objMail_ID).m_objFolderID.m_strFolderID;
@@ -1242,8 +1242,8 @@ namespace RalvoVik.Model
                 objCreateParams.DestinationFolderPath = destinationFolderpath;
                 objCreateParams.objGenericMsgItem = objEMailItem;
                 objCreateParams.ShortFolderPath = m_FinalPath;
-                string MSGPath = objEMailItem.m_strEMLFilePath;
-                MSGPath = Path.GetDirectoryName(MSGPath);
+                string strEmlFolderPath = objEMailItem.m_strEMLFilePath;
+                strEmlFolderPath = Path.GetDirectoryName(strEmlFolderPath);
                 TORTEZA.Writer.SysWriterCommon.PDFSettings objPdfSettings = new TORTEZA.Writer.SysWriterCommon.PDFSettings();
                 objPdfSettings.Top_Margin = "2.0";
                 objPdfSettings.Left_Margin = "2.0";
@@ -1276,7 +1276,7 @@ namespace RalvoVik.Model
                 {
                     m_IWriterObj.AddItem(objTempFolder, objCreateParams);
                 }
-                ProcessTempPath(MSGPath);
+                ProcessTempPath(strEmlFolderPath);
             }
             catch (Exception objException)
             {
@@ -1298,17 +1298,17 @@ namespace RalvoVik.Model
                 string destinationFilePath = null;
                 TORTEZA.SysMessagingItems.Mail objEMailItem = (TORTEZA.SysMessagingItems.Mail)p_MailFound;
                 string requiredEmlPath = objEMailItem.m_strEMLFilePath;
-                m_TempFolderPath = objEMailItem.FolderPath;
+                m_CurrentFolderPath = objEMailItem.FolderPath;
                 int c = 1;
 
-                if (m_FinalFolderPath == null)
+                if (m_LastFolderPath == null)
                 {
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
-                if (m_TempFolderPath != m_FinalFolderPath)
+                if (m_CurrentFolderPath != m_LastFolderPath)
                 {
-                    Count = 1;
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_MailFileNumber = 1;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
                 SelectNamingConvention(objEMailItem, "Mail");
                 valid_filename = RemoveInvalidCharsFromFileName(m_NamingConv);
@@ -1316,7 +1316,7 @@ namespace RalvoVik.Model
                 destinationFolderpath = destinationFolderpath.TrimStart('\\');
                 int length = m_MailBoxName.Length;
                 destinationFolderpath = destinationFolderpath.Substring(length);
-                destinationFolderpath = m_strFinalPath + destinationFolderpath;
+                destinationFolderpath = m_MailboxDestPath + destinationFolderpath;
                 m_iMailCount++;
 
                 string fileNameFrmNmCn = CheckIfFilePathIsLongEML(destinationFolderpath, m_FinalPath, valid_filename);
@@ -1530,18 +1530,18 @@ namespace RalvoVik.Model
                 string destinationFilePath = null;
                 TORTEZA.SysMessagingItems.Mail objEMailItem = (TORTEZA.SysMessagingItems.Mail)p_MailFound;
                 string requiredEmlPath = objEMailItem.m_strEMLFilePath;
-                m_TempFolderPath = objEMailItem.FolderPath;
+                m_CurrentFolderPath = objEMailItem.FolderPath;
                 TORTEZA.SysMessagingItems.Folder objTempFolder = null;
                 int c = 1;
 
-                if (m_FinalFolderPath == null)
+                if (m_LastFolderPath == null)
                 {
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
-                if (m_TempFolderPath != m_FinalFolderPath)
+                if (m_CurrentFolderPath != m_LastFolderPath)
                 {
-                    Count = 1;
-                    m_FinalFolderPath = m_TempFolderPath;
+                    m_MailFileNumber = 1;
+                    m_LastFolderPath = m_CurrentFolderPath;
                 }
                 SelectNamingConvention(objEMailItem, "Mail");
                 valid_filename = RemoveInvalidCharsFromFileName(m_NamingConv);
@@ -1549,7 +1549,7 @@ namespace RalvoVik.Model
                 destinationFolderpath = destinationFolderpath.TrimStart('\\');
                 int length = m_MailBoxName.Length;
                 destinationFolderpath = destinationFolderpath.Substring(length);
-                destinationFolderpath = m_strFinalPath + destinationFolderpath;
+                destinationFolderpath = m_MailboxDestPath + destinationFolderpath;
                 m_iMailCount++;
 
                 if (m_ConventionIndex == 7)
@@ -1576,13 +1576,13 @@ namespace RalvoVik.Model
                 objCreateParams.DestinationFolderPath = destinationFolderpath;
                 objCreateParams.objGenericMsgItem = objEMailItem;
                 objCreateParams.ShortFolderPath = m_FinalPath;
-                string MSGPath = objEMailItem.m_strEMLFilePath;
-                MSGPath = Path.GetDirectoryName(MSGPath);
+                string strEmlFolderPath = objEMailItem.m_strEMLFilePath;
+                strEmlFolderPath = Path.GetDirectoryName(strEmlFolderPath);
                 if (m_IWriterObj != null)
                 {
                     m_IWriterObj.AddItem(objTempFolder, objCreateParams);
                 }
-                ProcessTempPath(MSGPath);
+                ProcessTempPath(strEmlFolderPath);
             }
             catch (Exception objException)
             {
@@ -1679,12 +1679,12 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateAppointmentItemsCheck(AppointmentItem f_objAppointment)
         {
-            bool bmerged = false;
+            bool bIsNewItem = false;
             string strConvStrSubject = "";
             string strConvStrStartTimeYMD = "";
             string strConvStrEndTimeYMD = "";
             string strCategories = "";
-            string strTemp1 = "";
+            string strDupCheck = "";
             string strConvStrTo = "";
             string strConvStrCC = "";
             string strAppointmentLocation = "";
@@ -1696,13 +1696,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objAppointment.Subject))
                 {
                     strConvStrSubject = "apposubject";
-                    strTemp1 += strConvStrSubject;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strConvStrSubject;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strConvStrSubject = f_objAppointment.Subject.Trim();
-                    strTemp1 += strConvStrSubject;
+                    strDupCheck += strConvStrSubject;
                 }
             }
 
@@ -1719,7 +1719,7 @@ namespace RalvoVik.Model
                                                    f_objAppointment.Start.Hour,
                                                    f_objAppointment.Start.Year);
 
-                strTemp1 += strConvStrStartTimeYMD;
+                strDupCheck += strConvStrStartTimeYMD;
             }
 
             //END
@@ -1735,7 +1735,7 @@ namespace RalvoVik.Model
                                                    f_objAppointment.End.Hour,
                                                    f_objAppointment.End.Year);
 
-                strTemp1 += strConvStrEndTimeYMD;
+                strDupCheck += strConvStrEndTimeYMD;
             }
 
             //Attachemnts
@@ -1745,22 +1745,22 @@ namespace RalvoVik.Model
                 {
                     if ((f_objAppointment as GenericMessageItem).Attachments != null && (f_objAppointment as GenericMessageItem).Attachments.Count > 0)
                     {
-                        strTemp1 += (f_objAppointment as GenericMessageItem).Attachments.Count.ToString();
+                        strDupCheck += (f_objAppointment as GenericMessageItem).Attachments.Count.ToString();
                         for (int i = 0; i < (f_objAppointment as GenericMessageItem).Attachments.Count; i++)
                         {
                             Attachment objAttachment = (Attachment)(f_objAppointment as GenericMessageItem).Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
-                                strTemp1 = strTemp1 + objAttachment.FileName + "-";
+                                strDupCheck = strDupCheck + objAttachment.FileName + "-";
                             }
                         }
 
-                        strTemp1 = strTemp1.TrimEnd('-');
+                        strDupCheck = strDupCheck.TrimEnd('-');
                     }
                     else
                     {
-                        strTemp1 += 0.ToString();
-                        strTemp1 = strTemp1.Trim();
+                        strDupCheck += 0.ToString();
+                        strDupCheck = strDupCheck.Trim();
                     }
                 }
                 catch (Exception)
@@ -1775,13 +1775,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objAppointment.Categories))
                 {
                     strCategories = f_objAppointment.Categories.Trim();
-                    strTemp1 += strCategories;
+                    strDupCheck += strCategories;
                 }
                 else
                 {
                     strCategories = "appocat";
-                    strTemp1 += strCategories;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCategories;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -1791,13 +1791,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objAppointment.To))
                 {
                     strConvStrTo = f_objAppointment.To.Trim();
-                    strTemp1 += strConvStrTo;
+                    strDupCheck += strConvStrTo;
                 }
                 else
                 {
                     strConvStrTo = "appoto";
-                    strTemp1 += strConvStrTo;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strConvStrTo;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -1807,13 +1807,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objAppointment.CC))
                 {
                     strConvStrCC = f_objAppointment.CC.Trim();
-                    strTemp1 += strConvStrCC;
+                    strDupCheck += strConvStrCC;
                 }
                 else
                 {
                     strConvStrCC = "appocc";
-                    strTemp1 += strConvStrCC;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strConvStrCC;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -1823,13 +1823,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objAppointment.BCC))
                 {
                     strBCC = f_objAppointment.BCC.Trim();
-                    strTemp1 += strBCC;
+                    strDupCheck += strBCC;
                 }
                 else
                 {
                     strBCC = "appobcc";
-                    strTemp1 += strBCC;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strBCC;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -1840,7 +1840,7 @@ namespace RalvoVik.Model
                 {
                     strSenderName = f_objAppointment.SenderName.Trim();
                 }
-                strTemp1 += strSenderName;
+                strDupCheck += strSenderName;
             }
 
             //Location
@@ -1849,42 +1849,42 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objAppointment.Location))
                 {
                     strAppointmentLocation = f_objAppointment.Location.Trim();
-                    strTemp1 += strAppointmentLocation;
+                    strDupCheck += strAppointmentLocation;
                 }
                 else
                 {
                     strAppointmentLocation = "apploc";
-                    strTemp1 += strAppointmentLocation;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strAppointmentLocation;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
 
             // A key made of exactly one marker word means only one field was enabled and it was
             // empty, so the appointment is written without being recorded.
-            if (strTemp1.Equals("0") || strTemp1.Equals("apploc") || strTemp1.Equals("appobcc") || strTemp1.Equals("appocc") || strTemp1.Equals("appoto") || strTemp1.Equals("appocat") || strTemp1.Equals("apposubject"))
+            if (strDupCheck.Equals("0") || strDupCheck.Equals("apploc") || strDupCheck.Equals("appobcc") || strDupCheck.Equals("appocc") || strDupCheck.Equals("appoto") || strDupCheck.Equals("appocat") || strDupCheck.Equals("apposubject"))
             {
                 return true;
             }
 
-            String sTempDup = strTemp1;
-            strTemp1 = strTemp1.Replace("'", "''");
+            String sTempDup = strDupCheck;
+            strDupCheck = strDupCheck.Replace("'", "''");
 
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strTemp1 + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(strTemp1))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
             else
-                bmerged = false;
-            return bmerged;
+                bIsNewItem = false;
+            return bIsNewItem;
         }
 
         
@@ -1896,7 +1896,6 @@ namespace RalvoVik.Model
             string FunctionName = "EveContFound";
             TORTEZA.SysMessagingItems.Folder ObjFolder = null;
             TORTEZA.SysMessagingItems.ContactItem objEContactItem = (TORTEZA.SysMessagingItems.ContactItem)p_ContactItem;
-            bool bmerged = false;
 
             try
             {
@@ -1982,7 +1981,7 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateContactItemsCheck(ContactItem f_objContactItem)
         {
-            bool bmerged = false;
+            bool bIsNewItem = false;
             string strFullName = "";
             string strConvStrEmail = "";
             string strMobileNumber = "";
@@ -1991,7 +1990,7 @@ namespace RalvoVik.Model
             string strCompany = "";
             string strBirthday = "";
 
-            string strTemp1 = "";
+            string strDupCheck = "";
 
             //FullName
             if (MessageClass.Contact_FullName)
@@ -1999,13 +1998,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objContactItem.FullName))
                 {
                     strFullName = "fullname";
-                    strTemp1 += strFullName;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strFullName;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strFullName = f_objContactItem.FullName.Trim();
-                    strTemp1 += strFullName;
+                    strDupCheck += strFullName;
                 }
             }
 
@@ -2020,7 +2019,7 @@ namespace RalvoVik.Model
                 {
                     strConvStrEmail = f_objContactItem.Email1Address.Trim();
                 }
-                strTemp1 += strConvStrEmail;
+                strDupCheck += strConvStrEmail;
             }
 
             //MobileNo
@@ -2029,13 +2028,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objContactItem.MobileTelephoneNumber))
                 {
                     strMobileNumber = "mobile";
-                    strTemp1 += strMobileNumber;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strMobileNumber;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strMobileNumber = f_objContactItem.MobileTelephoneNumber.Trim();
-                    strTemp1 += strMobileNumber;
+                    strDupCheck += strMobileNumber;
                 }
             }
 
@@ -2045,13 +2044,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objContactItem.JobTitle))
                 {
                     strJobTitle = "jobtitle";
-                    strTemp1 += strJobTitle;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strJobTitle;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strJobTitle = f_objContactItem.JobTitle.Trim();
-                    strTemp1 += strJobTitle;
+                    strDupCheck += strJobTitle;
                 }
             }
 
@@ -2061,13 +2060,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objContactItem.Categories))
                 {
                     strCategories = "cat";
-                    strTemp1 += strCategories;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCategories;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strCategories = f_objContactItem.Categories.Trim();
-                    strTemp1 += strCategories;
+                    strDupCheck += strCategories;
                 }
             }
 
@@ -2077,13 +2076,13 @@ namespace RalvoVik.Model
                 if (string.IsNullOrEmpty(f_objContactItem.CompanyName))
                 {
                     strCompany = "company";
-                    strTemp1 += strCompany;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCompany;
+                    strDupCheck = strDupCheck.Trim();
                 }
                 else
                 {
                     strCompany = f_objContactItem.CompanyName.Trim();
-                    strTemp1 += strCompany;
+                    strDupCheck += strCompany;
                 }
             }
 
@@ -2092,36 +2091,36 @@ namespace RalvoVik.Model
             {
                 DateTime dateTime = f_objContactItem.Birthday;
                 strBirthday = createDateTime(f_objContactItem.Birthday.Day, f_objContactItem.Birthday.Month, f_objContactItem.Birthday.Second, f_objContactItem.Birthday.Minute, f_objContactItem.Birthday.Hour, f_objContactItem.Birthday.Year);
-                strTemp1 += strBirthday;
+                strDupCheck += strBirthday;
             }
 
             // A key that is exactly one marker word is always accepted. "birthday" is listed,
             // although no branch above produces that word.
             if (
-                strTemp1.Equals("cat") || strTemp1.Equals("company") || strTemp1.Equals("fullname") || strTemp1.Equals("birthday") || strTemp1.Equals("jobtitle") || strTemp1.Equals("mobile") || strTemp1.Equals("contmailingadd")
+                strDupCheck.Equals("cat") || strDupCheck.Equals("company") || strDupCheck.Equals("fullname") || strDupCheck.Equals("birthday") || strDupCheck.Equals("jobtitle") || strDupCheck.Equals("mobile") || strDupCheck.Equals("contmailingadd")
                 )
             {
                 return true;
             }
 
-            String sTempDup = strTemp1;
-            strTemp1 = strTemp1.Replace("'", "''");
+            String sTempDup = strDupCheck;
+            strDupCheck = strDupCheck.Replace("'", "''");
 
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strTemp1 + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(strTemp1))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
             else
-                bmerged = false;
-            return bmerged;
+                bIsNewItem = false;
+            return bIsNewItem;
         }
 
        
@@ -2129,10 +2128,10 @@ namespace RalvoVik.Model
         {
             string FunctionName = "EveNoteFound";
             TORTEZA.SysMessagingItems.Folder ObjFolder = null;
-            TORTEZA.SysMessagingItems.NoteItem objEContactItem = (TORTEZA.SysMessagingItems.NoteItem)p_NoteItem;
+            TORTEZA.SysMessagingItems.NoteItem objENoteItem = (TORTEZA.SysMessagingItems.NoteItem)p_NoteItem;
             try
             {
-                string folderpath = objEContactItem.FolderPath.Trim('\\');
+                string folderpath = objENoteItem.FolderPath.Trim('\\');
                 folderpath = folderpath.Replace("IPMRoot\\", "").Trim();
                 if (m_objBatchOSTManager.m_FolderList.ContainsKey(folderpath))
                 {
@@ -2140,7 +2139,7 @@ namespace RalvoVik.Model
                 }
                 CreateParams objCreateParams = new CreateParams();
                 objCreateParams.TempStorageFolderPath = RalvoVik.Classes.MessageClass.TempPath;
-                objCreateParams.objGenericMsgItem = objEContactItem;
+                objCreateParams.objGenericMsgItem = objENoteItem;
                 if (m_bIsMerge)
                 {
                     string strTopOfPersonalFolders = "Top of Personal Folders";
@@ -2163,7 +2162,7 @@ namespace RalvoVik.Model
                     {
                         if (MessageClass.Notes)
                         {
-                            bool blCheck = removeDuplicateNotesItemsCheck(objEContactItem);
+                            bool blCheck = removeDuplicateNotesItemsCheck(objENoteItem);
                             if (blCheck)
                             { 
                                 if (m_IWriterObj != null)
@@ -2206,12 +2205,12 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateNotesItemsCheck(NoteItem f_objNoteItem)
         {
-            bool bmerged = false;
+            bool bIsNewItem = false;
             string strBody = "";
             string strCategories = "";
             string strCreationTime = "";
             string strSize = "";
-            string strTemp1 = "";
+            string strDupCheck = "";
 
             //Body
             if (MessageClass.Notes_Body)
@@ -2224,7 +2223,7 @@ namespace RalvoVik.Model
                 {
                     strBody = createMD5Hash(f_objNoteItem.HTMLBody.Trim().Replace(" ", string.Empty));
                 }
-                strTemp1 += strBody;
+                strDupCheck += strBody;
             }
 
             //Category
@@ -2233,13 +2232,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objNoteItem.Categories))
                 {
                     strCategories = f_objNoteItem.Categories.Trim();
-                    strTemp1 += strCategories;
+                    strDupCheck += strCategories;
                 }
                 else
                 {
                     strCategories = "notescat";
-                    strTemp1 += strCategories;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCategories;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -2248,7 +2247,7 @@ namespace RalvoVik.Model
             {
                 DateTime dateTime = f_objNoteItem.CreationTime.Date;
                 strCreationTime = createDateTime(f_objNoteItem.CreationTime.Day, f_objNoteItem.CreationTime.Month, f_objNoteItem.CreationTime.Second, f_objNoteItem.CreationTime.Minute, f_objNoteItem.CreationTime.Hour, f_objNoteItem.CreationTime.Year);
-                strTemp1 += strCreationTime;
+                strDupCheck += strCreationTime;
             }
 
             //Size
@@ -2258,35 +2257,35 @@ namespace RalvoVik.Model
                 {
                     strSize = f_objNoteItem.Size.ToString();
                 }
-                strTemp1 += strSize;
+                strDupCheck += strSize;
             }
 
             // Only the bare category marker is let through here. An all-empty key falls through
             // and returns false.
-            if (strTemp1.Equals("notescat"))
+            if (strDupCheck.Equals("notescat"))
             {
                 return true;
             }
 
-            String sTempDup = strTemp1;
-            strTemp1 = strTemp1.Replace("'", "''");
+            String sTempDup = strDupCheck;
+            strDupCheck = strDupCheck.Replace("'", "''");
 
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strTemp1 + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(strTemp1))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
             else
-                bmerged = false;
+                bIsNewItem = false;
 
-            return bmerged;
+            return bIsNewItem;
         }
 
         
@@ -2294,10 +2293,10 @@ namespace RalvoVik.Model
         {
             string FunctionName = "EveJrnlFound";
             TORTEZA.SysMessagingItems.Folder ObjFolder = null;
-            TORTEZA.SysMessagingItems.JournalItem objEContactItem = (TORTEZA.SysMessagingItems.JournalItem)p_JrnlItem;
+            TORTEZA.SysMessagingItems.JournalItem objEJournalItem = (TORTEZA.SysMessagingItems.JournalItem)p_JrnlItem;
             try
             {
-                string folderpath = objEContactItem.FolderPath.Trim('\\');
+                string folderpath = objEJournalItem.FolderPath.Trim('\\');
                 folderpath = folderpath.Replace("IPMRoot\\", "").Trim();
                 if (m_objBatchOSTManager.m_FolderList.ContainsKey(folderpath))
                 {
@@ -2306,7 +2305,7 @@ namespace RalvoVik.Model
 
                 CreateParams objCreateParams = new CreateParams();
                 objCreateParams.TempStorageFolderPath = RalvoVik.Classes.MessageClass.TempPath;
-                objCreateParams.objGenericMsgItem = objEContactItem;
+                objCreateParams.objGenericMsgItem = objEJournalItem;
                 if (m_bIsMerge)
                 {
                     string strTopOfPersonalFolders = "Top of Personal Folders";
@@ -2329,7 +2328,7 @@ namespace RalvoVik.Model
                     {
                         if (MessageClass.Journal)
                         {
-                            bool blCheck = removeDuplicateJournalsItemsCheck(objEContactItem);
+                            bool blCheck = removeDuplicateJournalsItemsCheck(objEJournalItem);
                             if (blCheck)
                             {
                                 if (m_IWriterObj != null)
@@ -2372,13 +2371,13 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateJournalsItemsCheck(JournalItem f_objJrnlItem)
         {
-            bool bmerged = false;
+            bool bIsNewItem = false;
             string strConvStrSubject = "";
             string strConvStrStartDateTimeYMD = "";
             string strCategories = "";
-            string strEntryType = "";
+            string strEntryID = "";
             string strBody = "";
-            string strTemp1 = "";
+            string strDupCheck = "";
             string Companies = "";
 
 
@@ -2390,7 +2389,7 @@ namespace RalvoVik.Model
                     strConvStrSubject = f_objJrnlItem.Subject.Trim();
                 }
 
-                strTemp1 += strConvStrSubject;
+                strDupCheck += strConvStrSubject;
             }
 
             //StartDate
@@ -2401,7 +2400,7 @@ namespace RalvoVik.Model
                 strConvStrStartDateTimeYMD =
                     createDateTime(f_objJrnlItem.Start.Day, f_objJrnlItem.Start.Month, f_objJrnlItem.Start.Second, f_objJrnlItem.Start.Minute, f_objJrnlItem.Start.Hour, f_objJrnlItem.Start.Year);
 
-                strTemp1 += strConvStrStartDateTimeYMD;
+                strDupCheck += strConvStrStartDateTimeYMD;
             }
 
 
@@ -2412,22 +2411,22 @@ namespace RalvoVik.Model
                 {
                     if ((f_objJrnlItem as GenericMessageItem).Attachments != null && (f_objJrnlItem as GenericMessageItem).Attachments.Count > 0)
                     {
-                        strTemp1 += (f_objJrnlItem as GenericMessageItem).Attachments.Count.ToString();
+                        strDupCheck += (f_objJrnlItem as GenericMessageItem).Attachments.Count.ToString();
                         for (int i = 0; i < (f_objJrnlItem as GenericMessageItem).Attachments.Count; i++)
                         {
                             Attachment objAttachment = (Attachment)(f_objJrnlItem as GenericMessageItem).Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
-                                strTemp1 = strTemp1 + objAttachment.FileName + "-";
+                                strDupCheck = strDupCheck + objAttachment.FileName + "-";
                             }
                         }
 
-                        strTemp1 = strTemp1.TrimEnd('-');
+                        strDupCheck = strDupCheck.TrimEnd('-');
                     }
                     else
                     {
-                        strTemp1 += "jouratt";
-                        strTemp1 = strTemp1.Trim();
+                        strDupCheck += "jouratt";
+                        strDupCheck = strDupCheck.Trim();
                     }
                 }
                 catch (Exception)
@@ -2446,7 +2445,7 @@ namespace RalvoVik.Model
                 {
                     strBody = createMD5Hash(f_objJrnlItem.HTMLBody.Trim().Replace(" ", string.Empty));
                 }
-                strTemp1 += strBody;
+                strDupCheck += strBody;
             }
 
             //Category
@@ -2455,13 +2454,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objJrnlItem.Categories))
                 {
                     strCategories = f_objJrnlItem.Categories.Trim();
-                    strTemp1 += strCategories;
+                    strDupCheck += strCategories;
                 }
                 else
                 {
                     strCategories = "journalcat";
-                    strTemp1 += strCategories;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCategories;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -2470,9 +2469,9 @@ namespace RalvoVik.Model
             {
                 if (!string.IsNullOrEmpty(f_objJrnlItem.EntryID))
                 {
-                    strEntryType = f_objJrnlItem.EntryID.Trim();
+                    strEntryID = f_objJrnlItem.EntryID.Trim();
                 }
-                strTemp1 += strEntryType;
+                strDupCheck += strEntryID;
             }
 
             //Companies
@@ -2481,42 +2480,42 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objJrnlItem.Companies))
                 {
                     Companies = f_objJrnlItem.Companies.Trim();
-                    strTemp1 += Companies;
+                    strDupCheck += Companies;
                 }
                 else
                 {
                     Companies = "journalcompny";
-                    strTemp1 += Companies;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += Companies;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
             if (
-                strTemp1.Equals("jouratt") || strTemp1.Equals("journalcompny") || strTemp1.Equals("journalcat")
+                strDupCheck.Equals("jouratt") || strDupCheck.Equals("journalcompny") || strDupCheck.Equals("journalcat")
                 )
             {
                 return true;
             }
 
-            String sTempDup = strTemp1;
-            strTemp1 = strTemp1.Replace("'", "''");
+            String sTempDup = strDupCheck;
+            strDupCheck = strDupCheck.Replace("'", "''");
 
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strTemp1 + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(strTemp1))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
             else
-                bmerged = false;
+                bIsNewItem = false;
 
-            return bmerged;
+            return bIsNewItem;
         }
 
       
@@ -2609,8 +2608,8 @@ namespace RalvoVik.Model
         /// </summary>
         private bool removeDuplicateTaskItemsCheck(TaskItem f_objTaskItem)
         {
-            bool bmerged = false;
-            string strTemp1 = "";
+            bool bIsNewItem = false;
+            string strDupCheck = "";
             string strConvStrSubject = "";
             string strConvStrStartDateYMD = "";
             string strBody = "";
@@ -2626,7 +2625,7 @@ namespace RalvoVik.Model
                 {
                     strConvStrSubject = f_objTaskItem.Subject.Trim();
                 }
-                strTemp1 += strConvStrSubject;
+                strDupCheck += strConvStrSubject;
             }
 
 
@@ -2640,7 +2639,7 @@ namespace RalvoVik.Model
                     createDateTime(f_objTaskItem.StartDate.Day, f_objTaskItem.StartDate.Month, f_objTaskItem.StartDate.Second, f_objTaskItem.StartDate.Minute, f_objTaskItem.StartDate.Hour, f_objTaskItem.StartDate.Year);
 
 
-                strTemp1 += strConvStrStartDateYMD;
+                strDupCheck += strConvStrStartDateYMD;
             }
 
 
@@ -2655,7 +2654,7 @@ namespace RalvoVik.Model
                 {
                     strBody = createMD5Hash(f_objTaskItem.HTMLBody.Trim().Replace(" ", string.Empty));
                 }
-                strTemp1 += strBody;
+                strDupCheck += strBody;
             }
 
 
@@ -2667,7 +2666,7 @@ namespace RalvoVik.Model
                 strConvStrDeadDateYMD =
                     createDateTime(f_objTaskItem.DueDate.Day, f_objTaskItem.DueDate.Month, f_objTaskItem.DueDate.Second, f_objTaskItem.DueDate.Minute, f_objTaskItem.DueDate.Hour, f_objTaskItem.DueDate.Year);
 
-                strTemp1 += strConvStrDeadDateYMD;
+                strDupCheck += strConvStrDeadDateYMD;
             }
 
             //Categories
@@ -2676,13 +2675,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objTaskItem.Categories))
                 {
                     strCategories = f_objTaskItem.Categories.Trim();
-                    strTemp1 += strCategories;
+                    strDupCheck += strCategories;
                 }
                 else
                 {
                     strCategories = "taskcat";
-                    strTemp1 += strCategories;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCategories;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
 
@@ -2692,13 +2691,13 @@ namespace RalvoVik.Model
                 if (!string.IsNullOrEmpty(f_objTaskItem.Companies))
                 {
                     strCompany = f_objTaskItem.Companies.Trim();
-                    strTemp1 += strCompany;
+                    strDupCheck += strCompany;
                 }
                 else
                 {
                     strCompany = "taskcompany";
-                    strTemp1 += strCompany;
-                    strTemp1 = strTemp1.Trim();
+                    strDupCheck += strCompany;
+                    strDupCheck = strDupCheck.Trim();
                 }
             }
             
@@ -2712,10 +2711,10 @@ namespace RalvoVik.Model
                         try
                         {
                             Status objStatus = f_objTaskItem.Status;
-                            String p_stausOnComplition = objStatus.ToString().Trim('"');
+                            String strStatus = objStatus.ToString().Trim('"');
 
-                            strTemp1 += p_stausOnComplition;
-                            strTemp1 = strTemp1.Trim();
+                            strDupCheck += strStatus;
+                            strDupCheck = strDupCheck.Trim();
                         }
                         catch (Exception)
                         {
@@ -2723,7 +2722,7 @@ namespace RalvoVik.Model
                     }
                     else
                     {
-                        strTemp1 += "stat0";
+                        strDupCheck += "stat0";
                     }
                 }
 
@@ -2738,22 +2737,22 @@ namespace RalvoVik.Model
                 {
                     if ((f_objTaskItem as GenericMessageItem).Attachments != null && (f_objTaskItem as GenericMessageItem).Attachments.Count > 0)
                     {
-                        strTemp1 += (f_objTaskItem as GenericMessageItem).Attachments.Count.ToString();
+                        strDupCheck += (f_objTaskItem as GenericMessageItem).Attachments.Count.ToString();
                         for (int i = 0; i < (f_objTaskItem as GenericMessageItem).Attachments.Count; i++)
                         {
                             Attachment attachment = (Attachment)(f_objTaskItem as GenericMessageItem).Attachments[i];
                             if (!string.IsNullOrEmpty(attachment.FileName))
                             {
-                                strTemp1 = strTemp1 + attachment.FileName + "-";
+                                strDupCheck = strDupCheck + attachment.FileName + "-";
                             }
                         }
 
-                        strTemp1 = strTemp1.TrimEnd('-');
+                        strDupCheck = strDupCheck.TrimEnd('-');
                     }
                     else
                     {
-                        strTemp1 += "taskatt";
-                        strTemp1 = strTemp1.Trim();
+                        strDupCheck += "taskatt";
+                        strDupCheck = strDupCheck.Trim();
                     }
                 }
 
@@ -2764,32 +2763,32 @@ namespace RalvoVik.Model
 
             // Keys made of only one marker word skip recording and are always written.
             if (
-                strTemp1.Equals("taskatt") || strTemp1.Equals("taskcompany") || strTemp1.Equals("taskcat")
+                strDupCheck.Equals("taskatt") || strDupCheck.Equals("taskcompany") || strDupCheck.Equals("taskcat")
                 )
             {
                 return true;
             }
 
-            String sTempDup = strTemp1;
-            strTemp1 = strTemp1.Replace("'", "''");
+            String sTempDup = strDupCheck;
+            strDupCheck = strDupCheck.Replace("'", "''");
 
-            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strTemp1 + "'");
+            DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
             if (rows.Length < 1)
             {
-                if (!string.IsNullOrEmpty(strTemp1))
+                if (!string.IsNullOrEmpty(strDupCheck))
                 {
                     DataRow dr = m_DupItemsDataTable.NewRow();
                     dr[0] = sTempDup;
                     m_DupItemsDataTable.Rows.Add(dr);
-                    bmerged = true;
+                    bIsNewItem = true;
                 }
             }
 
             else
-                bmerged = false;
+                bIsNewItem = false;
 
-            return bmerged;
+            return bIsNewItem;
         }
 
      
@@ -2801,7 +2800,6 @@ namespace RalvoVik.Model
             string FunctionName = "EveDistListItemFound";
             TORTEZA.SysMessagingItems.Folder ObjFolder = null;
             TORTEZA.SysMessagingItems.DistListItem objEDistList = (TORTEZA.SysMessagingItems.DistListItem)p_objDistList;
-            bool bmerged = false;
 
             try
             {   
@@ -2860,37 +2858,37 @@ namespace RalvoVik.Model
         /// tasks use m_NewConventionIndex. An item with a null subject leaves the name from the
         /// previous call in place.
         /// </summary>
-        public void SelectNamingConvention(object p_MailType, string p_NamingConvention)
+        public void SelectNamingConvention(object p_objItem, string p_ItemType)
         {
             string strFunctionName = "SelectNamingConvention";
             try
             {
                 string strReceivedDay, strReceivedMonth, strReceivedYear, strReceivedHour, strReceivedMinute, strReceivedSecond;
-                switch (p_NamingConvention)
+                switch (p_ItemType)
                 {
                     case "Mail":
-                        if ((p_MailType.GetType() == typeof(TORTEZA.SysMessagingItems.Mail)))
+                        if ((p_objItem.GetType() == typeof(TORTEZA.SysMessagingItems.Mail)))
                         {
 
-                            if ((((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject != null))
+                            if ((((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject != null))
                             {
 
-                                strReceivedDay = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Day.ToString();
-                                strReceivedMonth = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Month.ToString();
-                                strReceivedYear = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.Mail)p_MailType).ReceivedDateTime.Second.ToString();
+                                strReceivedDay = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Day.ToString();
+                                strReceivedMonth = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Month.ToString();
+                                strReceivedYear = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Year.ToString();
+                                strReceivedHour = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Hour.ToString();
+                                strReceivedMinute = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Minute.ToString();
+                                strReceivedSecond = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Second.ToString();
 
 
-                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
-                                m_NamingConv1 = ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName;
+                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
+                                m_SenderName = ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName;
 
                                 switch (m_ConventionIndex)
                                 {
                                     case 0:
                                         {
-                                            m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                            m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                             if (m_NamingConv == "")
                                             {
                                                 m_NamingConv = "NO SUBJECT";
@@ -2905,7 +2903,7 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
                                             }
                                             break;
                                         }
@@ -2914,16 +2912,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
 
                                             break;
@@ -2933,16 +2931,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -2951,16 +2949,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -2969,16 +2967,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).SenderName;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).SenderName;
                                                 }
                                             break;
                                         }
@@ -2991,16 +2989,16 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_MailType).Subject;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
                                             }
                                             break;
                                         }
                                     case 7:
                                         {
-                                            // The mail counter Count restarts at 1 whenever the
-                                            // source folder changes, which the export methods
-                                            // enforce.
-                                            m_NamingConv = (Count++).ToString();
+                                            // The mail counter m_MailFileNumber restarts at 1
+                                            // whenever the source folder changes, which the
+                                            // export methods enforce.
+                                            m_NamingConv = (m_MailFileNumber++).ToString();
                                             break;
                                         }
 
@@ -3014,27 +3012,27 @@ namespace RalvoVik.Model
                         }
                         break;
                     case "Appointment":
-                        if ((p_MailType.GetType() == typeof(TORTEZA.SysMessagingItems.AppointmentItem)))
+                        if ((p_objItem.GetType() == typeof(TORTEZA.SysMessagingItems.AppointmentItem)))
                         {
 
-                            if ((((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject != null))
+                            if ((((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject != null))
                             {
-                                strReceivedDay = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Day.ToString();
-                                strReceivedMonth = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Month.ToString();
-                                strReceivedYear = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).ReceivedTime.Second.ToString();
+                                strReceivedDay = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Day.ToString();
+                                strReceivedMonth = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Month.ToString();
+                                strReceivedYear = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Year.ToString();
+                                strReceivedHour = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Hour.ToString();
+                                strReceivedMinute = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Minute.ToString();
+                                strReceivedSecond = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Second.ToString();
 
 
-                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
-                                m_NamingConv1 = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName;
+                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
+                                m_SenderName = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName;
 
                                 switch (m_NewConventionIndex)
                                 {
                                     case 0:
                                         {
-                                            m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                            m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                             if (m_NamingConv == "")
                                             {
                                                 m_NamingConv = "NO SUBJECT";
@@ -3049,7 +3047,7 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
                                             }
                                             break;
                                         }
@@ -3058,16 +3056,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
 
                                             break;
@@ -3077,16 +3075,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3095,16 +3093,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3113,16 +3111,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).SenderName;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).SenderName;
                                                 }
                                             break;
                                         }
@@ -3135,15 +3133,16 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_MailType).Subject;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
                                             }
                                             break;
                                         }
                                     case 7:
                                         {
                                             // Non-mail types number by file count in
-                                            // m_FinalFolderPath plus one rather than by Count.
-                                            m_NamingConv = GetLastCounterFromDestination(m_FinalFolderPath);
+                                            // m_LastFolderPath plus one rather than by
+                                            // m_MailFileNumber.
+                                            m_NamingConv = GetLastCounterFromDestination(m_LastFolderPath);
                                             break;
                                         }
 
@@ -3157,26 +3156,26 @@ namespace RalvoVik.Model
                         }
                         break;
                     case "Journal":
-                        if ((p_MailType.GetType() == typeof(TORTEZA.SysMessagingItems.JournalItem)))
+                        if ((p_objItem.GetType() == typeof(TORTEZA.SysMessagingItems.JournalItem)))
                         {
 
-                            if ((((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject != null))
+                            if ((((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject != null))
                             {
-                                strReceivedDay = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Day.ToString();
-                                strReceivedMonth = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Month.ToString();
-                                strReceivedYear = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).ReceivedTime.Second.ToString();
+                                strReceivedDay = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Day.ToString();
+                                strReceivedMonth = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Month.ToString();
+                                strReceivedYear = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Year.ToString();
+                                strReceivedHour = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Hour.ToString();
+                                strReceivedMinute = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Minute.ToString();
+                                strReceivedSecond = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Second.ToString();
 
-                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
-                                m_NamingConv1 = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName;
+                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
+                                m_SenderName = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
 
                                 switch (m_NewConventionIndex)
                                 {
                                     case 0:
                                         {
-                                            m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                            m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                             if (m_NamingConv == "")
                                             {
                                                 m_NamingConv = "NO SUBJECT";
@@ -3191,7 +3190,7 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
                                             }
                                             break;
                                         }
@@ -3200,16 +3199,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
 
                                             break;
@@ -3219,16 +3218,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3237,16 +3236,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3255,16 +3254,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).SenderName;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
                                                 }
                                             break;
                                         }
@@ -3277,13 +3276,13 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_MailType).Subject;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                             }
                                             break;
                                         }
                                     case 7:
                                         {
-                                            m_NamingConv = GetLastCounterFromDestination(m_FinalFolderPath);
+                                            m_NamingConv = GetLastCounterFromDestination(m_LastFolderPath);
                                             break;
                                         }
 
@@ -3297,27 +3296,27 @@ namespace RalvoVik.Model
                         }
                         break;
                     case "Task":
-                        if ((p_MailType.GetType() == typeof(TORTEZA.SysMessagingItems.TaskItem)))
+                        if ((p_objItem.GetType() == typeof(TORTEZA.SysMessagingItems.TaskItem)))
                         {
 
-                            if ((((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject != null))
+                            if ((((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject != null))
                             {
 
-                                strReceivedDay = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Day.ToString();
-                                strReceivedMonth = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Month.ToString();
-                                strReceivedYear = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).ReceivedTime.Second.ToString();
+                                strReceivedDay = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Day.ToString();
+                                strReceivedMonth = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Month.ToString();
+                                strReceivedYear = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Year.ToString();
+                                strReceivedHour = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Hour.ToString();
+                                strReceivedMinute = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Minute.ToString();
+                                strReceivedSecond = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Second.ToString();
 
-                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
-                                m_NamingConv1 = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName;
+                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
+                                m_SenderName = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
 
                                 switch (m_NewConventionIndex)
                                 {
                                     case 0:
                                         {
-                                            m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                            m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                             if (m_NamingConv == "")
                                             {
                                                 m_NamingConv = "NO SUBJECT";
@@ -3332,7 +3331,7 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
                                             }
                                             break;
                                         }
@@ -3341,16 +3340,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
 
                                             break;
@@ -3360,16 +3359,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3378,16 +3377,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3396,16 +3395,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).SenderName;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
                                                 }
                                             break;
                                         }
@@ -3418,13 +3417,13 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_MailType).Subject;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                             }
                                             break;
                                         }
                                     case 7:
                                         {
-                                            m_NamingConv = GetLastCounterFromDestination(m_FinalFolderPath);
+                                            m_NamingConv = GetLastCounterFromDestination(m_LastFolderPath);
                                             break;
                                         }
 
@@ -3438,27 +3437,27 @@ namespace RalvoVik.Model
                         }
                         break;
                     case "Contact":
-                        if ((p_MailType.GetType() == typeof(TORTEZA.SysMessagingItems.ContactItem)))
+                        if ((p_objItem.GetType() == typeof(TORTEZA.SysMessagingItems.ContactItem)))
                         {
 
-                            if ((((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject != null))
+                            if ((((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject != null))
                             {
 
-                                strReceivedDay = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Day.ToString();
-                                strReceivedMonth = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Month.ToString();
-                                strReceivedYear = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).ReceivedTime.Second.ToString();
+                                strReceivedDay = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Day.ToString();
+                                strReceivedMonth = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Month.ToString();
+                                strReceivedYear = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Year.ToString();
+                                strReceivedHour = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Hour.ToString();
+                                strReceivedMinute = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Minute.ToString();
+                                strReceivedSecond = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Second.ToString();
 
-                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
-                                m_NamingConv1 = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName;
+                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
+                                m_SenderName = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
 
                                 switch (m_ConventionIndex)
                                 {
                                     case 0:
                                         {
-                                            m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                            m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                             if (m_NamingConv == "")
                                             {
                                                 m_NamingConv = "NO SUBJECT";
@@ -3473,7 +3472,7 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject + "_" + strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear;
                                             }
                                             break;
                                         }
@@ -3482,16 +3481,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
+                                                    m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject + "_" + strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay;
                                                 }
 
                                             break;
@@ -3501,16 +3500,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedDay + "_" + strReceivedMonth + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3519,16 +3518,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                                 }
                                             break;
                                         }
@@ -3537,16 +3536,16 @@ namespace RalvoVik.Model
                                         {
                                             if (m_NamingConv == "")
                                             {
-                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName;
+                                                m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
                                             }
                                             else
-                                                if (m_NamingConv1 == "")
+                                                if (m_SenderName == "")
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                                 }
                                                 else
                                                 {
-                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).SenderName;
+                                                    m_NamingConv = strReceivedMonth + "_" + strReceivedDay + "_" + strReceivedYear + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
                                                 }
                                             break;
                                         }
@@ -3559,13 +3558,13 @@ namespace RalvoVik.Model
                                             }
                                             else
                                             {
-                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_MailType).Subject;
+                                                m_NamingConv = strReceivedYear + "_" + strReceivedMonth + "_" + strReceivedDay + "_" + ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                             }
                                             break;
                                         }
                                     case 7:
                                         {
-                                            string counter = GetLastCounterFromDestination(m_FinalFolderPath);
+                                            string counter = GetLastCounterFromDestination(m_LastFolderPath);
                                             m_NamingConv = counter;
                                             break;
                                         }
@@ -4262,13 +4261,13 @@ namespace RalvoVik.Model
             return TempEmailIds;
         }
 
-        internal bool mergeMailItems(TORTEZA.SysMessagingItems.Folder p_ObjRDOFolder, TORTEZA.SysMessagingItems.Mail objEmailItem)
+        internal bool mergeMailItems(TORTEZA.SysMessagingItems.Folder p_ObjFolder, TORTEZA.SysMessagingItems.Mail objEmailItem)
         {
             String strDupCheck = "";
-            string str = null;
+            string strFolderPath = null;
             string strSubject = "";
-            bool subjectPresence = true;
-            bool bDuplicateNotFound = false;
+            bool bStoreKey = true;
+            bool bDuplicateFound = false;
             // Returns true only when the item's key is already in the table; the caller treats
             // true as a duplicate.
             try
@@ -4276,15 +4275,15 @@ namespace RalvoVik.Model
                 string strTempMsgPath = System.Windows.Forms.Application.StartupPath + "\\MSG";
                 string appendMsgFiles = strTempMsgPath + "\\Import.msg";
 
-                str = p_ObjRDOFolder.m_folderPath;
+                strFolderPath = p_ObjFolder.m_folderPath;
 
-                if (string.IsNullOrEmpty(str))
+                if (string.IsNullOrEmpty(strFolderPath))
                 {
-                    str = p_ObjRDOFolder.m_folderPath;
+                    strFolderPath = p_ObjFolder.m_folderPath;
                 }
 
                 //Folder path
-                strDupCheck= strDupCheck+ p_ObjRDOFolder.m_folderPath;
+                strDupCheck= strDupCheck+ p_ObjFolder.m_folderPath;
 
                 //Body
                 string convstr;
@@ -4443,14 +4442,14 @@ namespace RalvoVik.Model
                 // If no enabled property added anything, the key is just the folder path. A hash
                 // of the Internet message ID is then appended. With no message ID the item is not
                 // stored, so every such item counts as new.
-                if (strDupCheck == p_ObjRDOFolder.m_folderPath)
+                if (strDupCheck == p_ObjFolder.m_folderPath)
                 {
                     try
                     {
                         if (!string.IsNullOrEmpty(objEmailItem.InternetMessageID))
                             strDupCheck = strDupCheck + "," + createMD5Hash(objEmailItem.InternetMessageID.Replace(" ", string.Empty));
                         else
-                            subjectPresence = false;
+                            bStoreKey = false;
                     }
                     catch (Exception)
                     {
@@ -4471,11 +4470,11 @@ namespace RalvoVik.Model
 
                 if (rows.Length < 1)
                 {
-                    if (!string.IsNullOrEmpty(strDupCheck) && strDupCheck != p_ObjRDOFolder.m_folderPath)
+                    if (!string.IsNullOrEmpty(strDupCheck) && strDupCheck != p_ObjFolder.m_folderPath)
                     {
                         DataRow dr = m_DupItemsDataTable.NewRow();
                         dr[0] = sTempDup;
-                        if (subjectPresence)
+                        if (bStoreKey)
                             m_DupItemsDataTable.Rows.Add(dr);
                     }
                 }
@@ -4483,7 +4482,7 @@ namespace RalvoVik.Model
                 {
                     try
                     {
-                        bDuplicateNotFound = true;
+                        bDuplicateFound = true;
                         keyval = 2;
                         // Commas are replaced in every field written below, because each line of
                         // the report is split on commas. For example "a,b" becomes "a_b".
@@ -4494,11 +4493,11 @@ namespace RalvoVik.Model
                                 m_objBatchOSTManager.m_SrcPath = m_objBatchOSTManager.m_SrcPath.Replace(',', '_');
                             }
                         }
-                        if (str != null)
+                        if (strFolderPath != null)
                         {
-                            if (str.Contains(","))
+                            if (strFolderPath.Contains(","))
                             {
-                                str = str.Replace(',', '_');
+                                strFolderPath = strFolderPath.Replace(',', '_');
                             }
                         }
                         if (objEmailItem.Subject != null)
@@ -4515,7 +4514,7 @@ namespace RalvoVik.Model
                                 objEmailItem.SenderEmailAddress = objEmailItem.SenderEmailAddress.Replace(',', '_');
                             }
                         }
-                        MainForm.m_strmwrFile.WriteLine(m_objBatchOSTManager.m_SrcPath + "," + str + "," + objEmailItem.Subject + "," + objEmailItem.SenderEmailAddress);
+                        MainForm.m_strmwrFile.WriteLine(m_objBatchOSTManager.m_SrcPath + "," + strFolderPath + "," + objEmailItem.Subject + "," + objEmailItem.SenderEmailAddress);
                         MainForm.m_strmwrFile.Flush();
                     }
                     catch (Exception e)
@@ -4541,7 +4540,7 @@ namespace RalvoVik.Model
                     }
                 }
             }
-            return bDuplicateNotFound;
+            return bDuplicateFound;
         }
 
         /// <summary>
@@ -4582,19 +4581,19 @@ namespace RalvoVik.Model
         {
             try
             {
-                long iVersion = 0;
-                string outlookVersion = System.Configuration.ConfigurationManager.AppSettings["MaxPstSize"];
+                long iMaxPstSizeGB = 0;
+                string strMaxPstSize = System.Configuration.ConfigurationManager.AppSettings["MaxPstSize"];
                 if (RalvoVik.Classes.MessageClass.SetMaxPSTFileSize == false)
                 {
                     //Enabling Duplicate feature for both Merge and Join case.
                     m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
                     // Convert.ToInt16 limits the setting to 32767; a missing setting gives 0.
-                    iVersion = Convert.ToInt16(outlookVersion);
-                    RalvoVik.Classes.MessageClass.Max_sizeSupportedByOutlook = iVersion;
-                    RalvoVik.Classes.MessageClass.MaxPSTSize = iVersion * 1024 * 1024 * 1024;
+                    iMaxPstSizeGB = Convert.ToInt16(strMaxPstSize);
+                    RalvoVik.Classes.MessageClass.Max_sizeSupportedByOutlook = iMaxPstSizeGB;
+                    RalvoVik.Classes.MessageClass.MaxPSTSize = iMaxPstSizeGB * 1024 * 1024 * 1024;
 
                     Configuration objConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                    objConfig.AppSettings.Settings["MaxPstSize"].Value = iVersion.ToString();
+                    objConfig.AppSettings.Settings["MaxPstSize"].Value = iMaxPstSizeGB.ToString();
                     objConfig.Save();
                 }
             }
@@ -4767,22 +4766,22 @@ namespace RalvoVik.Model
             int flag = 0;
             string strFirstName = null;
             string strLastName = null;
-            String str = "";
+            String strDupCheck = "";
             string istr = null;
-            string fstr = null;
+            string strFolderPath = null;
             string fstr1 = null;
             string fstr2 = null;
             string fstr3 = null;
             string fstr4 = null;
             string fstr5 = null;
 
-            bool blmrgd = true;
-            bool blmergd = false;
+            bool bStoreKey = true;
+            bool bDuplicateFound = false;
 
             try
             {
-                fstr = ObjFolder.m_folderPath.TrimEnd('\\');
-                str = str + fstr;
+                strFolderPath = ObjFolder.m_folderPath.TrimEnd('\\');
+                strDupCheck = strDupCheck + strFolderPath;
 
                 //First_Name
                 if (MessageClass.FirstName)
@@ -4790,7 +4789,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.FirstName))
                     {
                         strFirstName = ObjContact.FirstName;
-                        str = str + "," + strFirstName.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + strFirstName.Replace("'", "''");
                     }
                 }
 
@@ -4801,7 +4800,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.LastName))
                     {
                         strLastName = ObjContact.LastName;
-                        str = str + "," + strLastName.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + strLastName.Replace("'", "''");
                     }
                 }
 
@@ -4812,7 +4811,7 @@ namespace RalvoVik.Model
                     {
 
                         istr = GetEmailIDsSorted(ObjContact.Email1Address);
-                        str = str + "," + istr.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + istr.Replace("'", "''");
                     }
                 }
 
@@ -4823,7 +4822,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.Email2Address))
                     {
                         fstr1 = GetEmailIDsSorted(ObjContact.Email2Address);
-                        str = str + "," + fstr1.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + fstr1.Replace("'", "''");
                     }
                 }
 
@@ -4834,7 +4833,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.Email3Address))
                     {
                         fstr2 = GetEmailIDsSorted(ObjContact.Email3Address);
-                        str = str + "," + fstr2.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + fstr2.Replace("'", "''");
                     }
                 }
 
@@ -4844,7 +4843,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.FileAs))
                     {
                         fstr3 = ObjContact.FileAs;
-                        str = str + "," + fstr3.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + fstr3.Replace("'", "''");
                     }
                 }
 
@@ -4854,7 +4853,7 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.CompanyName))
                     {
                         fstr4 = ObjContact.CompanyName;
-                        str = str + "," + fstr4.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + fstr4.Replace("'", "''");
                     }
                 }
 
@@ -4864,33 +4863,33 @@ namespace RalvoVik.Model
                     if (!string.IsNullOrEmpty(ObjContact.IMAddress))
                     {
                         fstr5 = GetEmailIDsSorted(ObjContact.IMAddress);
-                        str = str + "," + fstr5.Replace("'", "''");
+                        strDupCheck = strDupCheck + "," + fstr5.Replace("'", "''");
                     }
                 }
 
                 // A key that is only the folder path is looked up but never stored.
-                if (str == fstr)
+                if (strDupCheck == strFolderPath)
                 {
-                    blmrgd = false;
+                    bStoreKey = false;
                 }
 
-                if (str == null)
+                if (strDupCheck == null)
                     return true;
 
-                String sTempDup = str;
-                str = str.Replace("'", "''");
-                str = str.ToLower();
+                String sTempDup = strDupCheck;
+                strDupCheck = strDupCheck.Replace("'", "''");
+                strDupCheck = strDupCheck.ToLower();
 
-                DataRow[] rows1 = m_DupItemsDataTable.Select("DuplicateStr='" + str + "'");
+                DataRow[] rows1 = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
                 if (rows1.Length < 1)
                 {
-                    if (!string.IsNullOrEmpty(str) && str != ObjContact.FoldePath)
+                    if (!string.IsNullOrEmpty(strDupCheck) && strDupCheck != ObjContact.FoldePath)
                     {
                         DataRow dr = m_DupItemsDataTable.NewRow();
                         dr[0] = sTempDup;
 
-                        if (blmrgd == true)
+                        if (bStoreKey == true)
                             m_DupItemsDataTable.Rows.Add(dr);
                     }
                     flag = 1;
@@ -4899,7 +4898,7 @@ namespace RalvoVik.Model
                 {
                     try
                     {
-                        blmergd = true;
+                        bDuplicateFound = true;
                         flag = 2;
                         if (m_objBatchOSTManager.m_SrcPath != null)
                         {
@@ -4908,11 +4907,11 @@ namespace RalvoVik.Model
                                 m_objBatchOSTManager.m_SrcPath = m_objBatchOSTManager.m_SrcPath.Replace(',', '_');
                             }
                         }
-                        if (fstr != null)
+                        if (strFolderPath != null)
                         {
-                            if (fstr.Contains(","))
+                            if (strFolderPath.Contains(","))
                             {
-                                fstr = fstr.Replace(',', '_');
+                                strFolderPath = strFolderPath.Replace(',', '_');
                             }
                         }
                         if (ObjContact.Subject != null)
@@ -4964,7 +4963,7 @@ namespace RalvoVik.Model
                 }
             }
 
-            return blmergd;
+            return bDuplicateFound;
         }
 
         /// <summary>
@@ -4975,27 +4974,27 @@ namespace RalvoVik.Model
         internal bool mergeDistributionItems(TORTEZA.SysMessagingItems.DistListItem ObjDistList, TORTEZA.SysMessagingItems.Folder ObjFolder)
         {
             int flag = 0;
-            bool blmrgd;
-            bool blmergd = false;
-            string fstr = null;
-            string str = null;
+            bool bStoreKey;
+            bool bDuplicateFound = false;
+            string strFolderPath = null;
+            string strDupCheck = null;
 
 
             try
             {
-                blmrgd = true;
-                blmergd = false;
-                fstr = null;
-                str = null;
+                bStoreKey = true;
+                bDuplicateFound = false;
+                strFolderPath = null;
+                strDupCheck = null;
 
-                fstr = ObjFolder.m_folderPath.TrimEnd('\\');
-                str = str + fstr;
+                strFolderPath = ObjFolder.m_folderPath.TrimEnd('\\');
+                strDupCheck = strDupCheck + strFolderPath;
 
                 // DL_Name
                 if (MessageClass.GroupName)
                 {
                     if (!string.IsNullOrEmpty(ObjDistList.DLName))
-                        str = str + "," + ObjDistList.DLName;
+                        strDupCheck = strDupCheck + "," + ObjDistList.DLName;
                 }
 
                 //GroupMembers
@@ -5010,47 +5009,47 @@ namespace RalvoVik.Model
                         String[] DLItems = new String[ObjDistList.Members.Count];
                         int i = 0;
 
-                        foreach (TORTEZA.SysMessagingItems.DistListEntry aa in ObjDistList.Members)
+                        foreach (TORTEZA.SysMessagingItems.DistListEntry objMember in ObjDistList.Members)
                         {
-                            if (!string.IsNullOrEmpty(aa.Name))
-                                strMemName = aa.Name;
-                            if (!string.IsNullOrEmpty(aa.EmailID))
-                                strMemEmail = aa.EmailID;
+                            if (!string.IsNullOrEmpty(objMember.Name))
+                                strMemName = objMember.Name;
+                            if (!string.IsNullOrEmpty(objMember.EmailID))
+                                strMemEmail = objMember.EmailID;
                             DLItems[i] = strMemName + strMemEmail;
                             i++;
                         }
 
                         Array.Sort(DLItems);
 
-                        foreach (string aa in DLItems)
+                        foreach (string strMember in DLItems)
                         {
-                            if (!string.IsNullOrEmpty(aa))
-                                str = str + "," + aa;
+                            if (!string.IsNullOrEmpty(strMember))
+                                strDupCheck = strDupCheck + "," + strMember;
                         }
                     }
                 }
 
                 //Check
-                if (str == fstr)
+                if (strDupCheck == strFolderPath)
                 {
-                    blmrgd = false;
+                    bStoreKey = false;
                 }
 
-                if (str == null)
+                if (strDupCheck == null)
                     return true;
 
-                String sTempDup = str;
-                str = str.Replace("'", "''");
-                str = str.ToLower();
-                DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + str + "'");
+                String sTempDup = strDupCheck;
+                strDupCheck = strDupCheck.Replace("'", "''");
+                strDupCheck = strDupCheck.ToLower();
+                DataRow[] rows = m_DupItemsDataTable.Select("DuplicateStr='" + strDupCheck + "'");
 
                 if (rows.Length < 1)
                 {
-                    if (!string.IsNullOrEmpty(str) && str != ObjDistList.FolderPath)
+                    if (!string.IsNullOrEmpty(strDupCheck) && strDupCheck != ObjDistList.FolderPath)
                     {
                         DataRow dr = m_DupItemsDataTable.NewRow();
                         dr[0] = sTempDup;
-                        if (blmrgd == true)
+                        if (bStoreKey == true)
                             m_DupItemsDataTable.Rows.Add(dr);
                     }
                     flag = 1;
@@ -5059,7 +5058,7 @@ namespace RalvoVik.Model
                 {
                     try
                     {
-                        blmergd = true;
+                        bDuplicateFound = true;
                         flag = 2;
                         if (m_objBatchOSTManager.m_SrcPath != null)
                         {
@@ -5068,11 +5067,11 @@ namespace RalvoVik.Model
                                 m_objBatchOSTManager.m_SrcPath = m_objBatchOSTManager.m_SrcPath.Replace(',', '_');
                             }
                         }
-                        if (fstr != null)
+                        if (strFolderPath != null)
                         {
-                            if (fstr.Contains(","))
+                            if (strFolderPath.Contains(","))
                             {
-                                fstr = fstr.Replace(',', '_');
+                                strFolderPath = strFolderPath.Replace(',', '_');
                             }
                         }
                         if (ObjDistList.FolderPath != null)
@@ -5105,7 +5104,7 @@ namespace RalvoVik.Model
                 }
             }
 
-            return blmergd;
+            return bDuplicateFound;
 
         }
     }
