@@ -111,7 +111,6 @@ namespace RalvoVik.Model
             m_objExportAs = p_ExportType;
             string strWriterDllName = null;
             string strWriterFactoryName = null;
-            string strVersion = null;
             string final_path = null;
             object[] objParams = new object[1];
             TORTEZA.WriterManager.WriterManager objWriterManager = new TORTEZA.WriterManager.WriterManager();
@@ -122,7 +121,7 @@ namespace RalvoVik.Model
                 m_objWriterParams = new TORTEZA.Writer.SysWriterCommon.CreateWriterParams();
                 if (p_ExportType == "pst")
                 {
-                    GetClassNameFromWriterXMLFile(p_ExportType.ToString(), out strWriterFactoryName, out strWriterDllName, "");
+                    GetClassNameFromWriterXMLFile(p_ExportType, out strWriterFactoryName, out strWriterDllName, "");
                     if (!p_WithOutlook)
                     {
                         strWriterDllName = "PAW.dll";
@@ -191,7 +190,6 @@ namespace RalvoVik.Model
             m_objExportAs = p_ExportType;
             string strWriterDllName = null;
             string strWriterFactoryName = null;
-            string strVersion = null;
             string final_path = p_DestPath;
             m_NamingConvention = p_NamingConvention;
             m_ConventionIndex = p_ConventionIndex;
@@ -942,7 +940,7 @@ namespace RalvoVik.Model
                 }
                 else
                 {
-                    strBody = strBody = createMD5Hash(p_Mail.Body.Trim().Replace(" ", string.Empty));
+                    strBody = createMD5Hash(p_Mail.Body.Trim().Replace(" ", string.Empty));
                 }
                 strDupCheck += strBody;
             }
@@ -990,12 +988,12 @@ namespace RalvoVik.Model
             {
                 try
                 {
-                    if ((p_Mail as GenericMessageItem).Attachments != null && (p_Mail as GenericMessageItem).Attachments.Count > 0)
+                    if (p_Mail.Attachments != null && p_Mail.Attachments.Count > 0)
                     {
-                        strDupCheck += (p_Mail as GenericMessageItem).Attachments.Count.ToString();
-                        for (int i = 0; i < (p_Mail as GenericMessageItem).Attachments.Count; i++)
+                        strDupCheck += p_Mail.Attachments.Count.ToString();
+                        for (int i = 0; i < p_Mail.Attachments.Count; i++)
                         {
-                            Attachment objAttachment = (Attachment)(p_Mail as GenericMessageItem).Attachments[i];
+                            Attachment objAttachment = p_Mail.Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
                                 strDupCheck = strDupCheck + objAttachment.FileName + "-";
@@ -1042,7 +1040,6 @@ namespace RalvoVik.Model
             //SendTime
             if (MessageClass.Mail_SendDateTime)
             {
-                DateTime dateTime = p_Mail.SentOn;
                 strSendTime = createDateTime(p_Mail.SentOn.Day, p_Mail.SentOn.Month, p_Mail.SentOn.Second, p_Mail.SentOn.Minute, p_Mail.SentOn.Hour, p_Mail.SentOn.Year);
                 strDupCheck += strSendTime;
             }
@@ -1187,10 +1184,8 @@ namespace RalvoVik.Model
                 string destinationFolderpath = null;
                 string valid_filename = null;
                 string destinationFilePath = null;
-                string fileNameFrmNmCn = null;
 
                 TORTEZA.SysMessagingItems.Mail objEMailItem = (TORTEZA.SysMessagingItems.Mail)p_MailFound;
-                string requiredEmlPath = objEMailItem.m_strEMLFilePath;
                 m_CurrentFolderPath = objEMailItem.m_strFolderPath;
                 TORTEZA.SysMessagingItems.Folder objTempFolder = null;
                 int c = 1;
@@ -1216,7 +1211,7 @@ namespace RalvoVik.Model
                 destinationFolderpath = m_MailboxDestPath + destinationFolderpath;
                 m_iMailCount++;
 
-                string message_folder_id = ((GenericItemID)objEMailItem.m_objMail_ID).m_objFolderID.m_strFolderID;
+                string message_folder_id = objEMailItem.m_objMail_ID.m_objFolderID.m_strFolderID;
                 if (m_objBatchOSTManager.m_FolderInfo.ContainsKey(message_folder_id))
                 {
                     objTempFolder = m_objBatchOSTManager.m_FolderInfo[message_folder_id];
@@ -1235,8 +1230,7 @@ namespace RalvoVik.Model
                 valid_filename = Path.GetFileNameWithoutExtension(destinationFilePath);
                 if (m_ConventionIndex == 7)
                 {
-                    fileNameFrmNmCn = CheckIfFilePathIsLong(destinationFolderpath, m_FinalPath, valid_filename);
-                    valid_filename = fileNameFrmNmCn;
+                    valid_filename = CheckIfFilePathIsLong(destinationFolderpath, m_FinalPath, valid_filename);
                 }
                 objCreateParams.DestinationFileNameWithoutExtension = valid_filename;
                 objCreateParams.DestinationFolderPath = destinationFolderpath;
@@ -1417,7 +1411,6 @@ namespace RalvoVik.Model
         /// </summary>
         public static string GetLastCounterFromDestination(string p_FilePath)
         {
-            string path = null;
             int len = 0;
             try
             {
@@ -1439,7 +1432,6 @@ namespace RalvoVik.Model
         public string CheckIfFilePathIsLong(string p_FilePath, string p_ShortFolderPath, string f_FileNameFrmNmCn)
         {
             string FunctionName = "CheckIfFilePathIsLong";
-            bool ret = false;
 
             try
             {
@@ -1484,7 +1476,6 @@ namespace RalvoVik.Model
         public string CheckIfFilePathIsLongEML(string p_FilePath, string p_ShortFolderPath, string f_FileNameFrmNmCn)
         {
             string FunctionName = "CheckIfFilePathIsLongEML";
-            bool ret = false;
 
             try
             {
@@ -1524,7 +1515,6 @@ namespace RalvoVik.Model
             string FunctionName = "ConvertOstToEml";
             try
             {
-                string fileNameFrmNmCn = null;
                 string destinationFolderpath = null;
                 string valid_filename = null;
                 string destinationFilePath = null;
@@ -1554,11 +1544,10 @@ namespace RalvoVik.Model
 
                 if (m_ConventionIndex == 7)
                 {
-                    fileNameFrmNmCn = CheckIfFilePathIsLong(destinationFolderpath, m_FinalPath, valid_filename);
-                    valid_filename = fileNameFrmNmCn;
+                    valid_filename = CheckIfFilePathIsLong(destinationFolderpath, m_FinalPath, valid_filename);
                 }
 
-                string message_folder_id = ((GenericItemID)objEMailItem.m_objMail_ID).m_objFolderID.m_strFolderID;
+                string message_folder_id = objEMailItem.m_objMail_ID.m_objFolderID.m_strFolderID;
                 if (m_objBatchOSTManager.m_FolderInfo.ContainsKey(message_folder_id))
                 {
                     objTempFolder = m_objBatchOSTManager.m_FolderInfo[message_folder_id];
@@ -1609,8 +1598,7 @@ namespace RalvoVik.Model
                 }
 
                 CreateParams objCreateParams = new CreateParams();
-                objCreateParams.TempStorageFolderPath = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-                                                                    "\\BRASATRO\\PSTMerge\\";
+                objCreateParams.TempStorageFolderPath = TempApplicationPath;
                 objCreateParams.objGenericMsgItem = objEAppItem;
                 if (m_bIsMerge)
                 {
@@ -1709,8 +1697,6 @@ namespace RalvoVik.Model
             //Start
             if (MessageClass.Calender_StartDate)
             {
-                DateTime dateTime = f_objAppointment.Start;
-
                 strConvStrStartTimeYMD =
                            createDateTime(f_objAppointment.Start.Day,
                                                    f_objAppointment.Start.Month,
@@ -1725,8 +1711,6 @@ namespace RalvoVik.Model
             //END
             if (MessageClass.Calender_EndDate)
             {
-                DateTime dateTime = f_objAppointment.End;
-
                 strConvStrEndTimeYMD =
                            createDateTime(f_objAppointment.End.Day,
                                                    f_objAppointment.End.Month,
@@ -1743,12 +1727,12 @@ namespace RalvoVik.Model
             {
                 try
                 {
-                    if ((f_objAppointment as GenericMessageItem).Attachments != null && (f_objAppointment as GenericMessageItem).Attachments.Count > 0)
+                    if (f_objAppointment.Attachments != null && f_objAppointment.Attachments.Count > 0)
                     {
-                        strDupCheck += (f_objAppointment as GenericMessageItem).Attachments.Count.ToString();
-                        for (int i = 0; i < (f_objAppointment as GenericMessageItem).Attachments.Count; i++)
+                        strDupCheck += f_objAppointment.Attachments.Count.ToString();
+                        for (int i = 0; i < f_objAppointment.Attachments.Count; i++)
                         {
-                            Attachment objAttachment = (Attachment)(f_objAppointment as GenericMessageItem).Attachments[i];
+                            Attachment objAttachment = f_objAppointment.Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
                                 strDupCheck = strDupCheck + objAttachment.FileName + "-";
@@ -2089,7 +2073,6 @@ namespace RalvoVik.Model
             //BirthDay
             if (MessageClass.Contact_BirthDay)
             {
-                DateTime dateTime = f_objContactItem.Birthday;
                 strBirthday = createDateTime(f_objContactItem.Birthday.Day, f_objContactItem.Birthday.Month, f_objContactItem.Birthday.Second, f_objContactItem.Birthday.Minute, f_objContactItem.Birthday.Hour, f_objContactItem.Birthday.Year);
                 strDupCheck += strBirthday;
             }
@@ -2245,7 +2228,6 @@ namespace RalvoVik.Model
             //CreationTime
             if (MessageClass.Notes_CreationTime)
             {
-                DateTime dateTime = f_objNoteItem.CreationTime.Date;
                 strCreationTime = createDateTime(f_objNoteItem.CreationTime.Day, f_objNoteItem.CreationTime.Month, f_objNoteItem.CreationTime.Second, f_objNoteItem.CreationTime.Minute, f_objNoteItem.CreationTime.Hour, f_objNoteItem.CreationTime.Year);
                 strDupCheck += strCreationTime;
             }
@@ -2395,8 +2377,6 @@ namespace RalvoVik.Model
             //StartDate
             if (MessageClass.Journal_Start)
             {
-                DateTime dateTime = f_objJrnlItem.Start.Date;
-
                 strConvStrStartDateTimeYMD =
                     createDateTime(f_objJrnlItem.Start.Day, f_objJrnlItem.Start.Month, f_objJrnlItem.Start.Second, f_objJrnlItem.Start.Minute, f_objJrnlItem.Start.Hour, f_objJrnlItem.Start.Year);
 
@@ -2409,12 +2389,12 @@ namespace RalvoVik.Model
             {
                 try
                 {
-                    if ((f_objJrnlItem as GenericMessageItem).Attachments != null && (f_objJrnlItem as GenericMessageItem).Attachments.Count > 0)
+                    if (f_objJrnlItem.Attachments != null && f_objJrnlItem.Attachments.Count > 0)
                     {
-                        strDupCheck += (f_objJrnlItem as GenericMessageItem).Attachments.Count.ToString();
-                        for (int i = 0; i < (f_objJrnlItem as GenericMessageItem).Attachments.Count; i++)
+                        strDupCheck += f_objJrnlItem.Attachments.Count.ToString();
+                        for (int i = 0; i < f_objJrnlItem.Attachments.Count; i++)
                         {
-                            Attachment objAttachment = (Attachment)(f_objJrnlItem as GenericMessageItem).Attachments[i];
+                            Attachment objAttachment = f_objJrnlItem.Attachments[i];
                             if (!string.IsNullOrEmpty(objAttachment.FileName))
                             {
                                 strDupCheck = strDupCheck + objAttachment.FileName + "-";
@@ -2616,7 +2596,6 @@ namespace RalvoVik.Model
             string strConvStrDeadDateYMD = "";
             string strCompany = "";
             string strCategories = "";
-            int statusSign = 0;
 
             //Subject
             if (MessageClass.Task_Subject)
@@ -2633,8 +2612,6 @@ namespace RalvoVik.Model
             //StartDate
             if (MessageClass.Task_StartDate)
             {
-                DateTime dateTime = f_objTaskItem.StartDate.Date;
-
                 strConvStrStartDateYMD =
                     createDateTime(f_objTaskItem.StartDate.Day, f_objTaskItem.StartDate.Month, f_objTaskItem.StartDate.Second, f_objTaskItem.StartDate.Minute, f_objTaskItem.StartDate.Hour, f_objTaskItem.StartDate.Year);
 
@@ -2661,8 +2638,6 @@ namespace RalvoVik.Model
             //DueDate
             if (MessageClass.Task_DueDate)
             {
-                DateTime dateTime = f_objTaskItem.DueDate.Date;
-
                 strConvStrDeadDateYMD =
                     createDateTime(f_objTaskItem.DueDate.Day, f_objTaskItem.DueDate.Month, f_objTaskItem.DueDate.Second, f_objTaskItem.DueDate.Minute, f_objTaskItem.DueDate.Hour, f_objTaskItem.DueDate.Year);
 
@@ -2735,12 +2710,12 @@ namespace RalvoVik.Model
             {
                 try
                 {
-                    if ((f_objTaskItem as GenericMessageItem).Attachments != null && (f_objTaskItem as GenericMessageItem).Attachments.Count > 0)
+                    if (f_objTaskItem.Attachments != null && f_objTaskItem.Attachments.Count > 0)
                     {
-                        strDupCheck += (f_objTaskItem as GenericMessageItem).Attachments.Count.ToString();
-                        for (int i = 0; i < (f_objTaskItem as GenericMessageItem).Attachments.Count; i++)
+                        strDupCheck += f_objTaskItem.Attachments.Count.ToString();
+                        for (int i = 0; i < f_objTaskItem.Attachments.Count; i++)
                         {
-                            Attachment attachment = (Attachment)(f_objTaskItem as GenericMessageItem).Attachments[i];
+                            Attachment attachment = f_objTaskItem.Attachments[i];
                             if (!string.IsNullOrEmpty(attachment.FileName))
                             {
                                 strDupCheck = strDupCheck + attachment.FileName + "-";
@@ -2863,7 +2838,7 @@ namespace RalvoVik.Model
             string strFunctionName = "SelectNamingConvention";
             try
             {
-                string strReceivedDay, strReceivedMonth, strReceivedYear, strReceivedHour, strReceivedMinute, strReceivedSecond;
+                string strReceivedDay, strReceivedMonth, strReceivedYear;
                 switch (p_ItemType)
                 {
                     case "Mail":
@@ -2876,9 +2851,6 @@ namespace RalvoVik.Model
                                 strReceivedDay = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Day.ToString();
                                 strReceivedMonth = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Month.ToString();
                                 strReceivedYear = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.Mail)p_objItem).ReceivedDateTime.Second.ToString();
 
 
                                 m_NamingConv = ((TORTEZA.SysMessagingItems.Mail)p_objItem).Subject;
@@ -3020,9 +2992,6 @@ namespace RalvoVik.Model
                                 strReceivedDay = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Day.ToString();
                                 strReceivedMonth = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Month.ToString();
                                 strReceivedYear = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).ReceivedTime.Second.ToString();
 
 
                                 m_NamingConv = ((TORTEZA.SysMessagingItems.AppointmentItem)p_objItem).Subject;
@@ -3164,9 +3133,6 @@ namespace RalvoVik.Model
                                 strReceivedDay = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Day.ToString();
                                 strReceivedMonth = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Month.ToString();
                                 strReceivedYear = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).ReceivedTime.Second.ToString();
 
                                 m_NamingConv = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).Subject;
                                 m_SenderName = ((TORTEZA.SysMessagingItems.JournalItem)p_objItem).SenderName;
@@ -3305,9 +3271,6 @@ namespace RalvoVik.Model
                                 strReceivedDay = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Day.ToString();
                                 strReceivedMonth = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Month.ToString();
                                 strReceivedYear = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).ReceivedTime.Second.ToString();
 
                                 m_NamingConv = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).Subject;
                                 m_SenderName = ((TORTEZA.SysMessagingItems.TaskItem)p_objItem).SenderName;
@@ -3446,9 +3409,6 @@ namespace RalvoVik.Model
                                 strReceivedDay = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Day.ToString();
                                 strReceivedMonth = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Month.ToString();
                                 strReceivedYear = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Year.ToString();
-                                strReceivedHour = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Hour.ToString();
-                                strReceivedMinute = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Minute.ToString();
-                                strReceivedSecond = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).ReceivedTime.Second.ToString();
 
                                 m_NamingConv = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).Subject;
                                 m_SenderName = ((TORTEZA.SysMessagingItems.ContactItem)p_objItem).SenderName;
@@ -3564,8 +3524,7 @@ namespace RalvoVik.Model
                                         }
                                     case 7:
                                         {
-                                            string counter = GetLastCounterFromDestination(m_LastFolderPath);
-                                            m_NamingConv = counter;
+                                            m_NamingConv = GetLastCounterFromDestination(m_LastFolderPath);
                                             break;
                                         }
 
@@ -3727,14 +3686,12 @@ namespace RalvoVik.Model
             try
             {
                 string fileName = Path.GetFileName(finalValueToReturn);
-                string destinationPath = p_DestPath;
                 int cutTo = fileName.Length;
                 int finalLength = finalValueToReturn.Length;
                 finalLength = finalLength - 248;
                 cutTo = cutTo - finalLength;
                 fileName = fileName.Substring(0, cutTo);
-                finalValueToReturn = destinationPath + "\\" + fileName + ".EML";
-                int Test = finalValueToReturn.Length;
+                finalValueToReturn = p_DestPath + "\\" + fileName + ".EML";
             }
             catch (Exception)
             {
@@ -3773,9 +3730,7 @@ namespace RalvoVik.Model
 
             if (CheckIfFolderIsPresent(FinalFilePath))
             {
-                bool IsLongFilePathP = IsLongFilePath(FinalFilePath);
-
-                if (IsLongFilePathP)
+                if (IsLongFilePath(FinalFilePath))
                 {
                     FinalFilePath = GetShortFilePath(DestinationFolderPathTemp, FileNameWithoutExtension, ValidFileExtension);
                     if (IsLongFilePath(FinalFilePath))
@@ -4192,7 +4147,7 @@ namespace RalvoVik.Model
                 {
                     if (!string.IsNullOrEmpty(f_objMail.To))
                     {
-                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(f_objMail.To.ToString().Replace(" ", string.Empty));
+                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(f_objMail.To.Replace(" ", string.Empty));
                     }
                     else blchecksubj = false;
                 }
@@ -4203,7 +4158,7 @@ namespace RalvoVik.Model
                 {
                     if (!string.IsNullOrEmpty(f_objMail.CC))
                     {
-                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(f_objMail.CC.ToString().Replace(" ", string.Empty));
+                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(f_objMail.CC.Replace(" ", string.Empty));
                     }
                     else blchecksubj = false;
                 }
@@ -4272,9 +4227,6 @@ namespace RalvoVik.Model
             // true as a duplicate.
             try
             {
-                string strTempMsgPath = System.Windows.Forms.Application.StartupPath + "\\MSG";
-                string appendMsgFiles = strTempMsgPath + "\\Import.msg";
-
                 strFolderPath = p_ObjFolder.m_folderPath;
 
                 if (string.IsNullOrEmpty(strFolderPath))
@@ -4364,7 +4316,7 @@ namespace RalvoVik.Model
                 {
                      if (!string.IsNullOrEmpty(objEmailItem.To))
                     {
-                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.To.ToString().Replace(" ", string.Empty));
+                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.To.Replace(" ", string.Empty));
                     }
                 }
 
@@ -4373,7 +4325,7 @@ namespace RalvoVik.Model
                 {
                     if (!string.IsNullOrEmpty(objEmailItem.CC))
                     {
-                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.CC.ToString().Replace(" ", string.Empty));
+                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.CC.Replace(" ", string.Empty));
                     }
                 }
 
@@ -4382,7 +4334,7 @@ namespace RalvoVik.Model
                 {
                     if (!string.IsNullOrEmpty(objEmailItem.BCC))
                     {
-                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.BCC.ToString().Replace(" ", string.Empty));
+                        strDupCheck = strDupCheck + "," + GetEmailIDsSorted(objEmailItem.BCC.Replace(" ", string.Empty));
                     }
                 }
 
@@ -4426,16 +4378,16 @@ namespace RalvoVik.Model
                 string strAttachments = "";
                 if (MessageClass.Attachment)
                 {
-                    if ((objEmailItem as GenericMessageItem).Attachments != null)
+                    if (objEmailItem.Attachments != null)
                     {
-                        foreach (Attachment objAttachment in (objEmailItem as GenericMessageItem).Attachments)
+                        foreach (Attachment objAttachment in objEmailItem.Attachments)
                         {
                             strAttachments = strAttachments + objAttachment.DisplayName + "-";
                         }
                         strAttachments = strAttachments.TrimEnd('-');
 
                         if (!string.IsNullOrEmpty(strAttachments))
-                            strDupCheck = strDupCheck + "," + (objEmailItem as GenericMessageItem).Attachments.Count.ToString() + "," + strAttachments.Trim();
+                            strDupCheck = strDupCheck + "," + objEmailItem.Attachments.Count.ToString() + "," + strAttachments.Trim();
                     }
                 }
 
@@ -4456,8 +4408,6 @@ namespace RalvoVik.Model
 
                     }
                 }
-
-                int keyval = 0;
 
                 string sTempDup = strDupCheck;
 
@@ -4483,7 +4433,6 @@ namespace RalvoVik.Model
                     try
                     {
                         bDuplicateFound = true;
-                        keyval = 2;
                         // Commas are replaced in every field written below, because each line of
                         // the report is split on commas. For example "a,b" becomes "a_b".
                         if (m_objBatchOSTManager.m_SrcPath != null)
@@ -4609,7 +4558,6 @@ namespace RalvoVik.Model
         /// </summary>
         public int GetMaxPstSize()
         {
-            int maxPstSize;
             int defaultSize = 500;
 
             try
@@ -4763,7 +4711,6 @@ namespace RalvoVik.Model
         /// </summary>
         internal bool mergeContactItems(TORTEZA.SysMessagingItems.ContactItem ObjContact, TORTEZA.SysMessagingItems.Folder ObjFolder)
         {
-            int flag = 0;
             string strFirstName = null;
             string strLastName = null;
             String strDupCheck = "";
@@ -4892,14 +4839,12 @@ namespace RalvoVik.Model
                         if (bStoreKey == true)
                             m_DupItemsDataTable.Rows.Add(dr);
                     }
-                    flag = 1;
                 }
                 else
                 {
                     try
                     {
                         bDuplicateFound = true;
-                        flag = 2;
                         if (m_objBatchOSTManager.m_SrcPath != null)
                         {
                             if (m_objBatchOSTManager.m_SrcPath.Contains(","))
@@ -4973,7 +4918,6 @@ namespace RalvoVik.Model
         /// </summary>
         internal bool mergeDistributionItems(TORTEZA.SysMessagingItems.DistListItem ObjDistList, TORTEZA.SysMessagingItems.Folder ObjFolder)
         {
-            int flag = 0;
             bool bStoreKey;
             bool bDuplicateFound = false;
             string strFolderPath = null;
@@ -5052,14 +4996,12 @@ namespace RalvoVik.Model
                         if (bStoreKey == true)
                             m_DupItemsDataTable.Rows.Add(dr);
                     }
-                    flag = 1;
                 }
                 else
                 {
                     try
                     {
                         bDuplicateFound = true;
-                        flag = 2;
                         if (m_objBatchOSTManager.m_SrcPath != null)
                         {
                             if (m_objBatchOSTManager.m_SrcPath.Contains(","))
