@@ -160,7 +160,8 @@ namespace RalvoVik.Model
                         m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.APPEND;
                     else
                         m_objWriterParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.CREATE;
-                    // The writer receives MaxPSTSize in bytes, as set by CheckOutlookVersion.
+                    // The writer receives MaxPSTSize in bytes, as set for the run by MainForm (the
+                    // Outlook maximum, lowered by a ticked split size).
                     m_objWriterParams.SizeLimit = RalvoVik.Classes.MessageClass.MaxPSTSize;
                     objParams[0] = m_objWriterParams;
                     m_IsWrtResult = GetWriterObj(p_ExportType, strWriterFactoryName, p_WriterDllPath, objWriterManager, objParams);
@@ -181,8 +182,8 @@ namespace RalvoVik.Model
         }
 
         /// <summary>
-        /// Writer setup for per-item file exports. A change of destination clears f_objdict so
-        /// counters from the previous destination are not reused.
+        /// Writer setup for per-item file exports. A change of destination clears f_objdict, which
+        /// nothing fills or reads.
         /// </summary>
         public bool GetWriter(string p_ExportType, string p_SrcPath, string p_DestPath, string p_NamingConvention,int p_ConventionIndex)
         {
@@ -252,8 +253,8 @@ namespace RalvoVik.Model
 
                 if (m_IWriterObj != null)
                 {
-                    // Each handler is removed before it is added, so a writer obtained again
-                    // through a repeated GetWriter call does not fire the same handler twice.
+                    // The three Export handlers are removed before they are added, so a repeated
+                    // GetWriter call does not hook them twice; onExportFileNameChanged is only added.
                     m_IWriterObj.OnExportDriveFull -= new ExportDriveFull(m_IWriterObj_OnExportDriveFull);
                     m_IWriterObj.OnExportDriveFull += new ExportDriveFull(m_IWriterObj_OnExportDriveFull);
 
@@ -1089,8 +1090,8 @@ namespace RalvoVik.Model
 
         /// <summary>
         /// Only year, month and day reach the result, formatted as "yyyy-MM-dd". For example (7, 3,
-        /// 0, 0, 9, 2021) gives "2021-03-07". The second, minute and hour handling above has no
-        /// effect on the returned string.
+        /// 0, 0, 9, 2021) gives "2021-03-07". The second, minute and hour handling in the body has
+        /// no effect on the returned string.
         /// </summary>
         private string createDateTime(int p_iDay, int p_iMonth, int p_iSec, int p_iMin, int p_iHr, int p_iYear)
         {
@@ -1425,9 +1426,9 @@ namespace RalvoVik.Model
         }
         /// <summary>
         /// Used only for the numbered naming convention (index 7). When the folder path exceeds 250
-        /// characters, output is redirected to a short "BRASATRO" subfolder of p_ShortFolderPath,
-        /// unless that path already ends in "BRASATRO". The returned name is then the count of files
-        /// already there plus one.
+        /// characters, output is redirected to a "CDTPL" subfolder of p_ShortFolderPath, unless that
+        /// path already ends in "BRASATRO". The returned name is then the count of files already
+        /// there plus one.
         /// </summary>
         public string CheckIfFilePathIsLong(string p_FilePath, string p_ShortFolderPath, string f_FileNameFrmNmCn)
         {
@@ -2183,8 +2184,8 @@ namespace RalvoVik.Model
         }
 
         /// <summary>
-        /// Note version of the duplicate key. An empty body contributes nothing, and a size of zero
-        /// or less contributes nothing.
+        /// Note version of the duplicate key. With neither Body nor HTMLBody the body contributes
+        /// nothing, and a size of zero or less contributes nothing.
         /// </summary>
         private bool removeDuplicateNotesItemsCheck(NoteItem f_objNoteItem)
         {
@@ -2829,9 +2830,9 @@ namespace RalvoVik.Model
         }
 
         /// <summary>
-        /// Sets m_NamingConv from the item. Mail uses m_ConventionIndex; appointments, journals and
-        /// tasks use m_NewConventionIndex. An item with a null subject leaves the name from the
-        /// previous call in place.
+        /// Sets m_NamingConv from the item. Mail and contacts use m_ConventionIndex; appointments,
+        /// journals and tasks use m_NewConventionIndex. An item with a null subject leaves the name
+        /// from the previous call in place.
         /// </summary>
         public void SelectNamingConvention(object p_objItem, string p_ItemType)
         {
@@ -3612,7 +3613,7 @@ namespace RalvoVik.Model
 
         /// <summary>
         /// Caps the file name at 260 characters. When the folder part alone exceeds 248 characters,
-        /// it moves the file into a "BRASATRO" subfolder of p_DestPath. Each candidate gets a "(n)"
+        /// it moves the file into a "CDTPL" subfolder of p_DestPath. Each candidate gets a "(n)"
         /// suffix until no such file exists.
         /// </summary>
         public string ProcessLongPath(string p_Path, string p_DestPath)
@@ -3676,8 +3677,9 @@ namespace RalvoVik.Model
         }
 
         /// <summary>
-        /// Shortens the file name by exactly the number of characters the path exceeds 248. For
-        /// example a 260-character path loses 12 characters of its name. A negative cut length
+        /// Cuts the file name, counted with its ".EML", by the number of characters the path exceeds
+        /// 248, then appends ".EML" again under p_DestPath. For example, in the same folder a
+        /// 260-character path loses 8 characters of its name and ends at 252. A negative cut length
         /// throws and returns the input unchanged.
         /// </summary>
         public string ProcessFinalPath(string p_FinalPath, string p_DestPath)
@@ -4536,7 +4538,8 @@ namespace RalvoVik.Model
                 {
                     //Enabling Duplicate feature for both Merge and Join case.
                     m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
-                    // Convert.ToInt16 limits the setting to 32767; a missing setting gives 0.
+                    // Convert.ToInt16 throws for values above 32767 (the catch logs it); a missing
+                    // setting gives 0.
                     iMaxPstSizeGB = Convert.ToInt16(strMaxPstSize);
                     RalvoVik.Classes.MessageClass.Max_sizeSupportedByOutlook = iMaxPstSizeGB;
                     RalvoVik.Classes.MessageClass.MaxPSTSize = iMaxPstSizeGB * 1024 * 1024 * 1024;
