@@ -33,9 +33,9 @@ namespace RalvoVik
         internal bool processCompleted;
         internal bool IsStopCliked;
         private bool m_folderprocess;
-        private bool f_verifytabmergeclick, f_tabSelectFilter, f_tabSelectMergeJoin, f_tabSelectMerge;
+        private bool f_allowTabChange, f_tabSelectFilter, f_tabSelectMergeJoin, f_tabSelectMerge;
         private bool f_tabSelectAdd = true;
-        private bool m_filterType;
+        private bool m_itemTypesChosen;
         private bool m_flagSelectedFolder;
         private ArrayList m_FolderList = new ArrayList();
         internal bool m_newpstcreate;
@@ -52,7 +52,7 @@ namespace RalvoVik
         private DateRange dateRange;
         private List<DateTime> startDatelist = new List<DateTime>();
         private List<DateTime> endDateList = new List<DateTime>();
-        private DataTable dataTable = new DataTable();
+        private DataTable dateRangeTable = new DataTable();
         private TORTEZA.MailExaminerCommon.CheckItemType checkItemType;
         private string skipEmail;
         internal List<string> m_SkipEmailList = new List<string>();
@@ -76,8 +76,8 @@ namespace RalvoVik
             InitializeComponent();
             MessageClass.m_TempObjMainForm = this;
             m_IsDemoVersion = p_IsDemoVersion;
-            dataTable.Columns.Add("startdate", typeof(DateTime));
-            dataTable.Columns.Add("enddate", typeof(DateTime));
+            dateRangeTable.Columns.Add("startdate", typeof(DateTime));
+            dateRangeTable.Columns.Add("enddate", typeof(DateTime));
             m_objMainFormPresenter = new MainFormPresenter(this, m_IsDemoVersion);
             // Reads MaxPstSize (GB) and adds the duplicate-key column; it must run exactly once.
             m_objMainFormPresenter.CheckOutlookDetails();

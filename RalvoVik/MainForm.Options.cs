@@ -38,7 +38,7 @@ namespace RalvoVik
             // A range is refused when the same start and end were added together before.
             if (startDatelist.Count != 0 && endDateList.Count != 0)
             {
-                foreach (DataRow row in dataTable.Select())
+                foreach (DataRow row in dateRangeTable.Select())
                 {
                     if (row["startdate"].Equals(startDate) && row["enddate"].Equals(endDate))
                     {
@@ -50,10 +50,10 @@ namespace RalvoVik
             // The grid, the data table and the two date lists are each added to here, so all four
             // hold the same ranges in the same order.
             sysDataGridView1.Rows.Add(startDate, endDate);
-            DataRow dr = dataTable.NewRow();
+            DataRow dr = dateRangeTable.NewRow();
             dr["startdate"] = startDate;
             dr["enddate"] = endDate;
-            dataTable.Rows.Add(dr);
+            dateRangeTable.Rows.Add(dr);
             startDatelist.Add(startDate);
             endDateList.Add(endDate);
 
@@ -230,22 +230,22 @@ namespace RalvoVik
                     // The row is taken out of the grid before its cells are read. The cell values
                     // are still reachable through the removed row object.
                     sysDataGridView1.Rows.RemoveAt(item.Index);
-                    DateTime datetimex1 = (DateTime)item.Cells[0].Value; //Startdate
-                    DateTime datetimex2 = (DateTime)item.Cells[1].Value; //Enddate
+                    DateTime startDate = (DateTime)item.Cells[0].Value;
+                    DateTime endDate = (DateTime)item.Cells[1].Value;
                     // Select() returns a snapshot array, so calling Delete on a matching row does
                     // not disturb the enumeration. Every row with both dates equal is marked
                     // deleted.
-                    foreach (DataRow dr in dataTable.Select())
+                    foreach (DataRow dr in dateRangeTable.Select())
                     {
-                        if (dr["startdate"].Equals(datetimex1) && dr["enddate"].Equals(datetimex2))
+                        if (dr["startdate"].Equals(startDate) && dr["enddate"].Equals(endDate))
                         {
                             dr.Delete();
                         }
                     }
                     // List.Remove drops only the first equal date, which matches adding one entry
                     // per range.
-                    startDatelist.Remove(datetimex1);
-                    endDateList.Remove(datetimex2);
+                    startDatelist.Remove(startDate);
+                    endDateList.Remove(endDate);
                 }
             }
             catch (Exception er)
@@ -323,17 +323,15 @@ namespace RalvoVik
                 }
                 btnselectNext.Enabled = true;
                 txtdestMergeNew.Visible = true;
-                // The default destination is the Desktop folder, even though the variable is named
-                // myDocuments.
-                String myDocuments = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                txtdestMergeNew.Text = myDocuments;
-                dest = myDocuments;
+                String desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                txtdestMergeNew.Text = desktopPath;
+                dest = desktopPath;
                 m_destinationDirPath = null;
                 m_DestinationPath = null;
-                txtdestMergeNew.Text = myDocuments;
+                txtdestMergeNew.Text = desktopPath;
                 // The same folder is used as the destination and as the report location.
-                m_DestinationPath = myDocuments;
-                m_ReportDestPath = myDocuments;
+                m_DestinationPath = desktopPath;
+                m_ReportDestPath = desktopPath;
                 // Folder selections made earlier are cleared, so a new merge starts with no chosen
                 // folders.
                 m_FolderList.Clear();
@@ -559,12 +557,11 @@ namespace RalvoVik
             }
             SetFileButtons();
         }
-        private void SearchFilesForm_EventAddDataTableLstOfFiles(DataTable dataTable)
+        private void SearchFilesForm_EventAddDataTableLstOfFiles(DataTable p_dtLstFiles)
         {
-            DataTable dtLstFiles = dataTable;
             try
             {
-                foreach (DataRow dr in dtLstFiles.Rows)
+                foreach (DataRow dr in p_dtLstFiles.Rows)
                 {
                     // Column 0 holds the selection flag and column 2 the file path. Only ticked
                     // rows with a non-empty path are added.
@@ -648,7 +645,7 @@ namespace RalvoVik
                             m_objMainFormPresenter.m_objBatchOSTManager.m_iPercentage = 0f;
                             m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_AllItemcnt = 0;
                             m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_FolderDuplicateCntGridV = 0;
-                            f_verifytabmergeclick = true;
+                            f_allowTabChange = true;
                             txtdestMergeNew.Clear();
                             txbDestExistingpst.Clear();
                             txbDestExistingpst.Text = "";
@@ -756,12 +753,11 @@ namespace RalvoVik
             {
                 if (SysUtil.ShowAlert(MessageClass.strAppName, "Do you want to activate the product using new activation key?", Choice.YesNo, IconType.Question) == DialogResult.Yes)
                 {
-                    // The path is the executable's own folder, although the variable is named
-                    // MyDocumentsPath. Deleting the stored customer details file there makes the
+                    // Deleting the stored customer details file in the executable's folder makes the
                     // product ask for activation again.
-                    string MyDocumentsPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+                    string appFolderPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
                     
-                    ValidateParameters.DeletePCFFile(MyDocumentsPath + "\\CustomerDetails.pcf");
+                    ValidateParameters.DeletePCFFile(appFolderPath + "\\CustomerDetails.pcf");
                     
                 }
                 else

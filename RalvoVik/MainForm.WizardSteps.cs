@@ -53,12 +53,12 @@ namespace RalvoVik
                 {
                     m_objLogFile.Error(CLASS_NAME + " ->btn_stopMerge_Click", ex);
                 }
-                string strCppProcess = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
-                foreach (System.Diagnostics.Process _P in System.Diagnostics.Process.GetProcesses())
+                string nameOfProcess = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
+                foreach (System.Diagnostics.Process proc in System.Diagnostics.Process.GetProcesses())
                 {
-                    if (_P.ProcessName.StartsWith(strCppProcess))
+                    if (proc.ProcessName.StartsWith(nameOfProcess))
                     {
-                        _P.Kill();
+                        proc.Kill();
                     }
                 }
             }
@@ -108,16 +108,16 @@ namespace RalvoVik
         private void ToolStripMenuItem_AddFolder_Click(object sender, EventArgs e)
         {
             string t_strMethod_Name = "ToolStripMenuItem_AddFolder_Click";
-            FolderBrowserDialog desktopFolder = null;
+            FolderBrowserDialog folderDialog = null;
             try
             {
-                desktopFolder = new FolderBrowserDialog();
-                desktopFolder.ShowNewFolderButton = false;
-                desktopFolder.ShowDialog();
+                folderDialog = new FolderBrowserDialog();
+                folderDialog.ShowNewFolderButton = false;
+                folderDialog.ShowDialog();
 
-                if (!string.IsNullOrEmpty(desktopFolder.SelectedPath))
+                if (!string.IsNullOrEmpty(folderDialog.SelectedPath))
                 {
-                    AddFiles(new string[] { desktopFolder.SelectedPath });
+                    AddFiles(new string[] { folderDialog.SelectedPath });
                 }
 
                 if (dataGridView_Display.RowCount > 0)
@@ -198,7 +198,7 @@ namespace RalvoVik
         {
             f_tabSelectMerge = false;
             f_tabSelectFilter = true;
-            f_verifytabmergeclick = true;
+            f_allowTabChange = true;
             if (m_folderprocess == true)
             {
                 SysUtil.ShowAlert("PrinoVex PST Merge", " Folder still loading please do not proceed.");
@@ -291,7 +291,7 @@ namespace RalvoVik
                         combOutlookProfile.Items.Clear();
                     }
                     stopScan();
-                    f_verifytabmergeclick = true;
+                    f_allowTabChange = true;
                     tabMergeOST.SelectedTab = tpAdd;
                 }
             }
@@ -322,9 +322,9 @@ namespace RalvoVik
 
         private void button4_Click(object sender, EventArgs e)
         {
-            f_verifytabmergeclick = true;
+            f_allowTabChange = true;
             tabMergeOST.SelectedTab = tpMerge;
-            m_filterType = false;
+            m_itemTypesChosen = false;
         }
 
         private void sysButton1_Click(object sender, EventArgs e)
@@ -412,7 +412,7 @@ namespace RalvoVik
             f_tabSelectMerge = true;
             tveFolderList.Enabled = true;
             label_TreeView.Visible = true;
-            f_verifytabmergeclick = true;
+            f_allowTabChange = true;
             try
             {
                 try
@@ -477,16 +477,16 @@ namespace RalvoVik
                         }
                     }
                 }
-                catch (Exception t_objException3)
+                catch (Exception ex)
                 {
-                    m_objLogFile.Error(CLASS_NAME + " outlookProfileAdd->", t_objException3);
+                    m_objLogFile.Error(CLASS_NAME + " outlookProfileAdd->", ex);
                 }
 
 
 
                 BackgroundWorker objBagW = new BackgroundWorker();
-                objBagW.DoWork += new DoWorkEventHandler(f_objBagW_DoWork);
-                objBagW.RunWorkerCompleted += new RunWorkerCompletedEventHandler(F_objBagW_RunWorkerCompleted);
+                objBagW.DoWork += new DoWorkEventHandler(FolderScanWorker_DoWork);
+                objBagW.RunWorkerCompleted += new RunWorkerCompletedEventHandler(FolderScanWorker_RunWorkerCompleted);
                 objBagW.RunWorkerAsync();
 
                 if (radioButtonMerge.Checked)
@@ -531,7 +531,7 @@ namespace RalvoVik
             }
         }
 
-        private void F_objBagW_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void FolderScanWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             m_folderprocess = false;
             pictureBox1.Visible = false;
@@ -598,7 +598,7 @@ namespace RalvoVik
             f_tabSelectMergeJoin = true;
             btn_Home.Enabled = false;
             checkItemType = new TORTEZA.MailExaminerCommon.CheckItemType();
-            f_verifytabmergeclick = true;
+            f_allowTabChange = true;
             if (m_removeDuplicateFlag)
             {
                 m_objLogFile.Error("================Filter Applied=============== ");
@@ -670,7 +670,7 @@ namespace RalvoVik
 
                 if (chbMailFilter.Checked || ckbCalFilter.Checked || chbTaskFilter.Checked || chbContactsFilter.Checked || chbNotesFilter.Checked || chbJournalFilter.Checked)
                 {
-                    m_filterType = true;
+                    m_itemTypesChosen = true;
                 }
 
             }
@@ -768,12 +768,12 @@ namespace RalvoVik
             tabMergeOST.SelectedTab = tbMergeJoin;
             btnstop.Text = "Stop";
             BackgroundWorker objBGWork = new BackgroundWorker();
-            objBGWork.DoWork += new DoWorkEventHandler(F_objBGWork_DoWork);
-            objBGWork.RunWorkerCompleted += new RunWorkerCompletedEventHandler(F_objBGWork_RunWorkerCompleted);
+            objBGWork.DoWork += new DoWorkEventHandler(MergeWorker_DoWork);
+            objBGWork.RunWorkerCompleted += new RunWorkerCompletedEventHandler(MergeWorker_RunWorkerCompleted);
             objBGWork.RunWorkerAsync();
         }
 
-        private void F_objBGWork_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void MergeWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
@@ -861,10 +861,10 @@ namespace RalvoVik
             }
         }
 
-        private void F_objBGWork_DoWork(object sender, DoWorkEventArgs e)
+        private void MergeWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             m_bProcessFlagStart = true;
-            m_objMainFormPresenter.m_objBatchOSTManager.MergePSTStart(m_FolderList, mergejoinoption, m_objMainFormPresenter.m_objBatchOSTManager.f_folderPath, checkItemType, dataTable, pstFilePassword);
+            m_objMainFormPresenter.m_objBatchOSTManager.MergePSTStart(m_FolderList, mergejoinoption, m_objMainFormPresenter.m_objBatchOSTManager.f_folderPath, checkItemType, dateRangeTable, pstFilePassword);
         }
 
         private void checkBox5_CheckedChanged(object sender, EventArgs e)

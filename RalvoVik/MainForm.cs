@@ -46,10 +46,10 @@ namespace RalvoVik
         /// <returns></returns>
         internal string GetOutlookBitFormat()
         {
-            // The method returns version, not bitness, so it stays empty unless a Bitness value of
-            // exactly x86 or x64 (in any case) is found.
-            string bitness = "";
-            string version = "";
+            // bitFormat is what the method returns. It stays empty unless a Bitness value of exactly
+            // x86 or x64 (in any case) is found.
+            string bitnessValue = "";
+            string bitFormat = "";
             try
             {
                 // A 32-bit process (pointer size 4) reports x86 at once and never reads the
@@ -57,93 +57,93 @@ namespace RalvoVik
                 bool Is64Bit = (IntPtr.Size == 8);
                 if (Is64Bit == false)
                 {
-                    return bitness = "x86";
+                    return bitnessValue = "x86";
                 }
 
                 // Office keys are tried in order 14.0, 15.0, then 16.0. Each later key is read
                 // only while no Bitness value has been found yet.
-                string s = @"SOFTWARE\Microsoft\Office\14.0\Outlook";// for 2010
+                string keyPath = @"SOFTWARE\Microsoft\Office\14.0\Outlook";// for 2010
                 // The key is opened read-only. A missing key gives null and falls through to the
                 // next version.
-                RegistryKey delkey = Registry.LocalMachine.OpenSubKey(s, false);
-                if (delkey != null)
+                RegistryKey outlookKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+                if (outlookKey != null)
                 {
-                    string[] arrValues = delkey.GetValueNames();
+                    string[] arrValues = outlookKey.GetValueNames();
                     if (arrValues != null && arrValues.Contains("Bitness"))
                     {
-                        // A Bitness value outside x86 and x64 still fills bitness, so later
+                        // A Bitness value outside x86 and x64 still fills bitnessValue, so later
                         // versions are skipped and the method returns an empty string.
-                        bitness = (string)delkey.GetValue("Bitness");
-                        switch (bitness.ToLower())
+                        bitnessValue = (string)outlookKey.GetValue("Bitness");
+                        switch (bitnessValue.ToLower())
                         {
                              case "x86":
-                                version = "x86";
+                                bitFormat = "x86";
                                  break;
                              case "x64":
-                                version = "x64";
+                                bitFormat = "x64";
                                  break;
                         }
                     }
-                    delkey.Close();
+                    outlookKey.Close();
                 }
                 // Reached only when 14.0 had no usable Bitness value.
-                if (string.IsNullOrEmpty(bitness))
+                if (string.IsNullOrEmpty(bitnessValue))
                 {
-                    s = @"SOFTWARE\Microsoft\Office\15.0\Outlook";// for 2013
-                    delkey = Registry.LocalMachine.OpenSubKey(s, false);
-                    if (delkey != null)
+                    keyPath = @"SOFTWARE\Microsoft\Office\15.0\Outlook";// for 2013
+                    outlookKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+                    if (outlookKey != null)
                     {
-                        string[] arrValues = delkey.GetValueNames();
+                        string[] arrValues = outlookKey.GetValueNames();
                         if (arrValues != null && arrValues.Contains("Bitness"))
                         {
-                            bitness = (string)delkey.GetValue("Bitness");
-                            switch (bitness.ToLower())
+                            bitnessValue = (string)outlookKey.GetValue("Bitness");
+                            switch (bitnessValue.ToLower())
                             {
                                 case "x86":
-                                    version = "x86";
+                                    bitFormat = "x86";
                                     break;
                                 case "x64":
-                                    version = "x64";
+                                    bitFormat = "x64";
                                     break;
                             }
                         }
-                        delkey.Close();
+                        outlookKey.Close();
                     }
                 }
 
                 // Reached only when neither 14.0 nor 15.0 had a Bitness value.
-                if (string.IsNullOrEmpty(bitness))
+                if (string.IsNullOrEmpty(bitnessValue))
                 {
-                    s = @"SOFTWARE\Microsoft\Office\16.0\Outlook";// for 2016
-                    delkey = Registry.LocalMachine.OpenSubKey(s, false);
-                    if (delkey != null)
+                    keyPath = @"SOFTWARE\Microsoft\Office\16.0\Outlook";// for 2016
+                    outlookKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+                    if (outlookKey != null)
                     {
-                        string[] arrValues = delkey.GetValueNames();
+                        string[] arrValues = outlookKey.GetValueNames();
                         if (arrValues != null && arrValues.Contains("Bitness"))
                         {
-                            bitness = (string)delkey.GetValue("Bitness");
-                            switch (bitness.ToLower())
+                            bitnessValue = (string)outlookKey.GetValue("Bitness");
+                            switch (bitnessValue.ToLower())
                             {
                                 case "x86":
-                                    version = "x86";
+                                    bitFormat = "x86";
                                     break;
                                 case "x64":
-                                    version = "x64";
+                                    bitFormat = "x64";
                                     break;
                             }
                         }
-                        delkey.Close();
+                        outlookKey.Close();
                     }
                 }
             }
             catch (Exception ex)
             {
-                // Any registry failure is logged here. The method then returns whatever version
+                // Any registry failure is logged here. The method then returns whatever bitFormat
                 // was set before the failure, possibly an empty string.
                 m_objLogFile.Error(" PstMergeFrmClass - GetOutlookBitFormat() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
             }
-            return version;
+            return bitFormat;
         }
 
         #region ---------------Events------------------
@@ -580,8 +580,8 @@ namespace RalvoVik
                     objBG = new BackgroundWorker();
                     // The same JoinPST call is used for every mode. The selected radio button and
                     // MessageClass flags tell the manager what to do.
-                    objBG.DoWork += new DoWorkEventHandler(f_objBG_DoWork);
-                    objBG.RunWorkerCompleted += new RunWorkerCompletedEventHandler(f_objBG_RunWorkerCompleted);
+                    objBG.DoWork += new DoWorkEventHandler(QuickMergeWorker_DoWork);
+                    objBG.RunWorkerCompleted += new RunWorkerCompletedEventHandler(QuickMergeWorker_RunWorkerCompleted);
                     objBG.RunWorkerAsync();
                     // Switching to the progress tab relies on the flags set above, which
                     // tabControl1_Selecting checks.
@@ -618,7 +618,7 @@ namespace RalvoVik
         /// <summary>
         /// Runs on the UI thread after the worker ends, whether the work succeeded or threw.
         /// </summary>
-        private void f_objBG_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void QuickMergeWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
@@ -686,11 +686,11 @@ namespace RalvoVik
         /// <summary>
         /// Runs on a worker thread, so it must not touch form controls directly.
         /// </summary>
-        private void f_objBG_DoWork(object sender, DoWorkEventArgs e)
+        private void QuickMergeWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             m_objMainFormPresenter.m_objBatchOSTManager.JoinPST();
         }
-        private void f_objBagW_DoWork(object sender, DoWorkEventArgs e)
+        private void FolderScanWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Marks a folder job as running. tabControl1_Selecting then blocks tab changes until
             // the completion handler clears the flag.
@@ -716,18 +716,18 @@ namespace RalvoVik
             try
             {
                 var directory = new DirectoryInfo(p_strTempPath);
-                foreach (System.IO.DirectoryInfo f1 in directory.GetDirectories())
+                foreach (System.IO.DirectoryInfo subDir in directory.GetDirectories())
                 {
-                    string Fname = f1.FullName;
-                    if (Directory.Exists(Fname))
+                    string subDirPath = subDir.FullName;
+                    if (Directory.Exists(subDirPath))
                     {
                         // Recursion clears the subfolder's own files, so the subfolder is empty by
                         // the time the check below runs.
-                        ProcessTempPath(Fname);
+                        ProcessTempPath(subDirPath);
                     }
-                    if (File.Exists(Fname))
+                    if (File.Exists(subDirPath))
                     {
-                        foreach (System.IO.FileInfo fi in f1.GetFiles())
+                        foreach (System.IO.FileInfo fi in subDir.GetFiles())
                         {
                             fi.Delete();
                         }
@@ -736,9 +736,9 @@ namespace RalvoVik
 
                     // A subfolder that still holds something, for example a locked file, is left
                     // in place rather than forced.
-                    if (Directory.GetFiles(Fname).Length == 0 && Directory.GetDirectories(Fname).Length == 0)
+                    if (Directory.GetFiles(subDirPath).Length == 0 && Directory.GetDirectories(subDirPath).Length == 0)
                     {
-                        f1.Delete();
+                        subDir.Delete();
                     }
                 }
                 foreach (System.IO.FileInfo fi1 in directory.GetFiles())
@@ -798,8 +798,8 @@ namespace RalvoVik
             #region --- Local data varriable ---
             double _finalSizeofDest = 0.0;
             double _totalFreeSpace = 0.0;
-            double _temp = 0.0;
-            double _temp1 = 0.0;
+            double wholeMB = 0.0;
+            double remainderKB = 0.0;
             #endregion --- Local data varriable ---
             try
             {
@@ -807,10 +807,10 @@ namespace RalvoVik
                 // share.
                 DriveInfo di = new DriveInfo(Path.GetPathRoot(p_strDestPath));
                 _totalFreeSpace = di.TotalFreeSpace;
-                _temp = Math.Floor(_totalFreeSpace / 1048576);
-                _temp1 = (_totalFreeSpace % 1048576) / 1024;
+                wholeMB = Math.Floor(_totalFreeSpace / 1048576);
+                remainderKB = (_totalFreeSpace % 1048576) / 1024;
                 // For example, 10,737,418,240 free bytes gives 10240 MB, which is 10 GB.
-                _finalSizeofDest = Math.Round(((_temp + (_temp1 / 1024)) / 1024), 2);
+                _finalSizeofDest = Math.Round(((wholeMB + (remainderKB / 1024)) / 1024), 2);
             }
             catch (Exception)
             {
@@ -1111,19 +1111,19 @@ namespace RalvoVik
         private void tabControl1_Selecting(object sender, TabControlCancelEventArgs e)
         {
             
-            // Tab changes are allowed only once per setting of f_verifytabmergeclick. Any other
+            // Tab changes are allowed only once per setting of f_allowTabChange. Any other
             // attempt, such as a click by the user, is cancelled.
-            if (!f_verifytabmergeclick)
+            if (!f_allowTabChange)
             {
                 e.Cancel = true;
-                f_verifytabmergeclick = false;
+                f_allowTabChange = false;
             }
             else
             {
-                if (f_verifytabmergeclick == true)
+                if (f_allowTabChange == true)
                 {
                     // The guard is cleared so that the next tab change needs code to set it again.
-                    f_verifytabmergeclick = false;
+                    f_allowTabChange = false;
                 }
 
                 // Opening the progress tab with no rows is refused unless a job has started.
@@ -1143,7 +1143,7 @@ namespace RalvoVik
                     e.Cancel = true;//"Please select ost  file(s) to filter data.";
                     return;
                 }
-                else if (tabMergeOST.SelectedTab == tbMergeJoin && !m_filterType && !m_bProcessFlagStart)
+                else if (tabMergeOST.SelectedTab == tbMergeJoin && !m_itemTypesChosen && !m_bProcessFlagStart)
                 {
                     e.Cancel = true;//"Please select  ost respective operation.";
                     return;
