@@ -73,8 +73,6 @@ namespace RalvoVik
         {
             try
             {
-                TreeNode TV = e.Node;
-                TreeNode RootNode = getRootFolder(e.Node);
                 if (e.Node.Checked)
                 {
                     try
@@ -260,8 +258,7 @@ namespace RalvoVik
             openfile.Filter = "PST Files (*.pst)|*.PST";
             if (openfile.ShowDialog() == DialogResult.OK)
             {
-                string[] filename = openfile.FileNames;
-                txbDestExistingpst.Text = filename[0];
+                txbDestExistingpst.Text = openfile.FileNames[0];
                 m_DestinationPath = txbDestExistingpst.Text;
                 existingPstDestinationFilePath = m_DestinationPath;
                 FileInfo fi = new FileInfo(txbDestExistingpst.Text);

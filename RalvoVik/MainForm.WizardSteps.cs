@@ -107,7 +107,6 @@ namespace RalvoVik
 
         private void ToolStripMenuItem_AddFolder_Click(object sender, EventArgs e)
         {
-            string t_strMethod_Name = "ToolStripMenuItem_AddFolder_Click";
             FolderBrowserDialog folderDialog = null;
             try
             {
@@ -135,8 +134,6 @@ namespace RalvoVik
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            string keyValue = keyData.ToString();
-
             switch (keyData.ToString())
             {
                 case "M, Alt":
@@ -573,9 +570,6 @@ namespace RalvoVik
 
         private void tveFolderList_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            TreeNode rootNode = getRootFolder(e.Node);
-            string fullFolPath = e.Node.FullPath;
-            fullFolPath = fullFolPath.Substring(fullFolPath.IndexOf('\\') + 1);
         }
 
         private TreeNode getRootFolder(TreeNode p_node)

@@ -54,10 +54,9 @@ namespace RalvoVik
             {
                 // A 32-bit process (pointer size 4) reports x86 at once and never reads the
                 // registry.
-                bool Is64Bit = (IntPtr.Size == 8);
-                if (Is64Bit == false)
+                if (IntPtr.Size != 8)
                 {
-                    return bitnessValue = "x86";
+                    return "x86";
                 }
 
                 // Office keys are tried in order 14.0, 15.0, then 16.0. Each later key is read
@@ -413,7 +412,6 @@ namespace RalvoVik
 
                     // Paths that pass the pattern are used as typed. The folder is created below
                     // if it does not exist.
-                    destpath = String.Empty;
                     destpath = txtSavePst.Text;
                     m_ReportDestPath = m_strfoldrPath = txtSavePst.Text;
 
@@ -526,9 +524,6 @@ namespace RalvoVik
                         }
                     }
                     double freesize = 0.0;
-
-
-                    double totalFileSize = 0.0;
                     
                     // GetFreeSpace returns gigabytes, so multiplying by 1024 gives megabytes.
                     freesize = GetFreeSpace(txtSavePst.Text);
