@@ -638,7 +638,7 @@ namespace RalvoVik
                     {
                         try
                         {
-                            // The counters of a running job are left to it.
+                            // Resets the finished run's counters for the next run.
                             m_objMainFormPresenter.m_objBatchOSTManager.m_iPercentage = 0f;
                             m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_AllItemcnt = 0;
                             m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager.m_FolderDuplicateCntGridV = 0;

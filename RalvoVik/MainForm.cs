@@ -31,8 +31,7 @@ using System.Data.SqlClient;
 namespace RalvoVik
 {
     /// <summary>
-    /// Class Name - PstMergeFrmClass
-    /// Note - class which is used as form's code behind
+    /// Main window of the program (partial; see MainForm.*.cs).
     /// </summary>
     public partial class MainForm : System.Windows.Forms.Form
     {
@@ -41,7 +40,7 @@ namespace RalvoVik
         /// Method Name            :   GetOutlookBitFormat
         /// Method Parameters      :   none
         /// Method Returns         :   string
-        /// Method Purpose         :   to get outlook bit registry path
+        /// Method Purpose         :   returns Outlook's bitness: x86, x64 or empty
         /// </summary>
         /// <returns></returns>
         internal string GetOutlookBitFormat()
@@ -150,10 +149,7 @@ namespace RalvoVik
         #region ---------Application Start Events---------
 
         /// <summary>
-        /// Method Name            :   Menu [Exit] Click:
-        /// Method Parameters      :   none
-        /// Method Returns         :   void
-        /// Method Purpose         :   to exit form
+        /// Exit menu item: closes the form.
         /// </summary>
         private void ToolStripMenuItem_Exit_Click(object sender,EventArgs e)
         {
@@ -166,10 +162,7 @@ namespace RalvoVik
 
       
         /// <summary>
-        /// Method Name            :   dataGridView_Display_CellContentClick
-        /// Method Parameters      :   none
-        /// Method Returns         :   void
-        /// Method Purpose         :   no use
+        /// Empty handler.
         /// </summary>
         private void dataGridView_Display_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
@@ -180,7 +173,7 @@ namespace RalvoVik
         #region ---------Radio ButtonEvents---------
 
         /// <summary>
-        /// Method Name            :   RadioButtonJoin_CheckedChanged
+        /// Method Name            :   radioButtonJoin_CheckedChanged
         /// Method Parameters      :   sender - object, e - event arguement
         /// Method Returns         :   void
         /// Method Purpose         :   changes join radiobutton 
@@ -220,7 +213,7 @@ namespace RalvoVik
         }
 
         /// <summary>
-        /// Method Name            :   RadioButtonMerge_CheckedChanged
+        /// Method Name            :   radioButtonMerge_CheckedChanged
         /// Method Parameters      :   sender - object, e - event arguement
         /// Method Returns         :   void
         /// Method Purpose         :   to consider radiobutton selection in merge mail events
@@ -291,10 +284,7 @@ namespace RalvoVik
         #region --------browse button---------
 
         /// <summary>
-        /// Method Name            :   btn_Browse [User Addition] : pValidRow_Click 
-        /// Method Parameters      :    none
-        /// Method Returns         :   void
-        /// Method Purpose         :   to open folder path to save new merged pst
+        /// Lets the user choose the folder where the new merged PST is saved.
         /// </summary>
         private void btn_Browse_Click(object sender,EventArgs e)
         {
@@ -336,10 +326,7 @@ namespace RalvoVik
         #region --------cancel button---------
 
         /// <summary>
-        /// Method Name            :   btn_Cancel_Click
-        /// Method Parameters      :    none
-        /// Method Returns         :   void
-        /// Method Purpose         :   to close the form
+        /// Closes the form.
         /// </summary>
         private void btn_Cancel_Click(object sender,EventArgs e)
         {
@@ -358,11 +345,7 @@ namespace RalvoVik
         #region ---------MERGE PST---------
 
         /// <summary>
-        /// Method Name            :   btn_MergePST_Click [conversion Start] : btn_MergePST_Click 
-        /// Method Parameters      :    none
-        /// Method Returns         :   void
-        /// Method Purpose         :   to proceed when user clicks merge pst button, if validated get fine lse
-        /// stop process
+        /// Checks the Quick Merge inputs and, if they pass, starts the merge on a background worker.
         /// </summary>
         private void btn_MergePST_Click(object sender, EventArgs e)
         {
@@ -415,8 +398,8 @@ namespace RalvoVik
                     destpath = txtSavePst.Text;
                     m_ReportDestPath = m_strfoldrPath = txtSavePst.Text;
 
-                    // These flags are read by tabControl1_Selecting to allow or block moving to
-                    // the progress tabs.
+                    // tabControl1_Selecting reads m_bProcessFlag to allow or block moving to the
+                    // Merge/Join page (tbMergeJoin). m_bInitialProcessFlag is never read.
                     m_bProcessFlag = true;
                     m_bInitialProcessFlag = true;
 
@@ -578,8 +561,8 @@ namespace RalvoVik
                     objBG.DoWork += new DoWorkEventHandler(QuickMergeWorker_DoWork);
                     objBG.RunWorkerCompleted += new RunWorkerCompletedEventHandler(QuickMergeWorker_RunWorkerCompleted);
                     objBG.RunWorkerAsync();
-                    // Switching to the progress tab relies on the flags set above, which
-                    // tabControl1_Selecting checks.
+                    // Asks for the Select Folders page (tpMerge); tabControl1_Selecting decides
+                    // whether the switch happens.
                     tabMergeOST.SelectedTab = tpMerge;
                 }
             }
@@ -889,7 +872,7 @@ namespace RalvoVik
         /// Method Name            :   domainUpDown_Size_Validated [ Validated] : domainUpDown_Size_Validated 
         /// Method Parameters      :    sender-object, e-eventargs
         /// Method Returns         :   void
-        /// Method Purpose         :   to assign text as 50 if textbox is empty
+        /// Method Purpose         :   default size for an empty box: 50 for MB, 1 for GB
         /// </summary>
         private void domainUpDown_Size_Validated(object sender, EventArgs e)
         {
@@ -968,8 +951,8 @@ namespace RalvoVik
                     // after that.
                     m_MD5_PropertiesObj.ShowDialog();
                     // In Merge mode, the mail flags already in MessageClass are pushed into the
-                    // dialog, and all contact flags are cleared. This way only mail fields decide
-                    // what counts as a duplicate.
+                    // dialog, and all contact flags except CompanyName are cleared. This way only
+                    // mail fields decide what counts as a duplicate.
                     if (radioButtonMerge.Checked)
                     {
                         m_MD5_PropertiesObj.BCC_Property = MessageClass.BCC_Property;
@@ -996,8 +979,8 @@ namespace RalvoVik
                     {
 
 
-                        // In contact mode, the contact check boxes become the duplicate key, and
-                        // all mail flags are cleared.
+                        // In Join or contact mode, the contact check boxes become the duplicate key,
+                        // and all mail flags are cleared.
                         MessageClass.CompanyName = objContFiled.Comapny_checkbox.Checked;
                         MessageClass.EmailID = objContFiled.Emailid_checkbox.Checked;
                         MessageClass.EmailID2 = objContFiled.Emailid2_Ckeckbox.Checked;
@@ -1066,10 +1049,7 @@ namespace RalvoVik
         #region --------support contact link click---------
 
         /// <summary>
-        /// Method Name            :    [Support Link] supportToolStripMenuItem_DropDownItemClicked : supportToolStripMenuItem_DropDownItemClicked
-        /// Method Parameters      :  sender-object, e-event argument
-        /// Method Returns         :  void
-        /// Method Purpose         :  to proceed when user clicks support link
+        /// Support menu item: opens the support link from the config (SupportLink).
         /// </summary>
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -1121,7 +1101,8 @@ namespace RalvoVik
                     f_allowTabChange = false;
                 }
 
-                // Opening the progress tab with no rows is refused unless a job has started.
+                // Opening the Select Folders page (tpMerge) with no rows is refused unless a job has
+                // started.
                 if (tabMergeOST.SelectedTab == tpMerge && this.dataGridView_Display.RowCount < 1 && !m_bProcessFlagStart)
                 {
                     e.Cancel = true;//"Please add atleast one OST file to perform merge operation.";
