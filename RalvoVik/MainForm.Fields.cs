@@ -43,8 +43,8 @@ namespace RalvoVik
         internal bool m_MergeInOutlookProfile;
         internal bool m_removeDuplicateFlag;
         internal bool m_ExcludeDeletedItems, m_ExcludeJunksFolder;
-        /// <summary>Inverted meaning: true creates every folder, which matches the unticked "Exclude Empty Folders".</summary>
-        internal bool m_ExcludeEmptyFolders = true;
+        /// <summary>True creates every folder up front: "Exclude Empty Folders" is unticked.</summary>
+        internal bool m_CreateEmptyFolders = true;
         internal bool withoutlook;
         internal bool checkSingleFolder;
         internal ExportedPSTDetails m_objExportedPSTDetails;

@@ -211,11 +211,11 @@ namespace RalvoVik
         {
             if (sysChbExcludeEmptyFolder.Checked)
             {
-                m_ExcludeEmptyFolders = false;
+                m_CreateEmptyFolders = false;
             }
             else
             {
-                m_ExcludeEmptyFolders = true;
+                m_CreateEmptyFolders = true;
             }
         }
 
@@ -719,7 +719,7 @@ namespace RalvoVik
 
                             sysChbSkipDuplicateItems.Checked = false;
                             IsStopCliked = false;
-                            m_objMainFormPresenter.m_objBatchOSTManager.fileCount = 0;
+                            m_objMainFormPresenter.m_objBatchOSTManager.m_ReportRowIndex = 0;
                             m_objMainFormPresenter.m_objBatchOSTManager.m_Status = "In Progress";
                             if (m_objMainFormPresenter.m_objBatchOSTManager.m_objWriterManager != null)
                             {

@@ -858,7 +858,7 @@ namespace RalvoVik
         private void MergeWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             m_bProcessFlagStart = true;
-            m_objMainFormPresenter.m_objBatchOSTManager.MergePSTStart(m_FolderList, mergejoinoption, m_objMainFormPresenter.m_objBatchOSTManager.f_folderPath, checkItemType, dateRangeTable, pstFilePassword);
+            m_objMainFormPresenter.m_objBatchOSTManager.MergePSTStart(m_FolderList, mergejoinoption, m_objMainFormPresenter.m_objBatchOSTManager.m_AllFolderPaths, checkItemType, dateRangeTable, pstFilePassword);
         }
 
         private void checkBox5_CheckedChanged(object sender, EventArgs e)

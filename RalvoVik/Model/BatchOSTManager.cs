@@ -143,7 +143,7 @@ namespace RalvoVik.Model
 
         public Dictionary<string, Folder> m_FolderList = new Dictionary<string, Folder>();
 
-        public ArrayList f_folderPath = new ArrayList();
+        public ArrayList m_AllFolderPaths = new ArrayList();
 
         //To store Folder and its converted items (pst)
         public Dictionary<int, string> m_FileInfo = new Dictionary<int, string>();
@@ -181,7 +181,7 @@ namespace RalvoVik.Model
 
         public int mailboxCnt = -1;
 
-        public int fileCount = 0;
+        public int m_ReportRowIndex = 0;
 
         /// <summary>
         /// This function is used to initialize the writer and the reader for every listed file
@@ -782,9 +782,9 @@ namespace RalvoVik.Model
                 {
 
                     m_objMainForm.dataGridView_ExportDisplyReport.Refresh();
-                    // The row is chosen by position (fileCount), not by file name. This relies on
+                    // The row is chosen by position (m_ReportRowIndex), not by file name. This relies on
                     // one row being added per processed file, in order.
-                    m_objMainForm.dataGridView_ExportDisplyReport.Rows[fileCount].Cells[3].Value = "Completed";
+                    m_objMainForm.dataGridView_ExportDisplyReport.Rows[m_ReportRowIndex].Cells[3].Value = "Completed";
                     m_objMainForm.dataGridView_ExportDisplyReport.Refresh();
                 }
                 catch (Exception ex)
@@ -915,7 +915,7 @@ namespace RalvoVik.Model
                 // done gives 25. CalculatePercentage then scales that by the number of listed
                 // files. With no collected paths, the float division gives infinity or NaN instead
                 // of throwing.
-                m_percentage_Completed = ((float)m_FolderCompleted / (float)this.f_folderPath.Count) * 100;
+                m_percentage_Completed = ((float)m_FolderCompleted / (float)this.m_AllFolderPaths.Count) * 100;
                 CalculatePercentage(m_percentage_Completed);
 
             }
@@ -1150,9 +1150,9 @@ namespace RalvoVik.Model
                     if (!m_FolderInfo.ContainsKey(objFolder.m_objFolderID.m_strFolderID))
                     {
                         m_FolderInfo.Add(objFolder.m_objFolderID.m_strFolderID, objFolder);
-                        if (!f_folderPath.Contains(FolderPath))
+                        if (!m_AllFolderPaths.Contains(FolderPath))
                         {
-                            f_folderPath.Add(FolderPath);
+                            m_AllFolderPaths.Add(FolderPath);
                             m_FolderList.Add(FolderPath, objFolder);
                         }
                     }
@@ -2110,7 +2110,7 @@ namespace RalvoVik.Model
 
                 m_SourceFilePaths.Clear();
                 m_objReaderManager.ReaderList.Clear();
-                f_folderPath.Clear();
+                m_AllFolderPaths.Clear();
                 m_FolderList.Clear();
                 foreach (DataGridViewRow row in m_objMainForm.dataGridView_Display.Rows)
                 {
@@ -2151,7 +2151,7 @@ namespace RalvoVik.Model
                     {
                         m_SourceFilePaths.Clear();
                         m_objReaderManager.ReaderList.Clear();
-                        f_folderPath.Clear();
+                        m_AllFolderPaths.Clear();
                         m_FolderList.Clear();
                     }
                     catch (Exception ex) { }
@@ -2389,9 +2389,9 @@ namespace RalvoVik.Model
                         {
                             m_objMainForm.dataGridView_DisplayExport.Invoke(new m_DelUpdtRow1(MarkReportRowCompleted));
                         }
-                        // fileCount indexes the report grid row for the next file, so it must
+                        // m_ReportRowIndex indexes the report grid row for the next file, so it must
                         // match the order in which rows were added by AddReportRow.
-                        fileCount++;
+                        m_ReportRowIndex++;
                     }
                 }
             }
@@ -2602,7 +2602,7 @@ namespace RalvoVik.Model
         /// This returns true when the path is not yet loaded, comparing case-insensitively, and
         /// false when it is a duplicate.
         /// </summary>
-        public bool CheckFileAlreadyAdded(string pstFilePath)
+        public bool IsFileNotAdded(string pstFilePath)
         {
 
             foreach (string key in m_objReaderManager.ReaderList.Keys)
@@ -2726,7 +2726,7 @@ namespace RalvoVik.Model
         /// This returns false only when the sender is in the skip list. A null mail, an empty
         /// sender or an empty list entry all return true.
         /// </summary>
-        public bool skipSenderEmails(Mail p_Mail)
+        public bool IsSenderAllowed(Mail p_Mail)
         {
             if (p_Mail == null)
                 return true;

@@ -549,7 +549,7 @@ namespace RalvoVik.Model
 
         /// <summary>
         /// Handles a source folder. A change of mailbox name resets counters. Folders are added
-        /// only when m_ExcludeEmptyFolders is set; otherwise they are created as items arrive.
+        /// only when m_CreateEmptyFolders is set; otherwise they are created as items arrive.
         /// </summary>
         public void EveFolderFound(Object p_FldrFound)
         {
@@ -575,7 +575,7 @@ namespace RalvoVik.Model
                 {
                     if (m_IWriterObj != null)
                     {
-                        if (m_objMainForm.m_ExcludeEmptyFolders)
+                        if (m_objMainForm.m_CreateEmptyFolders)
                         {
                             m_IWriterObj.AddFolder(objFolder);
                         }
@@ -612,7 +612,7 @@ namespace RalvoVik.Model
 
                         if (m_IWriterObj != null)
                         {
-                            if (m_objMainForm.m_ExcludeEmptyFolders)
+                            if (m_objMainForm.m_CreateEmptyFolders)
                             {
                                 m_IWriterObj.AddFolder(objFolder);
                             }
@@ -691,7 +691,7 @@ namespace RalvoVik.Model
                 {
                     if (m_IWriterObj != null)
                     {
-                        if (m_objMainForm.m_ExcludeEmptyFolders)
+                        if (m_objMainForm.m_CreateEmptyFolders)
                         {
                             m_IWriterObj.AddFolder(objFolder);
                         }
@@ -723,7 +723,7 @@ namespace RalvoVik.Model
 
                         if (m_IWriterObj != null)
                         {
-                            if (m_objMainForm.m_ExcludeEmptyFolders)
+                            if (m_objMainForm.m_CreateEmptyFolders)
                             {
                                 m_IWriterObj.AddFolder(objFolder);
                             }
@@ -807,7 +807,7 @@ namespace RalvoVik.Model
                         }
                         // A false result means the sender is on the skip list, and the mail is not
                         // written in any branch.
-                        bool bSenderAllowed = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
+                        bool bSenderAllowed = m_objBatchOSTManager.IsSenderAllowed(objEmailItem);
 
                         // Under merge, the duplicate test also requires MessageClass.Mail; under
                         // join only the form flag is checked.
@@ -852,7 +852,7 @@ namespace RalvoVik.Model
                     }
                     else if (m_bJoin)
                     {
-                        bool bSenderAllowed = m_objBatchOSTManager.skipSenderEmails(objEmailItem);
+                        bool bSenderAllowed = m_objBatchOSTManager.IsSenderAllowed(objEmailItem);
                         if (m_objMainForm.m_removeDuplicateFlag && bSenderAllowed)
                         {
                             bool blCheck = removeDuplicateMailItemsCheck(objEmailItem);

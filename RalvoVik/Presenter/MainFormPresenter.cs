@@ -63,9 +63,9 @@ namespace RalvoVik.Presenter
         {
             string M_METHOD_NAME = "AddFile";
             int count = 0;
-            // The open test only runs when CheckFileAlreadyAdded returns true. A failure whose
+            // The open test only runs when IsFileNotAdded returns true. A failure whose
             // message matches neither text falls through, and the row is still added.
-            if (m_objBatchOSTManager.CheckFileAlreadyAdded(p_strFilePath))
+            if (m_objBatchOSTManager.IsFileNotAdded(p_strFilePath))
             {
                 try {
 
@@ -136,7 +136,7 @@ namespace RalvoVik.Presenter
                 List<System.IO.FileInfo> lstFiles = IterateFolder(p_strFolderPath);
                 foreach (System.IO.FileInfo fInfo in lstFiles)
                 {
-                    if (m_objBatchOSTManager.CheckFileAlreadyAdded(fInfo.FullName))
+                    if (m_objBatchOSTManager.IsFileNotAdded(fInfo.FullName))
                     {
                         try {
                            
@@ -318,7 +318,7 @@ namespace RalvoVik.Presenter
         /// <summary>
         /// To stop the export Process
         /// </summary>
-        public void Mpresenter_StopProcess()
+        public void StopProcess()
         {
             m_objBatchOSTManager.StopProcess();
         }
